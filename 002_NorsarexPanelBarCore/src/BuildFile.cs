@@ -4,7 +4,7 @@ namespace Norsarex.PanelBar.Core
 {
 	internal class BuildFile
 	{
-		internal static void GenerateCSS(PanelBar oPanelBar, ResponseStreamWriter oResponseWriter)
+		internal static void GenerateCSS(PanelBar oPanelBar, CodeWriter oResponseWriter)
 		{
 			string sGeneratedPrefix = oPanelBar.GeneratedPrefix;
 
@@ -56,14 +56,14 @@ namespace Norsarex.PanelBar.Core
 			// null.
 			if (oPanelBar.IsDesignMode() && !oPanelBar.IsLicensedStudio())
 			{
-				if (!StringTools.IsEmpty(sLocalImagePath))
+				if (!Utility.IsNullOrEmpty(sLocalImagePath))
 				{
 					sImagePath = sLocalImagePath;
 				}
 			}
 			else
 			{
-				if (!StringTools.IsEmpty(sServerImagePath))
+				if (!Utility.IsNullOrEmpty(sServerImagePath))
 				{
 					sImagePath = sServerImagePath;
 				}
@@ -363,7 +363,7 @@ namespace Norsarex.PanelBar.Core
 			oResponseWriter.WritePrefixed("SelectedButton{background-image:");
 			// The selected button falls back to the normal button image when no selected image is
 			// set.
-			if (!StringTools.IsEmpty(sSelectedButtonBackgroundImage))
+			if (!Utility.IsNullOrEmpty(sSelectedButtonBackgroundImage))
 			{
 				oResponseWriter.WriteBackgroundImage(sImagePath, sSelectedButtonBackgroundImage);
 			}
@@ -399,7 +399,7 @@ namespace Norsarex.PanelBar.Core
 			oResponseWriter.Write(";width:100%;}.");
 
 			oResponseWriter.WritePrefixed("SelectedButton:hover{background-image:");
-			if (!StringTools.IsEmpty(sSelectedButtonBackgroundImage))
+			if (!Utility.IsNullOrEmpty(sSelectedButtonBackgroundImage))
 			{
 				oResponseWriter.WriteBackgroundImage(sImagePath, sSelectedButtonBackgroundImage);
 			}
@@ -556,7 +556,7 @@ namespace Norsarex.PanelBar.Core
 			{
 				oResponseWriter.Write("none");
 			}
-			else if (!StringTools.IsEmpty(sScrollDownActiveImage))
+			else if (!Utility.IsNullOrEmpty(sScrollDownActiveImage))
 			{
 				oResponseWriter.WriteBackgroundImage(sImagePath, sScrollDownActiveImage);
 			}
@@ -574,7 +574,7 @@ namespace Norsarex.PanelBar.Core
 			{
 				oResponseWriter.Write("none");
 			}
-			else if (!StringTools.IsEmpty(sScrollDownDisabledImage))
+			else if (!Utility.IsNullOrEmpty(sScrollDownDisabledImage))
 			{
 				oResponseWriter.WriteBackgroundImage(sImagePath, sScrollDownDisabledImage);
 			}
@@ -589,7 +589,7 @@ namespace Norsarex.PanelBar.Core
 			{
 				oResponseWriter.Write("none");
 			}
-			else if (!StringTools.IsEmpty(sScrollDownEnabledImage))
+			else if (!Utility.IsNullOrEmpty(sScrollDownEnabledImage))
 			{
 				oResponseWriter.WriteBackgroundImage(sImagePath, sScrollDownEnabledImage);
 			}
@@ -604,7 +604,7 @@ namespace Norsarex.PanelBar.Core
 			{
 				oResponseWriter.Write("none");
 			}
-			else if (!StringTools.IsEmpty(sScrollUpActiveImage))
+			else if (!Utility.IsNullOrEmpty(sScrollUpActiveImage))
 			{
 				oResponseWriter.WriteBackgroundImage(sImagePath, sScrollUpActiveImage);
 			}
@@ -619,7 +619,7 @@ namespace Norsarex.PanelBar.Core
 			{
 				oResponseWriter.Write("none");
 			}
-			else if (!StringTools.IsEmpty(sScrollUpDisabledImage))
+			else if (!Utility.IsNullOrEmpty(sScrollUpDisabledImage))
 			{
 				oResponseWriter.WriteBackgroundImage(sImagePath, sScrollUpDisabledImage);
 			}
@@ -634,7 +634,7 @@ namespace Norsarex.PanelBar.Core
 			{
 				oResponseWriter.Write("none");
 			}
-			else if (!StringTools.IsEmpty(sScrollUpEnabledImage))
+			else if (!Utility.IsNullOrEmpty(sScrollUpEnabledImage))
 			{
 				oResponseWriter.WriteBackgroundImage(sImagePath, sScrollUpEnabledImage);
 			}
@@ -653,7 +653,7 @@ namespace Norsarex.PanelBar.Core
 			}
 		}
 
-		internal static void GenerateInitialization(PanelBar oPanelBar, GenerateConstants eGenerateMode, ResponseStreamWriter oResponseWriter)
+		internal static void GenerateInitialization(PanelBar oPanelBar, GenerateConstants eGenerateMode, CodeWriter oResponseWriter)
 		{
 			string sGeneratedPrefix = oPanelBar.GeneratedPrefix;
 
@@ -764,11 +764,11 @@ namespace Norsarex.PanelBar.Core
 		/// script and the CSS depend on. It then writes the settings JSON, followed by the
 		/// page-level ShowSection, SetHeight and Refresh functions in both forms.
 		/// </summary>
-		internal static void GenerateHTML(PanelBar oPanelBar, GenerateConstants eGenerateMode, ResponseStreamWriter oResponseWriter)
+		internal static void GenerateHTML(PanelBar oPanelBar, GenerateConstants eGenerateMode, CodeWriter oResponseWriter)
 		{
 			string sGeneratedPrefix = oPanelBar.GeneratedPrefix;
 
-			bool bTestMode = oPanelBar.IsInTestMode();
+			bool bTestMode = oPanelBar.IsLicensed();
 			int iAdjustedSelectedIndex = oPanelBar.AdjustedSelectedIndex();
 			bool bAutoSizeToFrame = oPanelBar.AutoSizeToFrame;
 			string sBackgroundColor = oPanelBar.BackgroundColor;
@@ -802,14 +802,14 @@ namespace Norsarex.PanelBar.Core
 			string sImagePath = null;
 			if (oPanelBar.IsDesignMode() && !oPanelBar.IsLicensedStudio())
 			{
-				if (!StringTools.IsEmpty(sLocalImagePath))
+				if (!Utility.IsNullOrEmpty(sLocalImagePath))
 				{
 					sImagePath = sLocalImagePath;
 				}
 			}
 			else
 			{
-				if (!StringTools.IsEmpty(sServerImagePath))
+				if (!Utility.IsNullOrEmpty(sServerImagePath))
 				{
 					sImagePath = sServerImagePath;
 				}
@@ -881,7 +881,7 @@ namespace Norsarex.PanelBar.Core
 					oResponseWriter.Write(iContainerWidth);
 					oResponseWriter.Write("\">");
 
-					if (!StringTools.IsEmpty(sOnClick))
+					if (!Utility.IsNullOrEmpty(sOnClick))
 					{
 						oResponseWriter.Write("<a href=\"#\" onclick=\"");
 						oResponseWriter.WriteEncoded(sOnClick);
@@ -892,7 +892,7 @@ namespace Norsarex.PanelBar.Core
 					oResponseWriter.WriteColor(sButtonColor_Font);
 					oResponseWriter.Write("\" face=\"sans-serif\" size=\"2\">");
 
-					if (!StringTools.IsEmpty(sButtonImage))
+					if (!Utility.IsNullOrEmpty(sButtonImage))
 					{
 						oResponseWriter.Write("<img alt=\"\" border=\"0\" src=\"");
 						oResponseWriter.Write(sImagePath);
@@ -902,14 +902,14 @@ namespace Norsarex.PanelBar.Core
 					else
 					{
 						oResponseWriter.Write("<b>");
-						if (!StringTools.IsEmpty(sCaptionCssClass))
+						if (!Utility.IsNullOrEmpty(sCaptionCssClass))
 						{
 							oResponseWriter.Write("<span class=\"");
 							oResponseWriter.Write(sCaptionCssClass);
 							oResponseWriter.Write("\">");
 						}
 						oResponseWriter.Write(sCaption);
-						if (!StringTools.IsEmpty(sCaptionCssClass))
+						if (!Utility.IsNullOrEmpty(sCaptionCssClass))
 						{
 							oResponseWriter.Write("</span>");
 						}
@@ -918,7 +918,7 @@ namespace Norsarex.PanelBar.Core
 
 					oResponseWriter.Write("</font>");
 
-					if (!StringTools.IsEmpty(sOnClick))
+					if (!Utility.IsNullOrEmpty(sOnClick))
 					{
 						oResponseWriter.Write("</a>");
 					}
@@ -951,11 +951,11 @@ namespace Norsarex.PanelBar.Core
 						oResponseWriter.WriteColor(sBackgroundColor);
 						oResponseWriter.Write("\">");
 
-						if (!StringTools.IsEmpty(sItemURL) || !StringTools.IsEmpty(sItemOnClick))
+						if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 						{
 							oResponseWriter.Write("<a href=\"");
 
-							if (!StringTools.IsEmpty(sItemURL))
+							if (!Utility.IsNullOrEmpty(sItemURL))
 							{
 								oResponseWriter.Write(sItemURL);
 							}
@@ -965,14 +965,14 @@ namespace Norsarex.PanelBar.Core
 							}
 
 							oResponseWriter.Write("\"");
-							if (!StringTools.IsEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
+							if (!Utility.IsNullOrEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
 							{
 								oResponseWriter.Write(" onclick=\"");
 								oResponseWriter.Write(sItemOnClick);
 								oResponseWriter.Write("\"");
 							}
 
-							if (!StringTools.IsEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
+							if (!Utility.IsNullOrEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
 							{
 								oResponseWriter.Write(" target=\"");
 								oResponseWriter.Write(sItemTarget);
@@ -982,26 +982,26 @@ namespace Norsarex.PanelBar.Core
 							oResponseWriter.Write(">");
 						}
 
-						if (!StringTools.IsEmpty(sItemCaption))
+						if (!Utility.IsNullOrEmpty(sItemCaption))
 						{
 							oResponseWriter.Write("<font color=\"");
 							oResponseWriter.WriteColor(sItemColor);
 							oResponseWriter.Write("\" face=\"sans-serif\" size=\"2\">");
-							if (!StringTools.IsEmpty(sItemCaptionCssClass))
+							if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 							{
 								oResponseWriter.Write("<span class=\"");
 								oResponseWriter.Write(sItemCaptionCssClass);
 								oResponseWriter.Write("\">");
 							}
 							oResponseWriter.Write(sItemCaption);
-							if (!StringTools.IsEmpty(sItemCaptionCssClass))
+							if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 							{
 								oResponseWriter.Write("</span>");
 							}
 							oResponseWriter.Write("</font>");
 						}
 
-						if (!StringTools.IsEmpty(sItemURL) || !StringTools.IsEmpty(sItemOnClick))
+						if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 						{
 							oResponseWriter.Write("</a>");
 						}
@@ -1072,7 +1072,7 @@ namespace Norsarex.PanelBar.Core
 					// call, with no separator added. Its text must therefore end in a way that
 					// lets another statement follow. In design mode only the ispbVI call is
 					// written.
-					if (!StringTools.IsEmpty(sOnClick) && !oPanelBar.IsDesignMode())
+					if (!Utility.IsNullOrEmpty(sOnClick) && !oPanelBar.IsDesignMode())
 					{
 						oResponseWriter.WriteEncoded(sOnClick);
 					}
@@ -1082,7 +1082,7 @@ namespace Norsarex.PanelBar.Core
 					oResponseWriter.Write(i);
 					oResponseWriter.Write(");\">");
 
-					if (!StringTools.IsEmpty(sButtonImage))
+					if (!Utility.IsNullOrEmpty(sButtonImage))
 					{
 						oResponseWriter.Write("<div class=\"");
 						oResponseWriter.WritePrefixed("Collapse\"><img alt=\"\" src=\"");
@@ -1092,14 +1092,14 @@ namespace Norsarex.PanelBar.Core
 					}
 					else
 					{
-						if (!StringTools.IsEmpty(sCaptionCssClass))
+						if (!Utility.IsNullOrEmpty(sCaptionCssClass))
 						{
 							oResponseWriter.Write("<span class=\"");
 							oResponseWriter.Write(sCaptionCssClass);
 							oResponseWriter.Write("\">");
 						}
 						oResponseWriter.Write(sCaption);
-						if (!StringTools.IsEmpty(sCaptionCssClass))
+						if (!Utility.IsNullOrEmpty(sCaptionCssClass))
 						{
 							oResponseWriter.Write("</span>");
 						}
@@ -1117,7 +1117,7 @@ namespace Norsarex.PanelBar.Core
 					oResponseWriter.Write(i);
 					oResponseWriter.Write("\">");
 
-					if (!StringTools.IsEmpty(sHtmlAboveItems))
+					if (!Utility.IsNullOrEmpty(sHtmlAboveItems))
 					{
 						oResponseWriter.Write("<div>");
 						oResponseWriter.Write(sHtmlAboveItems);
@@ -1165,17 +1165,17 @@ namespace Norsarex.PanelBar.Core
 						switch (eIconPosition)
 						{
 							case IconPositionConstants.Above:
-								if (!StringTools.IsEmpty(sItemIconImage))
+								if (!Utility.IsNullOrEmpty(sItemIconImage))
 								{
 									oResponseWriter.Write("<div class=\"");
 									oResponseWriter.WritePrefixed("Collapse\">");
 
-									if (!StringTools.IsEmpty(sItemURL) || !StringTools.IsEmpty(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("<a class=\"");
 										oResponseWriter.WritePrefixed("Collapse\" href=\"");
 
-										if (!StringTools.IsEmpty(sItemURL))
+										if (!Utility.IsNullOrEmpty(sItemURL))
 										{
 											oResponseWriter.Write(sItemURL);
 										}
@@ -1184,7 +1184,7 @@ namespace Norsarex.PanelBar.Core
 											oResponseWriter.Write("#");
 										}
 
-										if (!StringTools.IsEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
+										if (!Utility.IsNullOrEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
 										{
 											// Here the item onclick is closed with ";", and the
 											// closing quote comes from the next attribute or from
@@ -1195,7 +1195,7 @@ namespace Norsarex.PanelBar.Core
 											oResponseWriter.Write(";");
 										}
 
-										if (!StringTools.IsEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
+										if (!Utility.IsNullOrEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" target=\"");
 											oResponseWriter.Write(sItemTarget);
@@ -1209,13 +1209,13 @@ namespace Norsarex.PanelBar.Core
 									oResponseWriter.Write(sImagePath);
 									oResponseWriter.Write(sItemIconImage);
 									oResponseWriter.Write("\" alt=\"");
-									if (!StringTools.IsEmpty(sItemIconALT))
+									if (!Utility.IsNullOrEmpty(sItemIconALT))
 									{
 										oResponseWriter.Write(sItemIconALT);
 									}
 									oResponseWriter.Write("\"/>");
 
-									if (!StringTools.IsEmpty(sItemURL) || !StringTools.IsEmpty(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("</a>");
 									}
@@ -1223,14 +1223,14 @@ namespace Norsarex.PanelBar.Core
 									oResponseWriter.Write("</div>");
 								}
 
-								if (!StringTools.IsEmpty(sItemCaption))
+								if (!Utility.IsNullOrEmpty(sItemCaption))
 								{
-									if (!StringTools.IsEmpty(sItemURL) || !StringTools.IsEmpty(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("<a class=\"");
 										oResponseWriter.WritePrefixed("ItemText\" href=\"");
 
-										if (!StringTools.IsEmpty(sItemURL))
+										if (!Utility.IsNullOrEmpty(sItemURL))
 										{
 											oResponseWriter.Write(sItemURL);
 										}
@@ -1239,14 +1239,14 @@ namespace Norsarex.PanelBar.Core
 											oResponseWriter.Write("#");
 										}
 
-										if (!StringTools.IsEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
+										if (!Utility.IsNullOrEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" onclick=\"");
 											oResponseWriter.Write(sItemOnClick);
 											oResponseWriter.Write(";");
 										}
 
-										if (!StringTools.IsEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
+										if (!Utility.IsNullOrEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" target=\"");
 											oResponseWriter.Write(sItemTarget);
@@ -1255,19 +1255,19 @@ namespace Norsarex.PanelBar.Core
 										oResponseWriter.Write("\">");
 									}
 
-									if (!StringTools.IsEmpty(sItemCaptionCssClass))
+									if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 									{
 										oResponseWriter.Write("<span class=\"");
 										oResponseWriter.Write(sItemCaptionCssClass);
 										oResponseWriter.Write("\">");
 									}
 									oResponseWriter.Write(sItemCaption);
-									if (!StringTools.IsEmpty(sItemCaptionCssClass))
+									if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 									{
 										oResponseWriter.Write("</span>");
 									}
 
-									if (!StringTools.IsEmpty(sItemURL) || !StringTools.IsEmpty(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("</a>");
 									}
@@ -1275,14 +1275,14 @@ namespace Norsarex.PanelBar.Core
 								break;
 
 							case IconPositionConstants.Right:
-								if (!StringTools.IsEmpty(sItemCaption))
+								if (!Utility.IsNullOrEmpty(sItemCaption))
 								{
-									if (!StringTools.IsEmpty(sItemURL) || !StringTools.IsEmpty(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("<a class=\"");
 										oResponseWriter.WritePrefixed("ItemText\" href=\"");
 
-										if (!StringTools.IsEmpty(sItemURL))
+										if (!Utility.IsNullOrEmpty(sItemURL))
 										{
 											oResponseWriter.Write(sItemURL);
 										}
@@ -1291,14 +1291,14 @@ namespace Norsarex.PanelBar.Core
 											oResponseWriter.Write("#");
 										}
 
-										if (!StringTools.IsEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
+										if (!Utility.IsNullOrEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" onclick=\"");
 											oResponseWriter.Write(sItemOnClick);
 											oResponseWriter.Write(";");
 										}
 
-										if (!StringTools.IsEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
+										if (!Utility.IsNullOrEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" target=\"");
 											oResponseWriter.Write(sItemTarget);
@@ -1307,32 +1307,32 @@ namespace Norsarex.PanelBar.Core
 										oResponseWriter.Write("\">");
 									}
 
-									if (!StringTools.IsEmpty(sItemCaptionCssClass))
+									if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 									{
 										oResponseWriter.Write("<span class=\"");
 										oResponseWriter.Write(sItemCaptionCssClass);
 										oResponseWriter.Write("\">");
 									}
 									oResponseWriter.Write(sItemCaption);
-									if (!StringTools.IsEmpty(sItemCaptionCssClass))
+									if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 									{
 										oResponseWriter.Write("</span>");
 									}
 
-									if (!StringTools.IsEmpty(sItemURL) || !StringTools.IsEmpty(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("</a>");
 									}
 								}
 
-								if (!StringTools.IsEmpty(sItemIconImage))
+								if (!Utility.IsNullOrEmpty(sItemIconImage))
 								{
-									if (!StringTools.IsEmpty(sItemURL) || !StringTools.IsEmpty(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("<a class=\"");
 										oResponseWriter.WritePrefixed("Collapse\" href=\"");
 
-										if (!StringTools.IsEmpty(sItemURL))
+										if (!Utility.IsNullOrEmpty(sItemURL))
 										{
 											oResponseWriter.Write(sItemURL);
 										}
@@ -1341,14 +1341,14 @@ namespace Norsarex.PanelBar.Core
 											oResponseWriter.Write("#");
 										}
 
-										if (!StringTools.IsEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
+										if (!Utility.IsNullOrEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" onclick=\"");
 											oResponseWriter.Write(sItemOnClick);
 											oResponseWriter.Write(";");
 										}
 
-										if (!StringTools.IsEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
+										if (!Utility.IsNullOrEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" target=\"");
 											oResponseWriter.Write(sItemTarget);
@@ -1362,13 +1362,13 @@ namespace Norsarex.PanelBar.Core
 									oResponseWriter.Write(sImagePath);
 									oResponseWriter.Write(sItemIconImage);
 									oResponseWriter.Write("\" alt=\"");
-									if (!StringTools.IsEmpty(sItemIconALT))
+									if (!Utility.IsNullOrEmpty(sItemIconALT))
 									{
 										oResponseWriter.Write(sItemIconALT);
 									}
 									oResponseWriter.Write("\"/>");
 
-									if (!StringTools.IsEmpty(sItemURL) || !StringTools.IsEmpty(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("</a>");
 									}
@@ -1376,14 +1376,14 @@ namespace Norsarex.PanelBar.Core
 								break;
 
 							case IconPositionConstants.Below:
-								if (!StringTools.IsEmpty(sItemCaption))
+								if (!Utility.IsNullOrEmpty(sItemCaption))
 								{
-									if (!StringTools.IsEmpty(sItemURL) || !StringTools.IsEmpty(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("<a class=\"");
 										oResponseWriter.WritePrefixed("ItemText\" href=\"");
 
-										if (!StringTools.IsEmpty(sItemURL))
+										if (!Utility.IsNullOrEmpty(sItemURL))
 										{
 											oResponseWriter.Write(sItemURL);
 										}
@@ -1392,14 +1392,14 @@ namespace Norsarex.PanelBar.Core
 											oResponseWriter.Write("#");
 										}
 
-										if (!StringTools.IsEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
+										if (!Utility.IsNullOrEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" onclick=\"");
 											oResponseWriter.Write(sItemOnClick);
 											oResponseWriter.Write(";");
 										}
 
-										if (!StringTools.IsEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
+										if (!Utility.IsNullOrEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" target=\"");
 											oResponseWriter.Write(sItemTarget);
@@ -1408,35 +1408,35 @@ namespace Norsarex.PanelBar.Core
 										oResponseWriter.Write("\">");
 									}
 
-									if (!StringTools.IsEmpty(sItemCaptionCssClass))
+									if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 									{
 										oResponseWriter.Write("<span class=\"");
 										oResponseWriter.Write(sItemCaptionCssClass);
 										oResponseWriter.Write("\">");
 									}
 									oResponseWriter.Write(sItemCaption);
-									if (!StringTools.IsEmpty(sItemCaptionCssClass))
+									if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 									{
 										oResponseWriter.Write("</span>");
 									}
 
-									if (!StringTools.IsEmpty(sItemURL) || !StringTools.IsEmpty(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("</a>");
 									}
 								}
 
-								if (!StringTools.IsEmpty(sItemIconImage))
+								if (!Utility.IsNullOrEmpty(sItemIconImage))
 								{
 									oResponseWriter.Write("<div class=\"");
 									oResponseWriter.WritePrefixed("Collapse\">");
 
-									if (!StringTools.IsEmpty(sItemURL) || !StringTools.IsEmpty(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("<a class=\"");
 										oResponseWriter.WritePrefixed("Collapse\" href=\"");
 
-										if (!StringTools.IsEmpty(sItemURL))
+										if (!Utility.IsNullOrEmpty(sItemURL))
 										{
 											oResponseWriter.Write(sItemURL);
 										}
@@ -1445,14 +1445,14 @@ namespace Norsarex.PanelBar.Core
 											oResponseWriter.Write("#");
 										}
 
-										if (!StringTools.IsEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
+										if (!Utility.IsNullOrEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" onclick=\"");
 											oResponseWriter.Write(sItemOnClick);
 											oResponseWriter.Write(";");
 										}
 
-										if (!StringTools.IsEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
+										if (!Utility.IsNullOrEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" target=\"");
 											oResponseWriter.Write(sItemTarget);
@@ -1466,13 +1466,13 @@ namespace Norsarex.PanelBar.Core
 									oResponseWriter.Write(sImagePath);
 									oResponseWriter.Write(sItemIconImage);
 									oResponseWriter.Write("\" alt=\"");
-									if (!StringTools.IsEmpty(sItemIconALT))
+									if (!Utility.IsNullOrEmpty(sItemIconALT))
 									{
 										oResponseWriter.Write(sItemIconALT);
 									}
 									oResponseWriter.Write("\"/>");
 
-									if (!StringTools.IsEmpty(sItemURL) || !StringTools.IsEmpty(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("</a>");
 									}
@@ -1482,14 +1482,14 @@ namespace Norsarex.PanelBar.Core
 								break;
 
 							case IconPositionConstants.Left:
-								if (!StringTools.IsEmpty(sItemIconImage))
+								if (!Utility.IsNullOrEmpty(sItemIconImage))
 								{
-									if (!StringTools.IsEmpty(sItemURL) || !StringTools.IsEmpty(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("<a class=\"");
 										oResponseWriter.WritePrefixed("Collapse\" href=\"");
 
-										if (!StringTools.IsEmpty(sItemURL))
+										if (!Utility.IsNullOrEmpty(sItemURL))
 										{
 											oResponseWriter.Write(sItemURL);
 										}
@@ -1498,14 +1498,14 @@ namespace Norsarex.PanelBar.Core
 											oResponseWriter.Write("#");
 										}
 
-										if (!StringTools.IsEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
+										if (!Utility.IsNullOrEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" onclick=\"");
 											oResponseWriter.Write(sItemOnClick);
 											oResponseWriter.Write(";");
 										}
 
-										if (!StringTools.IsEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
+										if (!Utility.IsNullOrEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" target=\"");
 											oResponseWriter.Write(sItemTarget);
@@ -1519,26 +1519,26 @@ namespace Norsarex.PanelBar.Core
 									oResponseWriter.Write(sImagePath);
 									oResponseWriter.Write(sItemIconImage);
 									oResponseWriter.Write("\" alt=\"");
-									if (!StringTools.IsEmpty(sItemIconALT))
+									if (!Utility.IsNullOrEmpty(sItemIconALT))
 									{
 										oResponseWriter.Write(sItemIconALT);
 									}
 									oResponseWriter.Write("\"/>");
 
-									if (!StringTools.IsEmpty(sItemURL) || !StringTools.IsEmpty(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("</a>");
 									}
 								}
 
-								if (!StringTools.IsEmpty(sItemCaption))
+								if (!Utility.IsNullOrEmpty(sItemCaption))
 								{
-									if (!StringTools.IsEmpty(sItemURL) || !StringTools.IsEmpty(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("<a class=\"");
 										oResponseWriter.WritePrefixed("ItemText\" href=\"");
 
-										if (!StringTools.IsEmpty(sItemURL))
+										if (!Utility.IsNullOrEmpty(sItemURL))
 										{
 											oResponseWriter.Write(sItemURL);
 										}
@@ -1547,14 +1547,14 @@ namespace Norsarex.PanelBar.Core
 											oResponseWriter.Write("#");
 										}
 
-										if (!StringTools.IsEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
+										if (!Utility.IsNullOrEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" onclick=\"");
 											oResponseWriter.Write(sItemOnClick);
 											oResponseWriter.Write(";");
 										}
 
-										if (!StringTools.IsEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
+										if (!Utility.IsNullOrEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" target=\"");
 											oResponseWriter.Write(sItemTarget);
@@ -1563,19 +1563,19 @@ namespace Norsarex.PanelBar.Core
 										oResponseWriter.Write("\">");
 									}
 
-									if (!StringTools.IsEmpty(sItemCaptionCssClass))
+									if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 									{
 										oResponseWriter.Write("<span class=\"");
 										oResponseWriter.Write(sItemCaptionCssClass);
 										oResponseWriter.Write("\">");
 									}
 									oResponseWriter.Write(sItemCaption);
-									if (!StringTools.IsEmpty(sItemCaptionCssClass))
+									if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 									{
 										oResponseWriter.Write("</span>");
 									}
 
-									if (!StringTools.IsEmpty(sItemURL) || !StringTools.IsEmpty(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("</a>");
 									}
@@ -1589,7 +1589,7 @@ namespace Norsarex.PanelBar.Core
 						bIsFirstItem = false;
 					}
 
-					if (!StringTools.IsEmpty(sHtmlBelowItems))
+					if (!Utility.IsNullOrEmpty(sHtmlBelowItems))
 					{
 						oResponseWriter.Write("<div>");
 						oResponseWriter.Write(sHtmlBelowItems);
@@ -1691,7 +1691,7 @@ namespace Norsarex.PanelBar.Core
 						}
 
 						oResponseWriter.Write("&quot;");
-						oResponseWriter.WriteJsonString(sCaption);
+						oResponseWriter.WriteEncoded(sCaption);
 						oResponseWriter.Write("&quot;");
 					}
 

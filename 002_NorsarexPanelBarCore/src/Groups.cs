@@ -5,7 +5,7 @@ using System.Collections;
 namespace Norsarex.PanelBar.Core
 {
 	/// Represents a collection of group objects.
-	internal class Groups : IEnumerable
+	public class Groups : IEnumerable
 	{
 		// data members
 		private object userData = null;

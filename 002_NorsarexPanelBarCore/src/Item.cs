@@ -6,7 +6,7 @@ using System.IO;
 namespace Norsarex.PanelBar.Core
 {
 	/// Represents an item object.
-	internal class Item
+	public class Item
 	{
 		// data members
 		private bool substituted = false;
@@ -24,15 +24,15 @@ namespace Norsarex.PanelBar.Core
 		private string name = null;
 
 	    // returns if this control was substituted in a grid
-	    internal bool IsSubstituted()
+	    internal bool IsSystemGroup()
 	    {
-	        // Reports whether SetSubstituted has been called on this item. It starts false, and
+	        // Reports whether MarkAsSystem has been called on this item. It starts false, and
 	        // nothing shown resets it once set.
 	        return substituted;
 	    }
 
 	    // sets if the control in a grid was substituted with a copy of itself
-	    internal void SetSubstituted()
+	    internal void MarkAsSystem()
 	    {
 	        substituted = true;
 	    }
@@ -40,13 +40,13 @@ namespace Norsarex.PanelBar.Core
 	    // sets the javascript generated automatically by onselect="property:method(args)"
 	    internal void SetAutoScript(string script)
 	    {
-	        // The script is stored as given, including null. GetOnClickScript appends it after
+	        // The script is stored as given, including null. GetOnClick appends it after
 	        // OnClick whenever it is not null.
 	        autoScript = script;
 	    }
 
 	    // reads the options for the object from a binary stream
-	    internal bool ReadFromStream(System.IO.Stream stream)
+	    internal bool ReadState(System.IO.Stream stream)
 	    {
 	        uint signature = 0;
 	        ushort majorVersion = 0;
@@ -98,7 +98,7 @@ namespace Norsarex.PanelBar.Core
 	            String userDataText = null;
 	            if (!Utility.ReadString(stream, ref userDataText))
 	                return false;
-	            // An empty stored string loads as no user data, matching how WriteToStream writes
+	            // An empty stored string loads as no user data, matching how WriteState writes
 	            // null for empty user data.
 	            if (userDataText == null || userDataText.Length == 0)
 	                userData = null;
@@ -109,9 +109,9 @@ namespace Norsarex.PanelBar.Core
 	    }
 
 	    // writes the options for the object to a binary stream
-	    internal bool WriteToStream(System.IO.Stream stream)
+	    internal bool WriteState(System.IO.Stream stream)
 	    {
-	        // The fields are written in the same order that ReadFromStream reads them for build 71
+	        // The fields are written in the same order that ReadState reads them for build 71
 	        // and later. Adding or reordering a field here requires the same change there.
 	        if (!Utility.WriteHeader(stream, 0x12D08C48, 7, 0))
 	            return false;
@@ -142,7 +142,7 @@ namespace Norsarex.PanelBar.Core
 	    }
 
 	    // sets an option for the object from its name and value
-	    internal void SetOption(string optionName, string optionValue)
+	    internal void SetProperty(string optionName, string optionValue)
 	    {
 	        // A null name or null value is ignored rather than clearing the option.
 	        if (optionName == null || optionValue == null)
@@ -183,39 +183,39 @@ namespace Norsarex.PanelBar.Core
 	    }
 
 	    // generates an option string that can be appended in the html form for the object
-	    internal bool WriteOptions(System.Xml.XmlTextWriter writer, string controlPrefix)
+	    internal bool WriteXml(System.Xml.XmlTextWriter writer, string controlPrefix)
 	    {
 	        // Each call receives the default value. Utility decides from it whether the attribute
 	        // is emitted, so options that still hold their defaults may be left out of the markup.
-	        if (!Utility.WriteAttribute(writer, caption, "Caption", ""))
+	        if (!Utility.WriteStringAttribute(writer, caption, "Caption", ""))
 	            return false;
-	        if (!Utility.WriteAttribute(writer, captionCssClass, "CaptionCssClass", ""))
+	        if (!Utility.WriteStringAttribute(writer, captionCssClass, "CaptionCssClass", ""))
 	            return false;
-	        if (!Utility.WriteAttribute(writer, iconALT, "IconALT", ""))
+	        if (!Utility.WriteStringAttribute(writer, iconALT, "IconALT", ""))
 	            return false;
-	        if (!Utility.WriteAttribute(writer, iconImage, "IconImage", ""))
+	        if (!Utility.WriteStringAttribute(writer, iconImage, "IconImage", ""))
 	            return false;
-	        if (!Utility.WriteAttribute(writer, identifier, "ID", ""))
+	        if (!Utility.WriteStringAttribute(writer, identifier, "ID", ""))
 	            return false;
-	        if (!Utility.WriteAttribute(writer, onClick, "OnClick", ""))
+	        if (!Utility.WriteStringAttribute(writer, onClick, "OnClick", ""))
 	            return false;
 	        // The runat attribute is added only when a control prefix is supplied.
-	        if (!Utility.IsEmpty(controlPrefix) && !Utility.WriteAttribute(writer, "server", "runat", ""))
+	        if (!Utility.IsNullOrEmpty(controlPrefix) && !Utility.WriteStringAttribute(writer, "server", "runat", ""))
 	            return false;
-	        if (!Utility.WriteAttribute(writer, target, "Target", ""))
+	        if (!Utility.WriteStringAttribute(writer, target, "Target", ""))
 	            return false;
-	        if (!Utility.WriteAttribute(writer, url, "URL", ""))
+	        if (!Utility.WriteStringAttribute(writer, url, "URL", ""))
 	            return false;
-	        // User data is emitted only when it is a non-empty string, the same rule WriteToStream
+	        // User data is emitted only when it is a non-empty string, the same rule WriteState
 	        // applies.
 	        if (userData is String && userData.ToString().Length > 0 &&
-	            !Utility.WriteAttribute(writer, userData.ToString(), "UserDataString", ""))
+	            !Utility.WriteStringAttribute(writer, userData.ToString(), "UserDataString", ""))
 	            return false;
 	        return true;
 	    }
 
 	    // returns the OnClick event string that needs to be placed on the html controls
-	    internal string GetOnClickScript()
+	    internal string GetOnClick()
 	    {
 	        // When an automatic script is set, the user's OnClick runs first, then the automatic
 	        // script, and "return false" is appended. For example, OnClick "f()" with auto script

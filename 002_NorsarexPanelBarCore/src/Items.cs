@@ -5,7 +5,7 @@ using System.Collections;
 namespace Norsarex.PanelBar.Core
 {
 	/// Represents a collection of item objects.
-	internal class Items : IEnumerable
+	public class Items : IEnumerable
 	{
 		// data members
 		private object userData = null;

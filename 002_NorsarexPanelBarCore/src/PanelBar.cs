@@ -11,7 +11,7 @@ namespace Norsarex.PanelBar.Core
 	/// Builds the markup, style sheet and script for a sidebar of groups and items. It also applies
 	/// the licence state to the group list and saves or loads its settings as binary state or XML.
 	/// </summary>
-	internal class PanelBar
+	public class PanelBar
 	{
 		private object userData;
 		private Groups groups;
@@ -598,7 +598,7 @@ namespace Norsarex.PanelBar.Core
 			// argument only counts when UserAgent is null or empty.
 			DetectBrowser(ref type);
 			CodeWriter writer = new CodeWriter(null, this.generatedPrefix);
-			Renderer.RenderPanelBar(this, type, writer);
+			BuildFile.GenerateHTML(this, type, writer);
 			return(writer.GetOutput());
 		}
 	
@@ -607,7 +607,7 @@ namespace Norsarex.PanelBar.Core
 		{
 			ApplyLicenseState();
 			CodeWriter writer = new CodeWriter(null, this.generatedPrefix);
-			Renderer.RenderStyleSheet(this, writer);
+			BuildFile.GenerateCSS(this, writer);
 			return(writer.GetOutput());
 		}
 	
@@ -619,7 +619,7 @@ namespace Norsarex.PanelBar.Core
 				throw new System.Exception("Invalid parameter value");
 			DetectBrowser(ref type);
 			CodeWriter writer = new CodeWriter(null, this.generatedPrefix);
-			Renderer.RenderJavaScript(this, type, writer);
+			BuildFile.GenerateInitialization(this, type, writer);
 			return(writer.GetOutput());
 		}
 	
@@ -627,14 +627,14 @@ namespace Norsarex.PanelBar.Core
 		public virtual string GenerateOnLoadEvent()
 		{
 			ApplyLicenseState();
-			return(Renderer.RenderOnLoadEvent(this));
+			return(BuildFile.GenerateShow(this));
 		}
 	
 		[Description("Generates on-resize event source code.")]
 		public virtual string GenerateOnResizeEvent()
 		{
 			ApplyLicenseState();
-			return(Renderer.RenderOnResizeEvent(this));
+			return(BuildFile.GenerateRefresh(this));
 		}
 	
 		[Description("Loads the panelbar state from the specified file.")]
@@ -1080,7 +1080,7 @@ namespace Norsarex.PanelBar.Core
 			{
 				// These range checks assume the enum values are contiguous between the two named
 				// bounds. Reordering the enum would change what is accepted.
-				if(((int) value) < ((int) ExpandModeConstants.MultipleGroups) || ((int) value) > ((int) ExpandModeConstants.SingleGroupCalculatedHeight))
+				if(((int) value) < ((int) ExpandModeConstants.SingleGroupCalculatedHeight) || ((int) value) > ((int) ExpandModeConstants.MultiGroupContentHeight))
 					throw new System.Exception("Invalid property value");
 				expandMode = value;
 			}
@@ -1116,7 +1116,7 @@ namespace Norsarex.PanelBar.Core
 	
 			set
 			{
-				if(((int) value) < ((int) IconPositionConstants.Left) || ((int) value) > ((int) IconPositionConstants.Below))
+				if(((int) value) < ((int) IconPositionConstants.Above) || ((int) value) > ((int) IconPositionConstants.Right))
 					throw new System.Exception("Invalid property value");
 				iconPosition = value;
 			}
@@ -1211,7 +1211,7 @@ namespace Norsarex.PanelBar.Core
 	
 			set
 			{
-				if(((int) value) < ((int) ScrollModeConstants.CustomImagesOnClick) || ((int) value) > ((int) ScrollModeConstants.InternalImagesOnXShow))
+				if(((int) value) < ((int) ScrollModeConstants.CustomImagesOnClick) || ((int) value) > ((int) ScrollModeConstants.BrowserScrollBar))
 					throw new System.Exception("Invalid property value");
 				scrollMode = value;
 			}
@@ -1227,7 +1227,7 @@ namespace Norsarex.PanelBar.Core
 	
 			set
 			{
-				if(((int) value) < ((int) DocTypeConstants.None) || ((int) value) > ((int) DocTypeConstants.Custom))
+				if(((int) value) < ((int) DocTypeConstants.None) || ((int) value) > ((int) DocTypeConstants.HTML5))
 					throw new System.Exception("Invalid property value");
 				docType = value;
 			}
@@ -2725,14 +2725,14 @@ namespace Norsarex.PanelBar.Core
 		{
 			writer.Write("document.write(\"<style type=\\\"text/css\\\">");
 			writer.SetScriptEscaping(true);
-			Renderer.RenderStyleSheet(this, writer);
+			BuildFile.GenerateCSS(this, writer);
 			writer.SetScriptEscaping(false);
 			writer.Write("</style>\");\r\n");
 			if(instanceOnly == false)
-				Renderer.RenderJavaScript(this, type, writer);
+				BuildFile.GenerateInitialization(this, type, writer);
 			writer.Write("\r\ndocument.write(\"");
 			writer.SetScriptEscaping(true);
-			Renderer.RenderPanelBar(this, type, writer);
+			BuildFile.GenerateHTML(this, type, writer);
 			writer.SetScriptEscaping(false);
 			writer.Write("\");\r\n");
 		}
@@ -2768,9 +2768,9 @@ namespace Norsarex.PanelBar.Core
 				return;
 			}
 			writer.Write("\r\n<style type=\"text/css\">");
-			Renderer.RenderStyleSheet(this, writer);
+			BuildFile.GenerateCSS(this, writer);
 			writer.Write("</style>");
-			Renderer.RenderPanelBar(this, type, writer);
+			BuildFile.GenerateHTML(this, type, writer);
 		}
 	
 		private Item FindItemInGroup(Group group, string identifier)
@@ -2800,9 +2800,14 @@ namespace Norsarex.PanelBar.Core
 			return(isLicensed);
 		}
 	
-		internal bool IsUserDataKeyMatched()
+		internal bool IsLicensed72()
 		{
 			return(userDataKeyMatched);
+		}
+	
+		internal bool IsLicensedStudio()
+		{
+			return(false);
 		}
 	
 		internal bool IsPostBack()
@@ -2815,10 +2820,10 @@ namespace Norsarex.PanelBar.Core
 			return(false);
 		}
 	
-		internal int GetSelectedGroupIndex()
+		internal int AdjustedSelectedIndex()
 		{
 			// An unknown or unmatched GroupSelected value falls back to the first group.
-			int index = groups.FindGroupIndex(groupSelected);
+			int index = groups.IndexOf(groupSelected);
 			if(index == -1)
 				index = 0;
 			return(index);

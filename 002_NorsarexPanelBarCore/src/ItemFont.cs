@@ -1,0 +1,77 @@
+using System.ComponentModel;
+
+namespace Norsarex.PanelBar.Core
+{
+    /// <summary>
+    /// Set the default properties of the container's item font.
+    /// </summary>
+    public class ItemFont : Font
+    {
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        public ItemFont(): base(2)
+        {
+        }
+
+        /// <summary>
+        /// Returns/sets the color of the font object.
+        /// </summary>
+        [Category("Appearance")]
+        [Description("Returns/sets the color of the font object.")]
+        [NotifyParentProperty(true)]
+        [DefaultValue("#ffffff")]
+        public override string Color
+        {
+            get
+            {
+                return base.Color;
+            }
+            set
+            {
+                base.Color = value;
+            }
+        }
+
+
+        /// <summary>
+        /// Returns/sets the size of the font object.
+        /// </summary>
+        [Category("Appearance")]
+        [Description("Returns/sets the size of the font object.")]
+        [NotifyParentProperty(true)]
+        [DefaultValue("11px")]
+        public override string Size
+        {
+            get
+            {
+                return base.Size;
+            }
+            set
+            {
+                base.Size = value;
+            }
+        }
+
+        /// <summary>
+        /// Returns/sets the text decoration of the font object.
+        /// </summary>
+        [Category("Appearance")]
+        [Description("Returns/sets the text decoration of the font object.")]
+        [NotifyParentProperty(true)]
+        [DefaultValue("none")]
+        public override string TextDecoration
+        {
+            get
+            {
+                return base.TextDecoration;
+            }
+            set
+            {
+                base.TextDecoration = value;
+            }
+        }
+
+
+    }
+}
