@@ -17,7 +17,7 @@ namespace Norsarex.PanelBar.Mvc
 		/// Copies every style field but leaves fontType and userData alone, so the target keeps its
 		/// own prefix and defaults.
 		/// </summary>
-		internal void CopyFrom(Font source) {
+		internal void OxECF(Font source) {
 			paddingLeft = source.paddingLeft;
 			paddingRight = source.paddingRight;
 			alignment = source.alignment;
@@ -30,7 +30,7 @@ namespace Norsarex.PanelBar.Mvc
 		}
 			
 		private int fontType = 0;
-		internal bool ReadFromStream(Stream stream) {
+		internal bool Ox632(Stream stream) {
 			uint signature = 0;
 			ushort major = 0;
 			ushort minor = 0;
@@ -54,7 +54,7 @@ namespace Norsarex.PanelBar.Mvc
 				return false;
 
 			// The two paddings are integers and come first, ahead of the seven string fields. The
-			// order must match WriteToStream.
+			// order must match OxF22.
 			ok = Ox2C5.OxDC3(stream, ref paddingLeft);
 			if (!ok)
 				return false;
@@ -94,7 +94,7 @@ namespace Norsarex.PanelBar.Mvc
 			return true;
 		}
 
-		internal bool WriteToStream(Stream stream) {
+		internal bool OxF22(Stream stream) {
 			bool ok = Ox2C5.Ox143(stream, 315657287, 7, 0);
 			if (!ok)
 				return false;
@@ -141,11 +141,11 @@ namespace Norsarex.PanelBar.Mvc
 		}
 
 
-        internal void SetProperty(string name, string value) {
+        internal void OxE67(string name, string value) {
             if ((name == null) || (value == null))
                 return;
 
-            // Unlike Item.SetProperty, the first letter here is case-sensitive. Names that match
+            // Unlike Item.OxE67, the first letter here is case-sensitive. Names that match
             // nothing are ignored.
             switch (name[0]) {
                 case 'P':
@@ -200,7 +200,7 @@ namespace Norsarex.PanelBar.Mvc
             }
         }
 
-        internal bool WriteAttributes(XmlTextWriter writer) {
+        internal bool OxE60(XmlTextWriter writer) {
             string prefix = "";
 
             if (fontType == 1)

@@ -9,10 +9,10 @@ namespace Norsarex.PanelBar.Mvc
 {
 	internal class Item  
 	{
-		internal bool IsFlagged() {
+		internal bool OxA35() {
 			return flagged;
 		}
-		internal void SetFlag() {
+		internal void Ox859() {
 			flagged = true;
 		}
 		internal void SetClickScript(string script) {
@@ -71,7 +71,7 @@ namespace Norsarex.PanelBar.Mvc
 			}
 		}
 			
-		internal bool ReadFromStream(Stream stream) {
+		internal bool Ox632(Stream stream) {
 			uint signature = 0;
 			ushort major = 0;
 			ushort minor = 0;
@@ -95,7 +95,7 @@ namespace Norsarex.PanelBar.Mvc
 			} else
 				return false;
 
-			// The fields are read in the exact order WriteToStream writes them. Reordering either
+			// The fields are read in the exact order OxF22 writes them. Reordering either
 			// method breaks every stored item.
 			ok = Ox2C5.Ox608(stream, ref caption);
 			if (!ok)
@@ -143,7 +143,7 @@ namespace Norsarex.PanelBar.Mvc
 				if (!ok)
 					return false;
 
-				// An empty stored string comes back as null user data, matching how WriteToStream
+				// An empty stored string comes back as null user data, matching how OxF22
 				// treats it.
 				if ((szUserData == null) || (szUserData.Length == 0)) 
 					userData = null;
@@ -158,7 +158,7 @@ namespace Norsarex.PanelBar.Mvc
 			return true;
 		}
 
-		internal bool WriteToStream(Stream stream) {
+		internal bool OxF22(Stream stream) {
 			// Always writes the newest signature with the full field set. A reader must therefore
 			// accept this signature and a build of at least 71 to see every field.
 			bool ok = Ox2C5.Ox143(stream, 315657288, 7, 0);
@@ -218,7 +218,7 @@ namespace Norsarex.PanelBar.Mvc
 		/// case-insensitively, only narrows the search; the full name must still match exactly,
 		/// except "ID", which matches in any case.
 		/// </summary>
-		internal void SetProperty(string name, string value) {
+		internal void OxE67(string name, string value) {
 			if ((name == null) || (value == null)) 
 				return;
 
@@ -258,7 +258,7 @@ namespace Norsarex.PanelBar.Mvc
 		/// Writes the attributes in alphabetical order. Each call gets an empty default, which it
 		/// is given so that empty values can be told apart.
 		/// </summary>
-		internal bool WriteAttributes(XmlTextWriter writer, string mode) {
+		internal bool OxE60(XmlTextWriter writer, string mode) {
 			bool ok = Ox2C5.Ox44A(writer, caption, "Caption", "");
 			if (!ok)
 				return false;

@@ -1672,7 +1672,7 @@ namespace Norsarex.PanelBar.Mvc
         }
 
         /// <summary>
-        /// Wraps the generated CSS and markup in document.write calls. The Ox90E(true)/Ox90E(false)
+        /// Wraps the generated CSS and markup in document.write calls. The SetEscape(true)/SetEscape(false)
         /// pairs bracket exactly the content placed inside the script string literals. instanceOnly
         /// leaves out the library script from Ox97A.OxEB0.
         /// </summary>
@@ -1680,20 +1680,20 @@ namespace Norsarex.PanelBar.Mvc
         GenerateScript(
                 GenerateConstants type,
                 bool      instanceOnly,
-                OxA29   output
+                Script   output
             ) {
-            output.OxFCC("document.write(\"<style type=\\\"text/css\\\">");
-            output.Ox90E(true);
+            output.Write("document.write(\"<style type=\\\"text/css\\\">");
+            output.SetEscape(true);
             Ox97A.Ox026(this, output);
-            output.Ox90E(false);
-            output.OxFCC("</style>\");\r\n");
+            output.SetEscape(false);
+            output.Write("</style>\");\r\n");
             if (!instanceOnly)
                 Ox97A.OxEB0(this, type, output);
-            output.OxFCC("\r\ndocument.write(\"");
-            output.Ox90E(true);
+            output.Write("\r\ndocument.write(\"");
+            output.SetEscape(true);
             Ox97A.Ox9E1(this, type, output);
-            output.Ox90E(false);
-            output.OxFCC("\");\r\n");
+            output.SetEscape(false);
+            output.Write("\");\r\n");
         }
 
         /// <summary>
@@ -1703,7 +1703,7 @@ namespace Norsarex.PanelBar.Mvc
         /// </summary>
         void
         Render(
-                OxA29 output
+                Script output
             ) {
                 GenerateConstants type = GenerateConstants.BasicHTML;
             // An empty panel gets one placeholder group, and all button colours are set to the
@@ -1729,9 +1729,9 @@ namespace Norsarex.PanelBar.Mvc
                 GenerateScript(type, false, output);
                 return;
             }
-            output.OxFCC("\r\n<style type=\"text/css\">");
+            output.Write("\r\n<style type=\"text/css\">");
             Ox97A.Ox026(this, output);
-            output.OxFCC("</style>");
+            output.Write("</style>");
             Ox97A.Ox9E1(this, type, output);
         }
 
@@ -1797,6 +1797,12 @@ namespace Norsarex.PanelBar.Mvc
         }
 
         internal
+        bool IsLicensedStudio()
+        {
+            return false;
+        }
+
+        internal
         bool OxE2B()
         {
             return false;
@@ -1815,7 +1821,7 @@ namespace Norsarex.PanelBar.Mvc
         internal
         int OxB98()
         {
-            int index = groups.Ox78E(groupSelected);
+            int index = groups.IndexOf(groupSelected);
             if (index == -1)
                 index = 0;
             return index;
@@ -2206,21 +2212,21 @@ namespace Norsarex.PanelBar.Mvc
             if (licensed)
                 return;
             string registryKey = Ox2C5.Ox6B4("Tpguxbsf]Dpbmftzt]DTQbofmCbs/NWD");
-            OxDB6 hasher = new OxDB6(OxAE9);
+            StringPairCheck hasher = new StringPairCheck(OxAE9);
             bool found = Ox2C5.OxEA9(registryKey, 7, userData, hasher);
             if (!found) {
                 registryKey = Ox2C5.Ox6B4("Tpguxbsf]Dpbmftzt]VJFohjoft/NWD");
-                hasher = new OxDB6(Ox4C0);
+                hasher = new StringPairCheck(Ox4C0);
                 found = Ox2C5.OxEA9(registryKey, 7, userData, hasher);
             }
             if (!found) {
                 registryKey = Ox2C5.Ox6B4("Tpguxbsf]Dpbmftzt]VJFohjoft/Dpnqmfuf");
-                hasher = new OxDB6(OxB16);
+                hasher = new StringPairCheck(OxB16);
                 found = Ox2C5.OxEA9(registryKey, 7, userData, hasher);
             }
             if (!found) {
                 registryKey = Ox2C5.Ox6B4("Tpguxbsf]Dpbmftzt]QCDpnqmfuf");
-                hasher = new OxDB6(Ox0BD);
+                hasher = new StringPairCheck(Ox0BD);
                 found = Ox2C5.OxEA9(registryKey, 7, userData, hasher);
             }
             if (!found) {
@@ -2289,9 +2295,9 @@ namespace Norsarex.PanelBar.Mvc
         [Description("Renders the required code for this control instance.")]
         public MvcHtmlString RenderControl()
         {
-            OxA29 output = new OxA29(null, generatedPrefix);
+            Script output = new Script(null, generatedPrefix);
             Render(output);
-            string html = output.Ox158();
+            string html = output.GetText();
             return MvcHtmlString.Create(html);
         }
 
@@ -2642,18 +2648,18 @@ namespace Norsarex.PanelBar.Mvc
             if ((int)type < 0 || (int)type > 1)
                 throw new Exception("Invalid parameter value");
             DetectBrowser(ref type);
-            OxA29 output = new OxA29(null, generatedPrefix);
+            Script output = new Script(null, generatedPrefix);
             Ox97A.Ox9E1(this, type, output);
-            return output.Ox158();
+            return output.GetText();
         }
 
         [Description("Generates style sheet source code.")]
         public virtual string GenerateStyleSheet()
         {
             ApplyLicenseNotice();
-            OxA29 output = new OxA29(null, generatedPrefix);
+            Script output = new Script(null, generatedPrefix);
             Ox97A.Ox026(this, output);
-            return output.Ox158();
+            return output.GetText();
         }
 
         [Description("Generates java script source code.")]
@@ -2664,9 +2670,9 @@ namespace Norsarex.PanelBar.Mvc
             if ((int)type < 0 || (int)type > 1)
                 throw new Exception("Invalid parameter value");
             DetectBrowser(ref type);
-            OxA29 output = new OxA29(null, generatedPrefix);
+            Script output = new Script(null, generatedPrefix);
             Ox97A.OxEB0(this, type, output);
-            return output.Ox158();
+            return output.GetText();
         }
 
         [Description("Generates on-load event source code.")]
@@ -2994,9 +3000,9 @@ namespace Norsarex.PanelBar.Mvc
             if ((int)type < 0 || (int)type > 1)
                 throw new Exception("Invalid parameter value");
             DetectBrowser(ref type);
-            OxA29 output = new OxA29(null, generatedPrefix);
+            Script output = new Script(null, generatedPrefix);
             GenerateScript(type, false, output);
-            return output.Ox158();
+            return output.GetText();
         }
 
         [Description("Returns the detected web browser.")]
@@ -3217,9 +3223,9 @@ namespace Norsarex.PanelBar.Mvc
             if ((int)type < 0 || (int)type > 1)
                 throw new Exception("Invalid parameter value");
             DetectBrowser(ref type);
-            OxA29 output = new OxA29(null, generatedPrefix);
+            Script output = new Script(null, generatedPrefix);
             GenerateScript(type, true, output);
-            return output.Ox158();
+            return output.GetText();
         }
 
         [Description("Returns/sets whether the panelbar " +
