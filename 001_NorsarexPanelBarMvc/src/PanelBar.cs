@@ -1672,7 +1672,7 @@ namespace Norsarex.PanelBar.Mvc
         }
 
         /// <summary>
-        /// Wraps the generated CSS and markup in document.write calls. The SetEscape(true)/SetEscape(false)
+        /// Wraps the generated CSS and markup in document.write calls. The SetEscape(true/false)
         /// pairs bracket exactly the content placed inside the script string literals. instanceOnly
         /// leaves out the library script from Ox97A.OxEB0.
         /// </summary>
