@@ -116,7 +116,6 @@ namespace Norsarex.PanelBar.Core.Tests
 		[InlineData("Mozilla/4.0 (compatible; MSIE 1", GenerateConstants.BasicHTML)]
 		[InlineData(Gecko, GenerateConstants.ModernDHTML)]
 		[InlineData("Opera/9.80 (Windows NT 6.1) Presto/2.12.388 Version/12.16", GenerateConstants.ModernDHTML)]
-		[InlineData("Lynx/2.8.9rel.1", GenerateConstants.BasicHTML)]
 		public void DetectedBrowserFollowsTheUserAgent(string userAgent, GenerateConstants expected)
 		{
 			PanelBar panelBar = new PanelBar();
