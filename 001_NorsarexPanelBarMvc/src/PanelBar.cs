@@ -928,8 +928,8 @@ namespace Norsarex.PanelBar.Mvc
                         CoreLibraryFile = value;
                     break;
                 case 'D':
-                    // DataSourceID is set on the field directly; every other entry goes through
-                    // its property setter and that setter's checks.
+                    // DataSourceID and ServerEvents are set on their fields directly; every other
+                    // entry goes through its property setter and that setter's checks.
                     if (propertyName == "DataSourceID")
                         dataSourceID = value;
                     else if (propertyName == "DocType")
@@ -1035,6 +1035,9 @@ namespace Norsarex.PanelBar.Mvc
                         SectionHeight = Convert.ToInt32(value);
                     else if (propertyName == "SelectedButtonBackgroundImage")
                         SelectedButtonBackgroundImage = value;
+                    else if (propertyName == "ServerEvents")
+                        serverEvents = (ServerEventsConstants)Enum.Parse(
+                                           serverEvents.GetType(), value);
                     else if (propertyName == "ServerImagePath")
                         ServerImagePath = value;
                     else if (propertyName == "ServerIncludePath")
@@ -1264,7 +1267,7 @@ namespace Norsarex.PanelBar.Mvc
             if (!ok)
                 return false;
             ok = Ox2C5.Ox44A(writer, docType.ToString(),
-                                "DocType", "None");
+                                "DocType", "HTML5");
             if (!ok)
                 return false;
             ok = Ox2C5.Ox44A(writer, effect.ToString(), "Effect", "Slide");
@@ -2842,8 +2845,15 @@ namespace Norsarex.PanelBar.Mvc
             // A null resolver stops the reader from fetching external DTDs or entities named in
             // the file.
             reader.XmlResolver = null;
-            bool success = ReadPanelBar(reader);
-            reader.Close();
+            bool success;
+            try
+            {
+                success = ReadPanelBar(reader);
+            }
+            finally
+            {
+                reader.Close();
+            }
             if ( !success )
                 throw new Exception("File I/O error occurred");
         }

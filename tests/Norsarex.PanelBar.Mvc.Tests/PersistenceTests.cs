@@ -55,12 +55,21 @@ namespace Norsarex.PanelBar.Mvc.Tests
             string file = Path.GetTempFileName();
             original.SaveXml(file);
             Assert.Equal(expected, Empty().LoadXml(file).RenderControl().ToString());
-            File.Delete(file);
 
             StringWriter text = new StringWriter();
             original.SaveXml(new XmlTextWriter(text));
             Assert.DoesNotContain("Fyqjsfe", text.ToString());
             Assert.Equal(expected, Empty().LoadXml(new XmlTextReader(new StringReader(text.ToString()))).RenderControl().ToString());
+
+            StringWriter again = new StringWriter();
+            Empty().LoadXml(new XmlTextReader(new StringReader("<PanelBar DocType=\"None\" ServerEvents=\"Disabled\" />"))).SaveXml(new XmlTextWriter(again));
+            Assert.Contains("DocType=\"None\"", again.ToString());
+            Assert.Contains("ServerEvents=\"Disabled\"", again.ToString());
+
+            File.WriteAllText(file, "<PanelBar><Group Caption=\"Open\"></PanelBar>");
+            Assert.ThrowsAny<XmlException>(() => Empty().LoadXml(file));
+            new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+            File.Delete(file);
         }
 
         [Fact]
