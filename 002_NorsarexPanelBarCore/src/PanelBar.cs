@@ -788,8 +788,15 @@ namespace Norsarex.PanelBar.Core
 			// A null resolver stops the reader from fetching any external entity or DTD that the
 			// file refers to.
 			reader.XmlResolver = null;
-			bool result = ReadXml(reader);
-			reader.Close();
+			bool result;
+			try
+			{
+				result = ReadXml(reader);
+			}
+			finally
+			{
+				reader.Close();
+			}
 			if(result == false)
 				throw new System.Exception("File I/O error occurred");
 		}
@@ -2261,6 +2268,11 @@ namespace Norsarex.PanelBar.Core
 						SelectedButtonBackgroundImage = propertyValue;
 						return;
 					}
+					else if(propertyName == "ServerEvents")
+					{
+						serverEvents = ((ServerEventsConstants) Enum.Parse(this.serverEvents.GetType(), propertyValue));
+						return;
+					}
 					else if(propertyName == "ServerImagePath")
 					{
 						ServerImagePath = propertyValue;
@@ -2444,7 +2456,7 @@ namespace Norsarex.PanelBar.Core
 				return(false);
 			if(Utility.WriteStringAttribute(writer, dataSourceID, "DataSourceID", "") == false)
 				return(false);
-			if(Utility.WriteStringAttribute(writer, docType.ToString(), "DocType", "None") == false)
+			if(Utility.WriteStringAttribute(writer, docType.ToString(), "DocType", "HTML5") == false)
 				return(false);
 			if(Utility.WriteStringAttribute(writer, effect.ToString(), "Effect", "Slide") == false)
 				return(false);

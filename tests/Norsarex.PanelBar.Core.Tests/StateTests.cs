@@ -86,7 +86,6 @@ namespace Norsarex.PanelBar.Core.Tests
 			original.SaveXml(file);
 			PanelBar fromFile = new PanelBar();
 			fromFile.LoadXml(file);
-			File.Delete(file);
 			Assert.Equal(expected, Rendered(fromFile));
 
 			StringWriter text = new StringWriter();
@@ -95,6 +94,18 @@ namespace Norsarex.PanelBar.Core.Tests
 			fromReader.LoadXml(new XmlTextReader(new StringReader(text.ToString())));
 			Assert.Equal(expected, Rendered(fromReader));
 			Assert.DoesNotContain("Op!Mjdfotf", text.ToString());
+
+			PanelBar loaded = new PanelBar();
+			loaded.LoadXml(new XmlTextReader(new StringReader("<PanelBar DocType=\"None\" ServerEvents=\"Disabled\" />")));
+			StringWriter again = new StringWriter();
+			loaded.SaveXml(new XmlTextWriter(again));
+			Assert.Contains("DocType=\"None\"", again.ToString());
+			Assert.Contains("ServerEvents=\"Disabled\"", again.ToString());
+
+			File.WriteAllText(file, "<PanelBar><Group Caption=\"Open\"></PanelBar>");
+			Assert.ThrowsAny<XmlException>(() => new PanelBar().LoadXml(file));
+			new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+			File.Delete(file);
 		}
 
 		[Fact]
