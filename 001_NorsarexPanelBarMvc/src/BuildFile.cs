@@ -2,9 +2,9 @@ using System;
 
 namespace Norsarex.PanelBar.Mvc
 {
-	internal class Ox97A
+	internal class BuildFile
 	{
-		internal static void Ox026(PanelBar oPanelBar, Script oResponseWriter)
+		internal static void GenerateCSS(PanelBar oPanelBar, Script oResponseWriter)
 		{
 			string sGeneratedPrefix = oPanelBar.GeneratedPrefix;
 
@@ -54,16 +54,16 @@ namespace Norsarex.PanelBar.Mvc
 			// In design mode without the Studio licence the local image path is used. In every
 			// other case the server path is used. If the chosen path is empty, sImagePath stays
 			// null.
-			if (oPanelBar.Ox93F() && !oPanelBar.IsLicensedStudio())
+			if (oPanelBar.IsDesignMode() && !oPanelBar.IsLicensedStudio())
 			{
-				if (!Ox2C5.Ox949(sLocalImagePath))
+				if (!Utility.IsNullOrEmpty(sLocalImagePath))
 				{
 					sImagePath = sLocalImagePath;
 				}
 			}
 			else
 			{
-				if (!Ox2C5.Ox949(sServerImagePath))
+				if (!Utility.IsNullOrEmpty(sServerImagePath))
 				{
 					sImagePath = sServerImagePath;
 				}
@@ -138,9 +138,9 @@ namespace Norsarex.PanelBar.Mvc
 			// write out the start delimiter
 			oResponseWriter.Write("\r\n");
 
-			// The comment banners and end markers are written only when Ox77A is false.
+			// The comment banners and end markers are written only when IsLicensed72 is false.
 			// This also applies to the script and markup below.
-			if (!oPanelBar.Ox77A())
+			if (!oPanelBar.IsLicensed72())
 			{
 				if (oPanelBar.IsLicensedStudio())
 				{
@@ -363,7 +363,7 @@ namespace Norsarex.PanelBar.Mvc
 			oResponseWriter.WritePrefixed("SelectedButton{background-image:");
 			// The selected button falls back to the normal button image when no selected image is
 			// set.
-			if (!Ox2C5.Ox949(sSelectedButtonBackgroundImage))
+			if (!Utility.IsNullOrEmpty(sSelectedButtonBackgroundImage))
 			{
 				oResponseWriter.WriteImageUrl(sImagePath, sSelectedButtonBackgroundImage);
 			}
@@ -399,7 +399,7 @@ namespace Norsarex.PanelBar.Mvc
 			oResponseWriter.Write(";width:100%;}.");
 
 			oResponseWriter.WritePrefixed("SelectedButton:hover{background-image:");
-			if (!Ox2C5.Ox949(sSelectedButtonBackgroundImage))
+			if (!Utility.IsNullOrEmpty(sSelectedButtonBackgroundImage))
 			{
 				oResponseWriter.WriteImageUrl(sImagePath, sSelectedButtonBackgroundImage);
 			}
@@ -556,7 +556,7 @@ namespace Norsarex.PanelBar.Mvc
 			{
 				oResponseWriter.Write("none");
 			}
-			else if (!Ox2C5.Ox949(sScrollDownActiveImage))
+			else if (!Utility.IsNullOrEmpty(sScrollDownActiveImage))
 			{
 				oResponseWriter.WriteImageUrl(sImagePath, sScrollDownActiveImage);
 			}
@@ -574,7 +574,7 @@ namespace Norsarex.PanelBar.Mvc
 			{
 				oResponseWriter.Write("none");
 			}
-			else if (!Ox2C5.Ox949(sScrollDownDisabledImage))
+			else if (!Utility.IsNullOrEmpty(sScrollDownDisabledImage))
 			{
 				oResponseWriter.WriteImageUrl(sImagePath, sScrollDownDisabledImage);
 			}
@@ -589,7 +589,7 @@ namespace Norsarex.PanelBar.Mvc
 			{
 				oResponseWriter.Write("none");
 			}
-			else if (!Ox2C5.Ox949(sScrollDownEnabledImage))
+			else if (!Utility.IsNullOrEmpty(sScrollDownEnabledImage))
 			{
 				oResponseWriter.WriteImageUrl(sImagePath, sScrollDownEnabledImage);
 			}
@@ -604,7 +604,7 @@ namespace Norsarex.PanelBar.Mvc
 			{
 				oResponseWriter.Write("none");
 			}
-			else if (!Ox2C5.Ox949(sScrollUpActiveImage))
+			else if (!Utility.IsNullOrEmpty(sScrollUpActiveImage))
 			{
 				oResponseWriter.WriteImageUrl(sImagePath, sScrollUpActiveImage);
 			}
@@ -619,7 +619,7 @@ namespace Norsarex.PanelBar.Mvc
 			{
 				oResponseWriter.Write("none");
 			}
-			else if (!Ox2C5.Ox949(sScrollUpDisabledImage))
+			else if (!Utility.IsNullOrEmpty(sScrollUpDisabledImage))
 			{
 				oResponseWriter.WriteImageUrl(sImagePath, sScrollUpDisabledImage);
 			}
@@ -634,7 +634,7 @@ namespace Norsarex.PanelBar.Mvc
 			{
 				oResponseWriter.Write("none");
 			}
-			else if (!Ox2C5.Ox949(sScrollUpEnabledImage))
+			else if (!Utility.IsNullOrEmpty(sScrollUpEnabledImage))
 			{
 				oResponseWriter.WriteImageUrl(sImagePath, sScrollUpEnabledImage);
 			}
@@ -646,14 +646,14 @@ namespace Norsarex.PanelBar.Mvc
 			// the other selectors.
 			oResponseWriter.Write(";display:none;height:16px;position:absolute;width:16px;}\r\n");
 
-			if (!oPanelBar.Ox77A())
+			if (!oPanelBar.IsLicensed72())
 			{
 				// write out the end marker
 				oResponseWriter.Write("/* End PanelBar */\r\n");
 			}
 		}
 
-		internal static void OxEB0(PanelBar oPanelBar, GenerateConstants eGenerateMode, Script oResponseWriter)
+		internal static void GenerateInitialization(PanelBar oPanelBar, GenerateConstants eGenerateMode, Script oResponseWriter)
 		{
 			string sGeneratedPrefix = oPanelBar.GeneratedPrefix;
 
@@ -662,7 +662,7 @@ namespace Norsarex.PanelBar.Mvc
 
 			if (eGenerateMode == GenerateConstants.ModernDHTML)
 			{
-				if (!oPanelBar.Ox77A() && !oPanelBar.IsLicensedStudio())
+				if (!oPanelBar.IsLicensed72() && !oPanelBar.IsLicensedStudio())
 				{
 					oResponseWriter.Write("// Norsarex PanelBar for ");
 					oResponseWriter.Write("ASP.NET MVC");
@@ -673,8 +673,8 @@ namespace Norsarex.PanelBar.Mvc
 				}
 
 				// The short strings here are element id suffixes and class names. They must match
-				// what Ox9E1 writes ("MY", "PT", "PB", "VV", "RH", "MC", "BF", "BY", "FT")
-				// and the CSS class names written by Ox026. If any of them is renamed on one
+				// what GenerateHTML writes ("MY", "PT", "PB", "VV", "RH", "MC", "BF", "BY", "FT")
+				// and the CSS class names written by GenerateCSS. If any of them is renamed on one
 				// side only, the script's getElementById or className lookups fail. The element id
 				// is the prefix, then the suffix, then the group index if there is one.
 				oResponseWriter.Write(
@@ -684,7 +684,7 @@ namespace Norsarex.PanelBar.Mvc
 				// These script-side defaults must match the values the server leaves out of the
 				// JSON. A height of 300, a section height of 32, a top of 0, a selected index of
 				// 0, the Slide effect, the CustomImagesOnClick scroll mode and the
-				// SingleGroupCalculatedHeight expand mode are all omitted by Ox9E1. If one
+				// SingleGroupCalculatedHeight expand mode are all omitted by GenerateHTML. If one
 				// side's default changes, the other side must change too.
 				oResponseWriter.Write(
 				   "ispbZZ),ispbNW=ispbAL(ispbCW.innerHTML);ispbIT=JSON.parse(ispbNW);if(ispbIT.ispbBX==null)ispbIT.ispbBX=false;if(ispbIT.ispbES==null)ispbIT.ispbES=[];if(ispbIT.ispbZY==null)ispbIT.ispbZY=ispbNS;if(ispbIT.ispbZT==null)ispbIT.ispbZT=[];if(ispbIT.ispbYY==null)ispbIT.ispbYY=ispbAS;if(ispbIT.ispbHP==null)ispbIT.ispbHP=false;if(ispbIT.ispbIY==null)ispbIT.ispbIY=0;if(ispbIT.ispbVK==null)ispbIT.ispbVK=300;if(ispbIT.ispbNM==null)ispbIT.ispbNM=false;if(ispbIT.ispbVQ==null)ispbIT.ispbVQ=32;if(ispbIT.ispbWC==null)ispbIT.ispbWC=0;if(ispbIT.ispbAB==null)ispbIT.ispbAB=ispbRO;ispbIT.ispbLI=-1;ispbIT.ispbNV=0;ispbIT.ispbAF=-1;");
@@ -750,7 +750,7 @@ namespace Norsarex.PanelBar.Mvc
 
 				oResponseWriter.Write("\r\n");
 
-				if (!oPanelBar.Ox77A() && !oPanelBar.IsLicensedStudio())
+				if (!oPanelBar.IsLicensed72() && !oPanelBar.IsLicensedStudio())
 				{
 					// write out the end marker
 					oResponseWriter.Write("// End PanelBar\r\n");
@@ -764,12 +764,12 @@ namespace Norsarex.PanelBar.Mvc
 		/// script and the CSS depend on. It then writes the settings JSON, followed by the
 		/// page-level ShowSection, SetHeight and Refresh functions in both forms.
 		/// </summary>
-		internal static void Ox9E1(PanelBar oPanelBar, GenerateConstants eGenerateMode, Script oResponseWriter)
+		internal static void GenerateHTML(PanelBar oPanelBar, GenerateConstants eGenerateMode, Script oResponseWriter)
 		{
 			string sGeneratedPrefix = oPanelBar.GeneratedPrefix;
 
-			bool bTestMode = oPanelBar.Ox098();
-			int iAdjustedSelectedIndex = oPanelBar.OxB98();
+			bool bTestMode = oPanelBar.IsLicensed();
+			int iAdjustedSelectedIndex = oPanelBar.AdjustedSelectedIndex();
 			bool bAutoSizeToFrame = oPanelBar.AutoSizeToFrame;
 			string sBackgroundColor = oPanelBar.BackgroundColor;
 			string sButtonBackgroundImage = oPanelBar.ButtonBackgroundImage;
@@ -800,16 +800,16 @@ namespace Norsarex.PanelBar.Mvc
 			int iZIndex = oPanelBar.ZIndex;
 
 			string sImagePath = null;
-			if (oPanelBar.Ox93F() && !oPanelBar.IsLicensedStudio())
+			if (oPanelBar.IsDesignMode() && !oPanelBar.IsLicensedStudio())
 			{
-				if (!Ox2C5.Ox949(sLocalImagePath))
+				if (!Utility.IsNullOrEmpty(sLocalImagePath))
 				{
 					sImagePath = sLocalImagePath;
 				}
 			}
 			else
 			{
-				if (!Ox2C5.Ox949(sServerImagePath))
+				if (!Utility.IsNullOrEmpty(sServerImagePath))
 				{
 					sImagePath = sServerImagePath;
 				}
@@ -830,7 +830,7 @@ namespace Norsarex.PanelBar.Mvc
 			// write out the start delimiter
 			oResponseWriter.Write("\r\n");
 
-			if (!oPanelBar.Ox77A())
+			if (!oPanelBar.IsLicensed72())
 			{
 				if (oPanelBar.IsLicensedStudio())
 				{
@@ -881,7 +881,7 @@ namespace Norsarex.PanelBar.Mvc
 					oResponseWriter.WriteInt(iContainerWidth);
 					oResponseWriter.Write("\">");
 
-					if (!Ox2C5.Ox949(sOnClick))
+					if (!Utility.IsNullOrEmpty(sOnClick))
 					{
 						oResponseWriter.Write("<a href=\"#\" onclick=\"");
 						oResponseWriter.WriteEncoded(sOnClick);
@@ -892,7 +892,7 @@ namespace Norsarex.PanelBar.Mvc
 					oResponseWriter.WriteColor(sButtonColor_Font);
 					oResponseWriter.Write("\" face=\"sans-serif\" size=\"2\">");
 
-					if (!Ox2C5.Ox949(sButtonImage))
+					if (!Utility.IsNullOrEmpty(sButtonImage))
 					{
 						oResponseWriter.Write("<img alt=\"\" border=\"0\" src=\"");
 						oResponseWriter.Write(sImagePath);
@@ -902,14 +902,14 @@ namespace Norsarex.PanelBar.Mvc
 					else
 					{
 						oResponseWriter.Write("<b>");
-						if (!Ox2C5.Ox949(sCaptionCssClass))
+						if (!Utility.IsNullOrEmpty(sCaptionCssClass))
 						{
 							oResponseWriter.Write("<span class=\"");
 							oResponseWriter.Write(sCaptionCssClass);
 							oResponseWriter.Write("\">");
 						}
 						oResponseWriter.Write(sCaption);
-						if (!Ox2C5.Ox949(sCaptionCssClass))
+						if (!Utility.IsNullOrEmpty(sCaptionCssClass))
 						{
 							oResponseWriter.Write("</span>");
 						}
@@ -918,7 +918,7 @@ namespace Norsarex.PanelBar.Mvc
 
 					oResponseWriter.Write("</font>");
 
-					if (!Ox2C5.Ox949(sOnClick))
+					if (!Utility.IsNullOrEmpty(sOnClick))
 					{
 						oResponseWriter.Write("</a>");
 					}
@@ -936,7 +936,7 @@ namespace Norsarex.PanelBar.Mvc
 						string sItemURL;
 						// In design mode links point to "#", and their onclick and target
 						// attributes are left out, so clicking in a designer never navigates.
-						if (!oPanelBar.Ox93F())
+						if (!oPanelBar.IsDesignMode())
 						{
 							sItemURL = oItem.URL;
 						}
@@ -951,11 +951,11 @@ namespace Norsarex.PanelBar.Mvc
 						oResponseWriter.WriteColor(sBackgroundColor);
 						oResponseWriter.Write("\">");
 
-						if (!Ox2C5.Ox949(sItemURL) || !Ox2C5.Ox949(sItemOnClick))
+						if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 						{
 							oResponseWriter.Write("<a href=\"");
 
-							if (!Ox2C5.Ox949(sItemURL))
+							if (!Utility.IsNullOrEmpty(sItemURL))
 							{
 								oResponseWriter.Write(sItemURL);
 							}
@@ -965,14 +965,14 @@ namespace Norsarex.PanelBar.Mvc
 							}
 
 							oResponseWriter.Write("\"");
-							if (!Ox2C5.Ox949(sItemOnClick) && !oPanelBar.Ox93F())
+							if (!Utility.IsNullOrEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
 							{
 								oResponseWriter.Write(" onclick=\"");
 								oResponseWriter.Write(sItemOnClick);
 								oResponseWriter.Write("\"");
 							}
 
-							if (!Ox2C5.Ox949(sItemTarget) && !oPanelBar.Ox93F())
+							if (!Utility.IsNullOrEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
 							{
 								oResponseWriter.Write(" target=\"");
 								oResponseWriter.Write(sItemTarget);
@@ -982,26 +982,26 @@ namespace Norsarex.PanelBar.Mvc
 							oResponseWriter.Write(">");
 						}
 
-						if (!Ox2C5.Ox949(sItemCaption))
+						if (!Utility.IsNullOrEmpty(sItemCaption))
 						{
 							oResponseWriter.Write("<font color=\"");
 							oResponseWriter.WriteColor(sItemColor);
 							oResponseWriter.Write("\" face=\"sans-serif\" size=\"2\">");
-							if (!Ox2C5.Ox949(sItemCaptionCssClass))
+							if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 							{
 								oResponseWriter.Write("<span class=\"");
 								oResponseWriter.Write(sItemCaptionCssClass);
 								oResponseWriter.Write("\">");
 							}
 							oResponseWriter.Write(sItemCaption);
-							if (!Ox2C5.Ox949(sItemCaptionCssClass))
+							if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 							{
 								oResponseWriter.Write("</span>");
 							}
 							oResponseWriter.Write("</font>");
 						}
 
-						if (!Ox2C5.Ox949(sItemURL) || !Ox2C5.Ox949(sItemOnClick))
+						if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 						{
 							oResponseWriter.Write("</a>");
 						}
@@ -1020,7 +1020,7 @@ namespace Norsarex.PanelBar.Mvc
 				oResponseWriter.WritePrefixed("PanelBar\" id=\"");
 				// These ids are fixed suffixes after the prefix, and the script looks elements up
 				// by exactly these names. They must stay in step with the constants in
-				// OxEB0.
+				// GenerateInitialization.
 				oResponseWriter.WritePrefixed("MY\"><div class=\"");
 				oResponseWriter.WritePrefixed("Loading\" id=\"");
 				oResponseWriter.WritePrefixed("PB\">");
@@ -1072,7 +1072,7 @@ namespace Norsarex.PanelBar.Mvc
 					// call, with no separator added. Its text must therefore end in a way that
 					// lets another statement follow. In design mode only the ispbVI call is
 					// written.
-					if (!Ox2C5.Ox949(sOnClick) && !oPanelBar.Ox93F())
+					if (!Utility.IsNullOrEmpty(sOnClick) && !oPanelBar.IsDesignMode())
 					{
 						oResponseWriter.WriteEncoded(sOnClick);
 					}
@@ -1082,7 +1082,7 @@ namespace Norsarex.PanelBar.Mvc
 					oResponseWriter.WriteInt(i);
 					oResponseWriter.Write(");\">");
 
-					if (!Ox2C5.Ox949(sButtonImage))
+					if (!Utility.IsNullOrEmpty(sButtonImage))
 					{
 						oResponseWriter.Write("<div class=\"");
 						oResponseWriter.WritePrefixed("Collapse\"><img alt=\"\" src=\"");
@@ -1092,14 +1092,14 @@ namespace Norsarex.PanelBar.Mvc
 					}
 					else
 					{
-						if (!Ox2C5.Ox949(sCaptionCssClass))
+						if (!Utility.IsNullOrEmpty(sCaptionCssClass))
 						{
 							oResponseWriter.Write("<span class=\"");
 							oResponseWriter.Write(sCaptionCssClass);
 							oResponseWriter.Write("\">");
 						}
 						oResponseWriter.Write(sCaption);
-						if (!Ox2C5.Ox949(sCaptionCssClass))
+						if (!Utility.IsNullOrEmpty(sCaptionCssClass))
 						{
 							oResponseWriter.Write("</span>");
 						}
@@ -1117,7 +1117,7 @@ namespace Norsarex.PanelBar.Mvc
 					oResponseWriter.WriteInt(i);
 					oResponseWriter.Write("\">");
 
-					if (!Ox2C5.Ox949(sHtmlAboveItems))
+					if (!Utility.IsNullOrEmpty(sHtmlAboveItems))
 					{
 						oResponseWriter.Write("<div>");
 						oResponseWriter.Write(sHtmlAboveItems);
@@ -1137,7 +1137,7 @@ namespace Norsarex.PanelBar.Mvc
 						string sItemOnClick = oItem.GetClickAction();
 						string sItemTarget = oItem.Target;
 						string sItemURL;
-						if (!oPanelBar.Ox93F())
+						if (!oPanelBar.IsDesignMode())
 						{
 							sItemURL = oItem.URL;
 						}
@@ -1165,17 +1165,17 @@ namespace Norsarex.PanelBar.Mvc
 						switch (eIconPosition)
 						{
 							case IconPositionConstants.Above:
-								if (!Ox2C5.Ox949(sItemIconImage))
+								if (!Utility.IsNullOrEmpty(sItemIconImage))
 								{
 									oResponseWriter.Write("<div class=\"");
 									oResponseWriter.WritePrefixed("Collapse\">");
 
-									if (!Ox2C5.Ox949(sItemURL) || !Ox2C5.Ox949(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("<a class=\"");
 										oResponseWriter.WritePrefixed("Collapse\" href=\"");
 
-										if (!Ox2C5.Ox949(sItemURL))
+										if (!Utility.IsNullOrEmpty(sItemURL))
 										{
 											oResponseWriter.Write(sItemURL);
 										}
@@ -1184,7 +1184,7 @@ namespace Norsarex.PanelBar.Mvc
 											oResponseWriter.Write("#");
 										}
 
-										if (!Ox2C5.Ox949(sItemOnClick) && !oPanelBar.Ox93F())
+										if (!Utility.IsNullOrEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
 										{
 											// Here the item onclick is closed with ";", and the
 											// closing quote comes from the next attribute or from
@@ -1195,7 +1195,7 @@ namespace Norsarex.PanelBar.Mvc
 											oResponseWriter.Write(";");
 										}
 
-										if (!Ox2C5.Ox949(sItemTarget) && !oPanelBar.Ox93F())
+										if (!Utility.IsNullOrEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" target=\"");
 											oResponseWriter.Write(sItemTarget);
@@ -1209,13 +1209,13 @@ namespace Norsarex.PanelBar.Mvc
 									oResponseWriter.Write(sImagePath);
 									oResponseWriter.Write(sItemIconImage);
 									oResponseWriter.Write("\" alt=\"");
-									if (!Ox2C5.Ox949(sItemIconALT))
+									if (!Utility.IsNullOrEmpty(sItemIconALT))
 									{
 										oResponseWriter.Write(sItemIconALT);
 									}
 									oResponseWriter.Write("\"/>");
 
-									if (!Ox2C5.Ox949(sItemURL) || !Ox2C5.Ox949(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("</a>");
 									}
@@ -1223,14 +1223,14 @@ namespace Norsarex.PanelBar.Mvc
 									oResponseWriter.Write("</div>");
 								}
 
-								if (!Ox2C5.Ox949(sItemCaption))
+								if (!Utility.IsNullOrEmpty(sItemCaption))
 								{
-									if (!Ox2C5.Ox949(sItemURL) || !Ox2C5.Ox949(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("<a class=\"");
 										oResponseWriter.WritePrefixed("ItemText\" href=\"");
 
-										if (!Ox2C5.Ox949(sItemURL))
+										if (!Utility.IsNullOrEmpty(sItemURL))
 										{
 											oResponseWriter.Write(sItemURL);
 										}
@@ -1239,14 +1239,14 @@ namespace Norsarex.PanelBar.Mvc
 											oResponseWriter.Write("#");
 										}
 
-										if (!Ox2C5.Ox949(sItemOnClick) && !oPanelBar.Ox93F())
+										if (!Utility.IsNullOrEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" onclick=\"");
 											oResponseWriter.Write(sItemOnClick);
 											oResponseWriter.Write(";");
 										}
 
-										if (!Ox2C5.Ox949(sItemTarget) && !oPanelBar.Ox93F())
+										if (!Utility.IsNullOrEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" target=\"");
 											oResponseWriter.Write(sItemTarget);
@@ -1255,19 +1255,19 @@ namespace Norsarex.PanelBar.Mvc
 										oResponseWriter.Write("\">");
 									}
 
-									if (!Ox2C5.Ox949(sItemCaptionCssClass))
+									if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 									{
 										oResponseWriter.Write("<span class=\"");
 										oResponseWriter.Write(sItemCaptionCssClass);
 										oResponseWriter.Write("\">");
 									}
 									oResponseWriter.Write(sItemCaption);
-									if (!Ox2C5.Ox949(sItemCaptionCssClass))
+									if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 									{
 										oResponseWriter.Write("</span>");
 									}
 
-									if (!Ox2C5.Ox949(sItemURL) || !Ox2C5.Ox949(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("</a>");
 									}
@@ -1275,14 +1275,14 @@ namespace Norsarex.PanelBar.Mvc
 								break;
 
 							case IconPositionConstants.Right:
-								if (!Ox2C5.Ox949(sItemCaption))
+								if (!Utility.IsNullOrEmpty(sItemCaption))
 								{
-									if (!Ox2C5.Ox949(sItemURL) || !Ox2C5.Ox949(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("<a class=\"");
 										oResponseWriter.WritePrefixed("ItemText\" href=\"");
 
-										if (!Ox2C5.Ox949(sItemURL))
+										if (!Utility.IsNullOrEmpty(sItemURL))
 										{
 											oResponseWriter.Write(sItemURL);
 										}
@@ -1291,14 +1291,14 @@ namespace Norsarex.PanelBar.Mvc
 											oResponseWriter.Write("#");
 										}
 
-										if (!Ox2C5.Ox949(sItemOnClick) && !oPanelBar.Ox93F())
+										if (!Utility.IsNullOrEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" onclick=\"");
 											oResponseWriter.Write(sItemOnClick);
 											oResponseWriter.Write(";");
 										}
 
-										if (!Ox2C5.Ox949(sItemTarget) && !oPanelBar.Ox93F())
+										if (!Utility.IsNullOrEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" target=\"");
 											oResponseWriter.Write(sItemTarget);
@@ -1307,32 +1307,32 @@ namespace Norsarex.PanelBar.Mvc
 										oResponseWriter.Write("\">");
 									}
 
-									if (!Ox2C5.Ox949(sItemCaptionCssClass))
+									if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 									{
 										oResponseWriter.Write("<span class=\"");
 										oResponseWriter.Write(sItemCaptionCssClass);
 										oResponseWriter.Write("\">");
 									}
 									oResponseWriter.Write(sItemCaption);
-									if (!Ox2C5.Ox949(sItemCaptionCssClass))
+									if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 									{
 										oResponseWriter.Write("</span>");
 									}
 
-									if (!Ox2C5.Ox949(sItemURL) || !Ox2C5.Ox949(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("</a>");
 									}
 								}
 
-								if (!Ox2C5.Ox949(sItemIconImage))
+								if (!Utility.IsNullOrEmpty(sItemIconImage))
 								{
-									if (!Ox2C5.Ox949(sItemURL) || !Ox2C5.Ox949(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("<a class=\"");
 										oResponseWriter.WritePrefixed("Collapse\" href=\"");
 
-										if (!Ox2C5.Ox949(sItemURL))
+										if (!Utility.IsNullOrEmpty(sItemURL))
 										{
 											oResponseWriter.Write(sItemURL);
 										}
@@ -1341,14 +1341,14 @@ namespace Norsarex.PanelBar.Mvc
 											oResponseWriter.Write("#");
 										}
 
-										if (!Ox2C5.Ox949(sItemOnClick) && !oPanelBar.Ox93F())
+										if (!Utility.IsNullOrEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" onclick=\"");
 											oResponseWriter.Write(sItemOnClick);
 											oResponseWriter.Write(";");
 										}
 
-										if (!Ox2C5.Ox949(sItemTarget) && !oPanelBar.Ox93F())
+										if (!Utility.IsNullOrEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" target=\"");
 											oResponseWriter.Write(sItemTarget);
@@ -1362,13 +1362,13 @@ namespace Norsarex.PanelBar.Mvc
 									oResponseWriter.Write(sImagePath);
 									oResponseWriter.Write(sItemIconImage);
 									oResponseWriter.Write("\" alt=\"");
-									if (!Ox2C5.Ox949(sItemIconALT))
+									if (!Utility.IsNullOrEmpty(sItemIconALT))
 									{
 										oResponseWriter.Write(sItemIconALT);
 									}
 									oResponseWriter.Write("\"/>");
 
-									if (!Ox2C5.Ox949(sItemURL) || !Ox2C5.Ox949(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("</a>");
 									}
@@ -1376,14 +1376,14 @@ namespace Norsarex.PanelBar.Mvc
 								break;
 
 							case IconPositionConstants.Below:
-								if (!Ox2C5.Ox949(sItemCaption))
+								if (!Utility.IsNullOrEmpty(sItemCaption))
 								{
-									if (!Ox2C5.Ox949(sItemURL) || !Ox2C5.Ox949(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("<a class=\"");
 										oResponseWriter.WritePrefixed("ItemText\" href=\"");
 
-										if (!Ox2C5.Ox949(sItemURL))
+										if (!Utility.IsNullOrEmpty(sItemURL))
 										{
 											oResponseWriter.Write(sItemURL);
 										}
@@ -1392,14 +1392,14 @@ namespace Norsarex.PanelBar.Mvc
 											oResponseWriter.Write("#");
 										}
 
-										if (!Ox2C5.Ox949(sItemOnClick) && !oPanelBar.Ox93F())
+										if (!Utility.IsNullOrEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" onclick=\"");
 											oResponseWriter.Write(sItemOnClick);
 											oResponseWriter.Write(";");
 										}
 
-										if (!Ox2C5.Ox949(sItemTarget) && !oPanelBar.Ox93F())
+										if (!Utility.IsNullOrEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" target=\"");
 											oResponseWriter.Write(sItemTarget);
@@ -1408,35 +1408,35 @@ namespace Norsarex.PanelBar.Mvc
 										oResponseWriter.Write("\">");
 									}
 
-									if (!Ox2C5.Ox949(sItemCaptionCssClass))
+									if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 									{
 										oResponseWriter.Write("<span class=\"");
 										oResponseWriter.Write(sItemCaptionCssClass);
 										oResponseWriter.Write("\">");
 									}
 									oResponseWriter.Write(sItemCaption);
-									if (!Ox2C5.Ox949(sItemCaptionCssClass))
+									if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 									{
 										oResponseWriter.Write("</span>");
 									}
 
-									if (!Ox2C5.Ox949(sItemURL) || !Ox2C5.Ox949(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("</a>");
 									}
 								}
 
-								if (!Ox2C5.Ox949(sItemIconImage))
+								if (!Utility.IsNullOrEmpty(sItemIconImage))
 								{
 									oResponseWriter.Write("<div class=\"");
 									oResponseWriter.WritePrefixed("Collapse\">");
 
-									if (!Ox2C5.Ox949(sItemURL) || !Ox2C5.Ox949(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("<a class=\"");
 										oResponseWriter.WritePrefixed("Collapse\" href=\"");
 
-										if (!Ox2C5.Ox949(sItemURL))
+										if (!Utility.IsNullOrEmpty(sItemURL))
 										{
 											oResponseWriter.Write(sItemURL);
 										}
@@ -1445,14 +1445,14 @@ namespace Norsarex.PanelBar.Mvc
 											oResponseWriter.Write("#");
 										}
 
-										if (!Ox2C5.Ox949(sItemOnClick) && !oPanelBar.Ox93F())
+										if (!Utility.IsNullOrEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" onclick=\"");
 											oResponseWriter.Write(sItemOnClick);
 											oResponseWriter.Write(";");
 										}
 
-										if (!Ox2C5.Ox949(sItemTarget) && !oPanelBar.Ox93F())
+										if (!Utility.IsNullOrEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" target=\"");
 											oResponseWriter.Write(sItemTarget);
@@ -1466,13 +1466,13 @@ namespace Norsarex.PanelBar.Mvc
 									oResponseWriter.Write(sImagePath);
 									oResponseWriter.Write(sItemIconImage);
 									oResponseWriter.Write("\" alt=\"");
-									if (!Ox2C5.Ox949(sItemIconALT))
+									if (!Utility.IsNullOrEmpty(sItemIconALT))
 									{
 										oResponseWriter.Write(sItemIconALT);
 									}
 									oResponseWriter.Write("\"/>");
 
-									if (!Ox2C5.Ox949(sItemURL) || !Ox2C5.Ox949(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("</a>");
 									}
@@ -1482,14 +1482,14 @@ namespace Norsarex.PanelBar.Mvc
 								break;
 
 							case IconPositionConstants.Left:
-								if (!Ox2C5.Ox949(sItemIconImage))
+								if (!Utility.IsNullOrEmpty(sItemIconImage))
 								{
-									if (!Ox2C5.Ox949(sItemURL) || !Ox2C5.Ox949(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("<a class=\"");
 										oResponseWriter.WritePrefixed("Collapse\" href=\"");
 
-										if (!Ox2C5.Ox949(sItemURL))
+										if (!Utility.IsNullOrEmpty(sItemURL))
 										{
 											oResponseWriter.Write(sItemURL);
 										}
@@ -1498,14 +1498,14 @@ namespace Norsarex.PanelBar.Mvc
 											oResponseWriter.Write("#");
 										}
 
-										if (!Ox2C5.Ox949(sItemOnClick) && !oPanelBar.Ox93F())
+										if (!Utility.IsNullOrEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" onclick=\"");
 											oResponseWriter.Write(sItemOnClick);
 											oResponseWriter.Write(";");
 										}
 
-										if (!Ox2C5.Ox949(sItemTarget) && !oPanelBar.Ox93F())
+										if (!Utility.IsNullOrEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" target=\"");
 											oResponseWriter.Write(sItemTarget);
@@ -1519,26 +1519,26 @@ namespace Norsarex.PanelBar.Mvc
 									oResponseWriter.Write(sImagePath);
 									oResponseWriter.Write(sItemIconImage);
 									oResponseWriter.Write("\" alt=\"");
-									if (!Ox2C5.Ox949(sItemIconALT))
+									if (!Utility.IsNullOrEmpty(sItemIconALT))
 									{
 										oResponseWriter.Write(sItemIconALT);
 									}
 									oResponseWriter.Write("\"/>");
 
-									if (!Ox2C5.Ox949(sItemURL) || !Ox2C5.Ox949(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("</a>");
 									}
 								}
 
-								if (!Ox2C5.Ox949(sItemCaption))
+								if (!Utility.IsNullOrEmpty(sItemCaption))
 								{
-									if (!Ox2C5.Ox949(sItemURL) || !Ox2C5.Ox949(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("<a class=\"");
 										oResponseWriter.WritePrefixed("ItemText\" href=\"");
 
-										if (!Ox2C5.Ox949(sItemURL))
+										if (!Utility.IsNullOrEmpty(sItemURL))
 										{
 											oResponseWriter.Write(sItemURL);
 										}
@@ -1547,14 +1547,14 @@ namespace Norsarex.PanelBar.Mvc
 											oResponseWriter.Write("#");
 										}
 
-										if (!Ox2C5.Ox949(sItemOnClick) && !oPanelBar.Ox93F())
+										if (!Utility.IsNullOrEmpty(sItemOnClick) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" onclick=\"");
 											oResponseWriter.Write(sItemOnClick);
 											oResponseWriter.Write(";");
 										}
 
-										if (!Ox2C5.Ox949(sItemTarget) && !oPanelBar.Ox93F())
+										if (!Utility.IsNullOrEmpty(sItemTarget) && !oPanelBar.IsDesignMode())
 										{
 											oResponseWriter.Write("\" target=\"");
 											oResponseWriter.Write(sItemTarget);
@@ -1563,19 +1563,19 @@ namespace Norsarex.PanelBar.Mvc
 										oResponseWriter.Write("\">");
 									}
 
-									if (!Ox2C5.Ox949(sItemCaptionCssClass))
+									if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 									{
 										oResponseWriter.Write("<span class=\"");
 										oResponseWriter.Write(sItemCaptionCssClass);
 										oResponseWriter.Write("\">");
 									}
 									oResponseWriter.Write(sItemCaption);
-									if (!Ox2C5.Ox949(sItemCaptionCssClass))
+									if (!Utility.IsNullOrEmpty(sItemCaptionCssClass))
 									{
 										oResponseWriter.Write("</span>");
 									}
 
-									if (!Ox2C5.Ox949(sItemURL) || !Ox2C5.Ox949(sItemOnClick))
+									if (!Utility.IsNullOrEmpty(sItemURL) || !Utility.IsNullOrEmpty(sItemOnClick))
 									{
 										oResponseWriter.Write("</a>");
 									}
@@ -1589,7 +1589,7 @@ namespace Norsarex.PanelBar.Mvc
 						bIsFirstItem = false;
 					}
 
-					if (!Ox2C5.Ox949(sHtmlBelowItems))
+					if (!Utility.IsNullOrEmpty(sHtmlBelowItems))
 					{
 						oResponseWriter.Write("<div>");
 						oResponseWriter.Write(sHtmlBelowItems);
@@ -1659,7 +1659,7 @@ namespace Norsarex.PanelBar.Mvc
 				oResponseWriter.WritePrefixed("PT\" style=\"display:none;\">");
 				// Settings are written as JSON inside a hidden div, with quotes encoded as &quot;.
 				// Keys are written only when they differ from the script defaults, so this list
-				// and the defaults in OxEB0 must change together.
+				// and the defaults in GenerateInitialization must change together.
 				oResponseWriter.Write("{&quot;ispbDT&quot;:");
 				oResponseWriter.WriteInt((int)eDocType);
 
@@ -1864,7 +1864,7 @@ namespace Norsarex.PanelBar.Mvc
 
 			oResponseWriter.Write("</script>\r\n");
 
-			if (!oPanelBar.Ox77A())
+			if (!oPanelBar.IsLicensed72())
 			{
 				// write out the end marker
 				oResponseWriter.Write("<!-- End PanelBar -->\r\n");
@@ -1877,14 +1877,14 @@ namespace Norsarex.PanelBar.Mvc
 		/// 0 and 2 expanded it gives "PB1ShowSection(0,2)". When no group is expanded it gives
 		/// "PB1ShowSection()".
 		/// </summary>
-		internal static string OxC4F(PanelBar oPanelBar)
+		internal static string GenerateShow(PanelBar oPanelBar)
 		{
 			// DECLARATIONS /////////////////////////////////////////////////
 
 			string sScript = "";
 
 			string sGeneratedPrefix = oPanelBar.GeneratedPrefix;
-			int iAdjustedSelectedIndex = oPanelBar.OxB98();
+			int iAdjustedSelectedIndex = oPanelBar.AdjustedSelectedIndex();
 			ExpandModeConstants eExpandMode = ExpandModeConstants.SingleGroupCalculatedHeight;
 			eExpandMode = oPanelBar.ExpandMode;
 
@@ -1924,10 +1924,10 @@ namespace Norsarex.PanelBar.Mvc
 		}
 
 		/// <summary>
-		/// Builds "&lt;prefix&gt;Refresh()". It calls the page function written by Ox9E1,
+		/// Builds "&lt;prefix&gt;Refresh()". It calls the page function written by GenerateHTML,
 		/// and that function recalculates sizes only for auto-sized panels.
 		/// </summary>
-		internal static string Ox645(PanelBar oPanelBar)
+		internal static string GenerateRefresh(PanelBar oPanelBar)
 		{
 			// DECLARATIONS /////////////////////////////////////////////////
 

@@ -17,7 +17,7 @@ namespace Norsarex.PanelBar.Mvc
 		/// Copies every style field but leaves fontType and userData alone, so the target keeps its
 		/// own prefix and defaults.
 		/// </summary>
-		internal void OxECF(Font source) {
+		internal void CopyFrom(Font source) {
 			paddingLeft = source.paddingLeft;
 			paddingRight = source.paddingRight;
 			alignment = source.alignment;
@@ -30,13 +30,13 @@ namespace Norsarex.PanelBar.Mvc
 		}
 			
 		private int fontType = 0;
-		internal bool Ox632(Stream stream) {
+		internal bool ReadState(Stream stream) {
 			uint signature = 0;
 			ushort major = 0;
 			ushort minor = 0;
 			ushort build = 0;
 
-			bool ok = Ox2C5.Ox2EB(stream, ref signature, ref major, ref minor, ref build);
+			bool ok = Utility.ReadHeader(stream, ref signature, ref major, ref minor, ref build);
 			if (!ok)
 				return false;
 
@@ -54,86 +54,86 @@ namespace Norsarex.PanelBar.Mvc
 				return false;
 
 			// The two paddings are integers and come first, ahead of the seven string fields. The
-			// order must match OxF22.
-			ok = Ox2C5.OxDC3(stream, ref paddingLeft);
+			// order must match WriteState.
+			ok = Utility.ReadInt(stream, ref paddingLeft);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.OxDC3(stream, ref paddingRight);
+			ok = Utility.ReadInt(stream, ref paddingRight);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox608(stream, ref alignment);
+			ok = Utility.ReadString(stream, ref alignment);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox608(stream, ref color);
+			ok = Utility.ReadString(stream, ref color);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox608(stream, ref size);
+			ok = Utility.ReadString(stream, ref size);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox608(stream, ref family);
+			ok = Utility.ReadString(stream, ref family);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox608(stream, ref weight);
+			ok = Utility.ReadString(stream, ref weight);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox608(stream, ref style);
+			ok = Utility.ReadString(stream, ref style);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox608(stream, ref textDecoration);
+			ok = Utility.ReadString(stream, ref textDecoration);
 			if (!ok)
 				return false;
 				
 			return true;
 		}
 
-		internal bool OxF22(Stream stream) {
-			bool ok = Ox2C5.Ox143(stream, 315657287, 7, 0);
+		internal bool WriteState(Stream stream) {
+			bool ok = Utility.WriteHeader(stream, 315657287, 7, 0);
 			if (!ok)
 				return false;
 
 
-			ok = Ox2C5.Ox0F8(stream, paddingLeft);
+			ok = Utility.WriteInt(stream, paddingLeft);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox0F8(stream, paddingRight);
+			ok = Utility.WriteInt(stream, paddingRight);
 			if (!ok)
 				return false;
 
 
-			ok = Ox2C5.Ox748(stream, alignment);
+			ok = Utility.WriteString(stream, alignment);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox748(stream, color);
+			ok = Utility.WriteString(stream, color);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox748(stream, size);
+			ok = Utility.WriteString(stream, size);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox748(stream, family);
+			ok = Utility.WriteString(stream, family);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox748(stream, weight);
+			ok = Utility.WriteString(stream, weight);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox748(stream, style);
+			ok = Utility.WriteString(stream, style);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox748(stream, textDecoration);
+			ok = Utility.WriteString(stream, textDecoration);
 			if (!ok)
 				return false;
 
@@ -141,11 +141,11 @@ namespace Norsarex.PanelBar.Mvc
 		}
 
 
-        internal void OxE67(string name, string value) {
+        internal void SetProperty(string name, string value) {
             if ((name == null) || (value == null))
                 return;
 
-            // Unlike Item.OxE67, the first letter here is case-sensitive. Names that match
+            // Unlike Item.SetProperty, the first letter here is case-sensitive. Names that match
             // nothing are ignored.
             switch (name[0]) {
                 case 'P':
@@ -200,7 +200,7 @@ namespace Norsarex.PanelBar.Mvc
             }
         }
 
-        internal bool OxE60(XmlTextWriter writer) {
+        internal bool WriteXml(XmlTextWriter writer) {
             string prefix = "";
 
             if (fontType == 1)
@@ -215,48 +215,48 @@ namespace Norsarex.PanelBar.Mvc
 
             // Each default given here must match the constructor's default for this fontType. That
             // is how values left unchanged get recognised against their defaults.
-            bool ok = Ox2C5.Ox44A(writer, alignment, prefix + "Alignment", "center");
+            bool ok = Utility.WriteStringAttribute(writer, alignment, prefix + "Alignment", "center");
             if (!ok)
                 return false;
 
             if ((fontType == 1) || (fontType == 4))
-                ok = Ox2C5.Ox44A(writer, color, prefix + "Color", "#000000");
+                ok = Utility.WriteStringAttribute(writer, color, prefix + "Color", "#000000");
             else
-                ok = Ox2C5.Ox44A(writer, color, prefix + "Color", "#ffffff");
+                ok = Utility.WriteStringAttribute(writer, color, prefix + "Color", "#ffffff");
             if (!ok)
                 return false;
 
-            ok = Ox2C5.Ox44A(writer, family, prefix + "Family", "arial,helvetica,sans-serif");
+            ok = Utility.WriteStringAttribute(writer, family, prefix + "Family", "arial,helvetica,sans-serif");
             if (!ok)
                 return false;
 
-            ok = Ox2C5.Ox124(writer, paddingLeft, prefix + "PaddingLeft", 0);
+            ok = Utility.WriteIntAttribute(writer, paddingLeft, prefix + "PaddingLeft", 0);
             if (!ok)
                 return false;
 
-            ok = Ox2C5.Ox124(writer, paddingRight, prefix + "PaddingRight", 0);
+            ok = Utility.WriteIntAttribute(writer, paddingRight, prefix + "PaddingRight", 0);
             if (!ok)
                 return false;
 
             if ((fontType == 1) || (fontType == 4))
-                ok = Ox2C5.Ox44A(writer, size, prefix + "Size", "13px");
+                ok = Utility.WriteStringAttribute(writer, size, prefix + "Size", "13px");
             else
-                ok = Ox2C5.Ox44A(writer, size, prefix + "Size", "11px");
+                ok = Utility.WriteStringAttribute(writer, size, prefix + "Size", "11px");
             if (!ok)
                 return false;
 
-            ok = Ox2C5.Ox44A(writer, style, prefix + "Style", "normal");
+            ok = Utility.WriteStringAttribute(writer, style, prefix + "Style", "normal");
             if (!ok)
                 return false;
 
             if (fontType == 3)
-                ok = Ox2C5.Ox44A(writer, textDecoration, prefix + "TextDecoration", "underline");
+                ok = Utility.WriteStringAttribute(writer, textDecoration, prefix + "TextDecoration", "underline");
             else
-                ok = Ox2C5.Ox44A(writer, textDecoration, prefix + "TextDecoration", "none");
+                ok = Utility.WriteStringAttribute(writer, textDecoration, prefix + "TextDecoration", "none");
             if (!ok)
                 return false;
 
-            ok = Ox2C5.Ox44A(writer, weight, prefix + "Weight", "normal");
+            ok = Utility.WriteStringAttribute(writer, weight, prefix + "Weight", "normal");
             if (!ok)
                 return false;
 
@@ -378,7 +378,7 @@ namespace Norsarex.PanelBar.Mvc
 			}
 			set
 			{
-				alignment = Ox2C5.OxBD8(value);
+				alignment = Utility.NormalizeString(value);
 			}
 		}
 
@@ -396,7 +396,7 @@ namespace Norsarex.PanelBar.Mvc
 			}
 			set
 			{
-				color = Ox2C5.OxBD8(value);
+				color = Utility.NormalizeString(value);
 			}
 		}
 
@@ -414,7 +414,7 @@ namespace Norsarex.PanelBar.Mvc
 			}
 			set
 			{
-				size = Ox2C5.OxBD8(value);
+				size = Utility.NormalizeString(value);
 			}
 		}
 
@@ -433,7 +433,7 @@ namespace Norsarex.PanelBar.Mvc
 			}
 			set
 			{
-				family = Ox2C5.OxBD8(value);
+				family = Utility.NormalizeString(value);
 			}
 		}
 
@@ -452,7 +452,7 @@ namespace Norsarex.PanelBar.Mvc
 			}
 			set
 			{
-				weight = Ox2C5.OxBD8(value);
+				weight = Utility.NormalizeString(value);
 			}
 		}
 
@@ -471,7 +471,7 @@ namespace Norsarex.PanelBar.Mvc
 			}
 			set
 			{
-				style = Ox2C5.OxBD8(value);
+				style = Utility.NormalizeString(value);
 			}
 		}
 
@@ -489,7 +489,7 @@ namespace Norsarex.PanelBar.Mvc
 			}
 			set
 			{
-				textDecoration = Ox2C5.OxBD8(value);
+				textDecoration = Utility.NormalizeString(value);
 			}
 		}
 

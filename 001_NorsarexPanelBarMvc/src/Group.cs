@@ -26,15 +26,15 @@ namespace Norsarex.PanelBar.Mvc
 		private string name = null;
 
 		// returns if this control was substituted in a grid
-		internal bool OxA35()
+		internal bool IsSystemGroup()
 		{
-			// Reports whether Ox859 has been called on this group. It starts false, and
+			// Reports whether MarkAsSystem has been called on this group. It starts false, and
 			// nothing shown resets it once set.
 			return substituted;
 		}
 
 		// sets if the control in a grid was substituted with a copy of itself
-		internal void Ox859()
+		internal void MarkAsSystem()
 		{
 			substituted = true;
 		}
@@ -95,7 +95,7 @@ namespace Norsarex.PanelBar.Mvc
 		}
 
 		// reads the options for the object from a binary stream
-		internal bool Ox632(System.IO.Stream stream)
+		internal bool ReadState(System.IO.Stream stream)
 		{
 			uint signature = 0;
 			ushort majorVersion = 0;
@@ -103,14 +103,14 @@ namespace Norsarex.PanelBar.Mvc
 			ushort build = 0;
 			// The header is read first. The build it yields decides which optional fields follow,
 			// so the reads below must stay in this exact order.
-			if (!Ox2C5.Ox2EB(stream, ref signature, ref majorVersion, ref minorVersion, ref build))
+			if (!Utility.ReadHeader(stream, ref signature, ref majorVersion, ref minorVersion, ref build))
 				return false;
 			// Only these header signatures are accepted. Any other signature makes the read fail
 			// without touching further fields, although caption and earlier fields may already
 			// have been overwritten by an earlier read.
 			if (signature != 0x12CA8C4A && signature != 0x12CE8C4A && signature != 0x12D08C4A && signature != 0x12D68C4A && signature != 0x12DB8C4A && signature != 0x12E78C4A)
 				return false; // invalid stream
-			if (!Ox2C5.Ox608(stream, ref caption))
+			if (!Utility.ReadString(stream, ref caption))
 				return false;
 			// Streams below build 49 carry no button image, so the field is cleared rather than
 			// left with a previous value.
@@ -123,13 +123,13 @@ namespace Norsarex.PanelBar.Mvc
                 if(build < 71)
                 {
                     int tempInt = 0;
-                    if (!Ox2C5.OxDC3(stream, ref tempInt))
+                    if (!Utility.ReadInt(stream, ref tempInt))
                         return false;
                     String tempStr = "";
-                    if (!Ox2C5.Ox608(stream, ref tempStr))
+                    if (!Utility.ReadString(stream, ref tempStr))
                         return false;
                 }
-                 if (!Ox2C5.Ox608(stream, ref buttonImage))
+                 if (!Utility.ReadString(stream, ref buttonImage))
 					return false;
 			}
 			// OnClick exists only from build 54 on; older streams leave it null.
@@ -137,7 +137,7 @@ namespace Norsarex.PanelBar.Mvc
 				onClick = null;
 			else
 			{
-				if (!Ox2C5.Ox608(stream, ref onClick))
+				if (!Utility.ReadString(stream, ref onClick))
 					return false;
 			}
 			// The expanded flag exists only from build 68 on; older streams load collapsed.
@@ -145,7 +145,7 @@ namespace Norsarex.PanelBar.Mvc
 				expanded = false;
 			else
 			{
-				if (!Ox2C5.Ox9C7(stream, ref expanded))
+				if (!Utility.ReadBool(stream, ref expanded))
 					return false;
 			}
             // Identifier, caption class, the two html blocks and user data were added at build 71.
@@ -160,18 +160,18 @@ namespace Norsarex.PanelBar.Mvc
             }
             else
             {
-                if (!Ox2C5.Ox608(stream, ref identifier))
+                if (!Utility.ReadString(stream, ref identifier))
                     return false;
-                if (!Ox2C5.Ox608(stream, ref captionCssClass))
+                if (!Utility.ReadString(stream, ref captionCssClass))
                     return false;
-                if (!Ox2C5.Ox608(stream, ref htmlAboveItems))
+                if (!Utility.ReadString(stream, ref htmlAboveItems))
                     return false;
-                if (!Ox2C5.Ox608(stream, ref htmlBelowItems))
+                if (!Utility.ReadString(stream, ref htmlBelowItems))
                     return false;
                 String userDataText = null;
-                if (!Ox2C5.Ox608(stream, ref userDataText))
+                if (!Utility.ReadString(stream, ref userDataText))
                     return false;
-                // An empty stored string loads as no user data, matching how OxF22 writes
+                // An empty stored string loads as no user data, matching how WriteState writes
                 // null for empty user data.
                 if (userDataText == null || userDataText.Length == 0)
                     userData = null;
@@ -182,40 +182,40 @@ namespace Norsarex.PanelBar.Mvc
 		}
 
 		// writes the options for the object to a binary stream
-		internal bool OxF22(System.IO.Stream stream)
+		internal bool WriteState(System.IO.Stream stream)
 		{
-			// The fields are written in the same order that Ox632 reads them for build 71
+			// The fields are written in the same order that ReadState reads them for build 71
 			// and later. Adding or reordering a field here requires the same change there.
-			if (!Ox2C5.Ox143(stream, 0x12D08C4A, 7, 0))
+			if (!Utility.WriteHeader(stream, 0x12D08C4A, 7, 0))
 				return false;
-			if (!Ox2C5.Ox748(stream, caption))
+			if (!Utility.WriteString(stream, caption))
 				return false;
-			if (!Ox2C5.Ox748(stream, buttonImage))
+			if (!Utility.WriteString(stream, buttonImage))
 				return false;
-			if (!Ox2C5.Ox748(stream, onClick))
+			if (!Utility.WriteString(stream, onClick))
 				return false;
-			if (!Ox2C5.OxB1E(stream, expanded))
+			if (!Utility.WriteBool(stream, expanded))
 				return false;
-			if (!Ox2C5.Ox748(stream, identifier))
+			if (!Utility.WriteString(stream, identifier))
 				return false;
-            if (!Ox2C5.Ox748(stream, captionCssClass))
+            if (!Utility.WriteString(stream, captionCssClass))
                 return false;
-            if (!Ox2C5.Ox748(stream, htmlAboveItems))
+            if (!Utility.WriteString(stream, htmlAboveItems))
                 return false;
-            if (!Ox2C5.Ox748(stream, htmlBelowItems))
+            if (!Utility.WriteString(stream, htmlBelowItems))
                 return false;
 			// Only non-empty string user data is persisted. Any other object type, or an empty
 			// string, is written as null and reloads as null.
 			string userDataText = null;
 			if (userData is String && userData.ToString().Length > 0)
 				userDataText = userData.ToString();
-			if (!Ox2C5.Ox748(stream, userDataText))
+			if (!Utility.WriteString(stream, userDataText))
 				return false;
 			return true;
 		}
 
 		// sets an option for the object from its name and value
-		internal void OxE67(string optionName, string optionValue)
+		internal void SetProperty(string optionName, string optionValue)
 		{
 			// A null name or null value is ignored rather than clearing the option.
 			if (optionName == null || optionValue == null)
@@ -260,33 +260,33 @@ namespace Norsarex.PanelBar.Mvc
 		}
 
 		// generates an option string that can be appended in the html form for the object
-		internal bool OxE60(System.Xml.XmlTextWriter writer, string controlPrefix)
+		internal bool WriteXml(System.Xml.XmlTextWriter writer, string controlPrefix)
 		{
-			// Each call receives the default value. Ox2C5 decides from it whether the attribute
+			// Each call receives the default value. Utility decides from it whether the attribute
 			// is emitted, so options that still hold their defaults may be left out of the markup.
-			if (!Ox2C5.Ox44A(writer, buttonImage, "ButtonImage", ""))
+			if (!Utility.WriteStringAttribute(writer, buttonImage, "ButtonImage", ""))
 				return false;
-			if (!Ox2C5.Ox44A(writer, caption, "Caption", ""))
+			if (!Utility.WriteStringAttribute(writer, caption, "Caption", ""))
 				return false;
-			if (!Ox2C5.Ox44A(writer, captionCssClass, "CaptionCssClass", ""))
+			if (!Utility.WriteStringAttribute(writer, captionCssClass, "CaptionCssClass", ""))
 				return false;
-			if (!Ox2C5.OxD40(writer, expanded, "Expanded", false))
+			if (!Utility.WriteBoolAttribute(writer, expanded, "Expanded", false))
 				return false;
-			if (!Ox2C5.Ox44A(writer, htmlAboveItems, "HtmlAboveItems", ""))
+			if (!Utility.WriteStringAttribute(writer, htmlAboveItems, "HtmlAboveItems", ""))
 				return false;
-			if (!Ox2C5.Ox44A(writer, htmlBelowItems, "HtmlBelowItems", ""))
+			if (!Utility.WriteStringAttribute(writer, htmlBelowItems, "HtmlBelowItems", ""))
 				return false;
-			if (!Ox2C5.Ox44A(writer, identifier, "ID", ""))
+			if (!Utility.WriteStringAttribute(writer, identifier, "ID", ""))
 				return false;
-			if (!Ox2C5.Ox44A(writer, onClick, "OnClick", ""))
+			if (!Utility.WriteStringAttribute(writer, onClick, "OnClick", ""))
 				return false;
 			// The runat attribute is added only when a control prefix is supplied.
-			if (!Ox2C5.Ox949(controlPrefix) && !Ox2C5.Ox44A(writer, "server", "runat", ""))
+			if (!Utility.IsNullOrEmpty(controlPrefix) && !Utility.WriteStringAttribute(writer, "server", "runat", ""))
 				return false;
-			// User data is emitted only when it is a non-empty string, the same rule OxF22
+			// User data is emitted only when it is a non-empty string, the same rule WriteState
 			// applies.
 			if (userData is String && userData.ToString().Length > 0 &&
-					!Ox2C5.Ox44A(writer, userData.ToString(), "UserDataString", ""))
+					!Utility.WriteStringAttribute(writer, userData.ToString(), "UserDataString", ""))
 				return false;
 			return true;
 		}
@@ -345,7 +345,7 @@ namespace Norsarex.PanelBar.Mvc
             {
                 // Normalized text that is empty clears the user data instead of storing an empty
                 // string.
-                string text = Ox2C5.OxBD8(value);
+                string text = Utility.NormalizeString(value);
                 if (text == null || text.Length == 0)
                     userData = null;
                 else
@@ -375,7 +375,7 @@ namespace Norsarex.PanelBar.Mvc
             }
             set
             {
-                caption = Ox2C5.OxBD8(value);
+                caption = Utility.NormalizeString(value);
             }
         }
 
@@ -391,7 +391,7 @@ namespace Norsarex.PanelBar.Mvc
             }
             set
             {
-                buttonImage = Ox2C5.OxBD8(value);
+                buttonImage = Utility.NormalizeString(value);
             }
         }
 
@@ -407,7 +407,7 @@ namespace Norsarex.PanelBar.Mvc
             }
             set
             {
-                onClick = Ox2C5.OxBD8(value);
+                onClick = Utility.NormalizeString(value);
             }
         }
 
@@ -439,7 +439,7 @@ namespace Norsarex.PanelBar.Mvc
             }
             set
             {
-                identifier = Ox2C5.OxBD8(value);
+                identifier = Utility.NormalizeString(value);
             }
         }
 
@@ -455,7 +455,7 @@ namespace Norsarex.PanelBar.Mvc
             }
             set
             {
-                captionCssClass = Ox2C5.OxBD8(value);
+                captionCssClass = Utility.NormalizeString(value);
             }
         }
 
@@ -471,7 +471,7 @@ namespace Norsarex.PanelBar.Mvc
             }
             set
             {
-                htmlAboveItems = Ox2C5.OxBD8(value);
+                htmlAboveItems = Utility.NormalizeString(value);
             }
         }
 
@@ -487,7 +487,7 @@ namespace Norsarex.PanelBar.Mvc
             }
             set
             {
-                htmlBelowItems = Ox2C5.OxBD8(value);
+                htmlBelowItems = Utility.NormalizeString(value);
             }
         }
 
@@ -501,7 +501,7 @@ namespace Norsarex.PanelBar.Mvc
             }
             set
             {
-                name = Ox2C5.OxBD8(value);
+                name = Utility.NormalizeString(value);
             }
         }
 

@@ -9,10 +9,10 @@ namespace Norsarex.PanelBar.Mvc
 {
 	internal class Item  
 	{
-		internal bool OxA35() {
+		internal bool IsSystemItem() {
 			return flagged;
 		}
-		internal void Ox859() {
+		internal void MarkAsSystem() {
 			flagged = true;
 		}
 		internal void SetClickScript(string script) {
@@ -44,7 +44,7 @@ namespace Norsarex.PanelBar.Mvc
 		{
 			set
 			{
-				string currStr = Ox2C5.OxBD8(value);
+				string currStr = Utility.NormalizeString(value);
 				if ((currStr == null) || (currStr.Length == 0)) 
 					userData = null;
 				else 
@@ -67,17 +67,17 @@ namespace Norsarex.PanelBar.Mvc
 			}
 			set
 			{
-				identifier = Ox2C5.OxBD8(value);
+				identifier = Utility.NormalizeString(value);
 			}
 		}
 			
-		internal bool Ox632(Stream stream) {
+		internal bool ReadState(Stream stream) {
 			uint signature = 0;
 			ushort major = 0;
 			ushort minor = 0;
 			ushort build = 0;
 
-			bool ok = Ox2C5.Ox2EB(stream, ref signature, ref major, ref minor, ref build);
+			bool ok = Utility.ReadHeader(stream, ref signature, ref major, ref minor, ref build);
 			if (!ok)
 				return false;
 
@@ -95,32 +95,32 @@ namespace Norsarex.PanelBar.Mvc
 			} else
 				return false;
 
-			// The fields are read in the exact order OxF22 writes them. Reordering either
+			// The fields are read in the exact order WriteState writes them. Reordering either
 			// method breaks every stored item.
-			ok = Ox2C5.Ox608(stream, ref caption);
+			ok = Utility.ReadString(stream, ref caption);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox608(stream, ref url);
+			ok = Utility.ReadString(stream, ref url);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox608(stream, ref target);
+			ok = Utility.ReadString(stream, ref target);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox608(stream, ref iconImage);
+			ok = Utility.ReadString(stream, ref iconImage);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox608(stream, ref iconALT);
+			ok = Utility.ReadString(stream, ref iconALT);
 			if (!ok)
 				return false;
 
 			// Older streams carry no click action. A build below 54 leaves onClick null rather
 			// than keeping a stale value.
 			if (build >= 54) {
-				ok = Ox2C5.Ox608(stream, ref onClick);
+				ok = Utility.ReadString(stream, ref onClick);
 				if (!ok)
 					return false;
 			} else {
@@ -130,20 +130,20 @@ namespace Norsarex.PanelBar.Mvc
 			// Identifier, caption class and user data exist only from build 71 on. Earlier streams
 			// reset all three to null.
 			if (build >= 71) {
-				ok = Ox2C5.Ox608(stream, ref identifier);
+				ok = Utility.ReadString(stream, ref identifier);
 				if (!ok)
 					return false;
 
-				ok = Ox2C5.Ox608(stream, ref captionCssClass);
+				ok = Utility.ReadString(stream, ref captionCssClass);
 				if (!ok)
 					return false;
 
 				string szUserData = null;
-				ok = Ox2C5.Ox608(stream, ref szUserData);
+				ok = Utility.ReadString(stream, ref szUserData);
 				if (!ok)
 					return false;
 
-				// An empty stored string comes back as null user data, matching how OxF22
+				// An empty stored string comes back as null user data, matching how WriteState
 				// treats it.
 				if ((szUserData == null) || (szUserData.Length == 0)) 
 					userData = null;
@@ -158,43 +158,43 @@ namespace Norsarex.PanelBar.Mvc
 			return true;
 		}
 
-		internal bool OxF22(Stream stream) {
+		internal bool WriteState(Stream stream) {
 			// Always writes the newest signature with the full field set. A reader must therefore
 			// accept this signature and a build of at least 71 to see every field.
-			bool ok = Ox2C5.Ox143(stream, 315657288, 7, 0);
+			bool ok = Utility.WriteHeader(stream, 315657288, 7, 0);
 			if (!ok)
 				return false;
 
 
-			ok = Ox2C5.Ox748(stream, caption);
+			ok = Utility.WriteString(stream, caption);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox748(stream, url);
+			ok = Utility.WriteString(stream, url);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox748(stream, target);
+			ok = Utility.WriteString(stream, target);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox748(stream, iconImage);
+			ok = Utility.WriteString(stream, iconImage);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox748(stream, iconALT);
+			ok = Utility.WriteString(stream, iconALT);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox748(stream, onClick);
+			ok = Utility.WriteString(stream, onClick);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox748(stream, identifier);
+			ok = Utility.WriteString(stream, identifier);
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox748(stream, captionCssClass);
+			ok = Utility.WriteString(stream, captionCssClass);
 			if (!ok)
 				return false;
 
@@ -204,7 +204,7 @@ namespace Norsarex.PanelBar.Mvc
 			string szUserData = null;
 			if ((userData is string) && (userData.ToString().Length > 0)) 
 				szUserData = userData.ToString();
-			ok = Ox2C5.Ox748(stream, szUserData);
+			ok = Utility.WriteString(stream, szUserData);
 			if (!ok)
 				return false;
 
@@ -218,7 +218,7 @@ namespace Norsarex.PanelBar.Mvc
 		/// case-insensitively, only narrows the search; the full name must still match exactly,
 		/// except "ID", which matches in any case.
 		/// </summary>
-		internal void OxE67(string name, string value) {
+		internal void SetProperty(string name, string value) {
 			if ((name == null) || (value == null)) 
 				return;
 
@@ -258,49 +258,49 @@ namespace Norsarex.PanelBar.Mvc
 		/// Writes the attributes in alphabetical order. Each call gets an empty default, which it
 		/// is given so that empty values can be told apart.
 		/// </summary>
-		internal bool OxE60(XmlTextWriter writer, string mode) {
-			bool ok = Ox2C5.Ox44A(writer, caption, "Caption", "");
+		internal bool WriteXml(XmlTextWriter writer, string mode) {
+			bool ok = Utility.WriteStringAttribute(writer, caption, "Caption", "");
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox44A(writer, captionCssClass, "CaptionCssClass", "");
+			ok = Utility.WriteStringAttribute(writer, captionCssClass, "CaptionCssClass", "");
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox44A(writer, iconALT, "IconALT", "");
+			ok = Utility.WriteStringAttribute(writer, iconALT, "IconALT", "");
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox44A(writer, iconImage, "IconImage", "");
+			ok = Utility.WriteStringAttribute(writer, iconImage, "IconImage", "");
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox44A(writer, identifier, "ID", "");
+			ok = Utility.WriteStringAttribute(writer, identifier, "ID", "");
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox44A(writer, onClick, "OnClick", "");
+			ok = Utility.WriteStringAttribute(writer, onClick, "OnClick", "");
 			if (!ok)
 				return false;
 
-			// The runat attribute is emitted only when Ox949 rejects the mode.
-			if (!Ox2C5.Ox949(mode)) {
-				ok = Ox2C5.Ox44A(writer, "server", "runat", "");
+			// The runat attribute is emitted only when IsNullOrEmpty rejects the mode.
+			if (!Utility.IsNullOrEmpty(mode)) {
+				ok = Utility.WriteStringAttribute(writer, "server", "runat", "");
 				if (!ok)
 					return false;
 			}
 
-			ok = Ox2C5.Ox44A(writer, target, "Target", "");
+			ok = Utility.WriteStringAttribute(writer, target, "Target", "");
 			if (!ok)
 				return false;
 
-			ok = Ox2C5.Ox44A(writer, url, "URL", "");
+			ok = Utility.WriteStringAttribute(writer, url, "URL", "");
 			if (!ok)
 				return false;
 
 			// As with the binary form, only non-empty string user data is written.
 			if ((userData is string) && (userData.ToString().Length > 0)) {
-				ok = Ox2C5.Ox44A(writer, userData.ToString(), "UserDataString", "");
+				ok = Utility.WriteStringAttribute(writer, userData.ToString(), "UserDataString", "");
 				if (!ok)
 					return false;
 			}
@@ -354,7 +354,7 @@ namespace Norsarex.PanelBar.Mvc
 			}
 			set
 			{
-				caption = Ox2C5.OxBD8(value);
+				caption = Utility.NormalizeString(value);
 			}
 		}
 
@@ -372,7 +372,7 @@ namespace Norsarex.PanelBar.Mvc
 			}
 			set
 			{
-				url = Ox2C5.OxBD8(value);
+				url = Utility.NormalizeString(value);
 			}
 		}
 
@@ -390,7 +390,7 @@ namespace Norsarex.PanelBar.Mvc
 			}
 			set
 			{
-				target = Ox2C5.OxBD8(value);
+				target = Utility.NormalizeString(value);
 			}
 		}
 
@@ -409,7 +409,7 @@ namespace Norsarex.PanelBar.Mvc
 			}
 			set
 			{
-				iconImage = Ox2C5.OxBD8(value);
+				iconImage = Utility.NormalizeString(value);
 			}
 		}
 
@@ -427,7 +427,7 @@ namespace Norsarex.PanelBar.Mvc
 			}
 			set
 			{
-				iconALT = Ox2C5.OxBD8(value);
+				iconALT = Utility.NormalizeString(value);
 			}
 		}
 
@@ -445,7 +445,7 @@ namespace Norsarex.PanelBar.Mvc
 			}
 			set
 			{
-				onClick = Ox2C5.OxBD8(value);
+				onClick = Utility.NormalizeString(value);
 			}
 		}
 
@@ -465,7 +465,7 @@ namespace Norsarex.PanelBar.Mvc
 			}
 			set
 			{
-				captionCssClass = Ox2C5.OxBD8(value);
+				captionCssClass = Utility.NormalizeString(value);
 			}
 		}
 
@@ -483,7 +483,7 @@ namespace Norsarex.PanelBar.Mvc
 			}
 			set
 			{
-				name = Ox2C5.OxBD8(value);
+				name = Utility.NormalizeString(value);
 			}
 		}
 			

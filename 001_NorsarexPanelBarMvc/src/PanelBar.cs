@@ -103,7 +103,7 @@ namespace Norsarex.PanelBar.Mvc
             ushort minorVersion = 0;
             ushort build = 0;
 
-            bool ok = Ox2C5.Ox2EB(stream, ref signature, ref majorVersion, ref minorVersion,
+            bool ok = Utility.ReadHeader(stream, ref signature, ref majorVersion, ref minorVersion,
                                      ref build);
             if (!ok)
                 return false;
@@ -126,32 +126,32 @@ namespace Norsarex.PanelBar.Mvc
                     return false;
                 break;
             }
-            ok = buttonFont.Ox632(stream);
+            ok = buttonFont.ReadState(stream);
             if (!ok)
                 return false;
-            ok = itemFont.Ox632(stream);
+            ok = itemFont.ReadState(stream);
             if (!ok)
                 return false;
-            ok = itemHoverFont.Ox632(stream);
+            ok = itemHoverFont.ReadState(stream);
             if (!ok)
                 return false;
-            ok = Ox2C5.OxDC3(stream, ref left);
+            ok = Utility.ReadInt(stream, ref left);
             if (!ok)
                 return false;
-            ok = Ox2C5.OxDC3(stream, ref top);
+            ok = Utility.ReadInt(stream, ref top);
             if (!ok)
                 return false;
-            ok = Ox2C5.OxDC3(stream, ref zIndex);
+            ok = Utility.ReadInt(stream, ref zIndex);
             if (!ok)
                 return false;
             int widthValue = 0;
-            ok = Ox2C5.OxDC3(stream, ref widthValue);
+            ok = Utility.ReadInt(stream, ref widthValue);
             if (!ok)
                 return false;
             // Goes through the virtual Width property, not the field, so a subclass override sees
             // loaded values too.
             Width = widthValue;
-            ok = Ox2C5.OxDC3(stream, ref sectionHeight);
+            ok = Utility.ReadInt(stream, ref sectionHeight);
             if (!ok)
                 return false;
             // Streams with build below 49 carry an extra int here that no longer maps to a field.
@@ -159,65 +159,65 @@ namespace Norsarex.PanelBar.Mvc
             if (build < 49)
             {
                 int unusedInt = 0;
-                ok = Ox2C5.OxDC3(stream, ref unusedInt);
+                ok = Utility.ReadInt(stream, ref unusedInt);
                 if (!ok)
                     return false;
             }
-            ok = Ox2C5.OxDC3(stream, ref itemSpacing);
+            ok = Utility.ReadInt(stream, ref itemSpacing);
             if (!ok)
                 return false;
-            ok = Ox2C5.OxDC3(stream, ref iconWidth);
+            ok = Utility.ReadInt(stream, ref iconWidth);
             if (!ok)
                 return false;
-            ok = Ox2C5.OxDC3(stream, ref iconHeight);
+            ok = Utility.ReadInt(stream, ref iconHeight);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox608(stream, ref position);
+            ok = Utility.ReadString(stream, ref position);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox608(stream, ref groupSelected);
+            ok = Utility.ReadString(stream, ref groupSelected);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox608(stream, ref outerHighlightColor);
+            ok = Utility.ReadString(stream, ref outerHighlightColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox608(stream, ref outerShadowColor);
+            ok = Utility.ReadString(stream, ref outerShadowColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox608(stream, ref innerHighlightColor);
+            ok = Utility.ReadString(stream, ref innerHighlightColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox608(stream, ref innerShadowColor);
+            ok = Utility.ReadString(stream, ref innerShadowColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox608(stream, ref backgroundColor);
+            ok = Utility.ReadString(stream, ref backgroundColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox608(stream, ref backgroundImage);
+            ok = Utility.ReadString(stream, ref backgroundImage);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox608(stream, ref buttonBackgroundImage);
+            ok = Utility.ReadString(stream, ref buttonBackgroundImage);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox608(stream, ref buttonOuterHighlightColor);
+            ok = Utility.ReadString(stream, ref buttonOuterHighlightColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox608(stream, ref buttonOuterShadowColor);
+            ok = Utility.ReadString(stream, ref buttonOuterShadowColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox608(stream, ref buttonInnerHighlightColor);
+            ok = Utility.ReadString(stream, ref buttonInnerHighlightColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox608(stream, ref buttonInnerShadowColor);
+            ok = Utility.ReadString(stream, ref buttonInnerShadowColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox608(stream, ref buttonColor);
+            ok = Utility.ReadString(stream, ref buttonColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox608(stream, ref clearPixelImage);
+            ok = Utility.ReadString(stream, ref clearPixelImage);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox608(stream, ref loadingText);
+            ok = Utility.ReadString(stream, ref loadingText);
             if (!ok)
                 return false;
             // Older streams have one extra string after the loading text, which is read and
@@ -225,14 +225,14 @@ namespace Norsarex.PanelBar.Mvc
             if (build < 49)
             {
                 string unusedString = null;
-                ok = Ox2C5.Ox608(stream, ref unusedString);
+                ok = Utility.ReadString(stream, ref unusedString);
                 if (!ok)
                     return false;
             }
             // Each group is followed by its own item count and items, so counts are nested, not
             // global.
             int groupCount = 0;
-            ok = Ox2C5.OxDC3(stream, ref groupCount);
+            ok = Utility.ReadInt(stream, ref groupCount);
             if (!ok)
                 return false;
             // Existing groups are discarded first. A failure midway therefore leaves only the
@@ -245,11 +245,11 @@ namespace Norsarex.PanelBar.Mvc
                 if (group == null)
                     return false;
                 Items items = group.Items;
-                ok = group.Ox632(stream);
+                ok = group.ReadState(stream);
                 if (!ok)
                     return false;
                 int itemCount = 0;
-                ok = Ox2C5.OxDC3(stream, ref itemCount);
+                ok = Utility.ReadInt(stream, ref itemCount);
                 if (!ok)
                     return false;
                 for (int j = 0; j < itemCount; j++)
@@ -257,7 +257,7 @@ namespace Norsarex.PanelBar.Mvc
                     Item item = items.Add();
                     if (item == null)
                         return false;
-                    ok = item.Ox632(stream);
+                    ok = item.ReadState(stream);
                     if (!ok)
                         return false;
                 }
@@ -270,10 +270,10 @@ namespace Norsarex.PanelBar.Mvc
             }
             else
             {
-                ok = Ox2C5.OxDC3(stream, ref borderSize);
+                ok = Utility.ReadInt(stream, ref borderSize);
                 if (!ok)
                     return false;
-                ok = Ox2C5.OxDC3(stream, ref buttonBorderSize);
+                ok = Utility.ReadInt(stream, ref buttonBorderSize);
                 if (!ok)
                     return false;
             }
@@ -293,33 +293,33 @@ namespace Norsarex.PanelBar.Mvc
             }
             else
             {
-                ok = Ox2C5.Ox9C7(stream, ref autoSizeToFrame);
+                ok = Utility.ReadBool(stream, ref autoSizeToFrame);
                 if (!ok)
                     return false;
                 int heightValue = 0;
-                ok = Ox2C5.OxDC3(stream, ref heightValue);
+                ok = Utility.ReadInt(stream, ref heightValue);
                 if (!ok)
                     return false;
                 Height = heightValue;
-                ok = Ox2C5.OxDC3(stream, ref buttonHeight);
+                ok = Utility.ReadInt(stream, ref buttonHeight);
                 if (!ok)
                     return false;
-                ok = Ox2C5.Ox608(stream, ref scrollUpEnabledImage);
+                ok = Utility.ReadString(stream, ref scrollUpEnabledImage);
                 if (!ok)
                     return false;
-                ok = Ox2C5.Ox608(stream, ref scrollUpDisabledImage);
+                ok = Utility.ReadString(stream, ref scrollUpDisabledImage);
                 if (!ok)
                     return false;
-                ok = Ox2C5.Ox608(stream, ref scrollUpActiveImage);
+                ok = Utility.ReadString(stream, ref scrollUpActiveImage);
                 if (!ok)
                     return false;
-                ok = Ox2C5.Ox608(stream, ref scrollDownEnabledImage);
+                ok = Utility.ReadString(stream, ref scrollDownEnabledImage);
                 if (!ok)
                     return false;
-                ok = Ox2C5.Ox608(stream, ref scrollDownDisabledImage);
+                ok = Utility.ReadString(stream, ref scrollDownDisabledImage);
                 if (!ok)
                     return false;
-                ok = Ox2C5.Ox608(stream, ref scrollDownActiveImage);
+                ok = Utility.ReadString(stream, ref scrollDownActiveImage);
                 if (!ok)
                     return false;
             }
@@ -337,60 +337,60 @@ namespace Norsarex.PanelBar.Mvc
             }
             else
             {
-                ok = Ox2C5.Ox608(stream, ref localImagePath);
+                ok = Utility.ReadString(stream, ref localImagePath);
                 if (!ok)
                     return false;
-                ok = Ox2C5.Ox608(stream, ref serverImagePath);
+                ok = Utility.ReadString(stream, ref serverImagePath);
                 if (!ok)
                     return false;
-                ok = Ox2C5.Ox608(stream, ref localCompilePath);
+                ok = Utility.ReadString(stream, ref localCompilePath);
                 if (!ok)
                     return false;
-                ok = Ox2C5.Ox608(stream, ref serverIncludePath);
+                ok = Utility.ReadString(stream, ref serverIncludePath);
                 if (!ok)
                     return false;
-                ok = Ox2C5.Ox608(stream, ref loaderFile);
+                ok = Utility.ReadString(stream, ref loaderFile);
                 if (!ok)
                     return false;
-                ok = Ox2C5.Ox608(stream, ref snippetsFile);
+                ok = Utility.ReadString(stream, ref snippetsFile);
                 if (!ok)
                     return false;
                 if (build < 83)
                 {
                     string skipped = "";
-                    ok = Ox2C5.Ox608(stream, ref skipped);
+                    ok = Utility.ReadString(stream, ref skipped);
                     if (!ok)
                         return false;
                 }
                 if (build < 97)
                 {
                     string skipped = "";
-                    ok = Ox2C5.Ox608(stream, ref skipped);
+                    ok = Utility.ReadString(stream, ref skipped);
                     if (!ok)
                         return false;
                 }
                 if (build < 101)
                 {
                     string skipped = "";
-                    ok = Ox2C5.Ox608(stream, ref skipped);
+                    ok = Utility.ReadString(stream, ref skipped);
                     if (!ok)
                         return false;
                 }
                 if (build < 98)
                 {
                     string skipped = "";
-                    ok = Ox2C5.Ox608(stream, ref skipped);
+                    ok = Utility.ReadString(stream, ref skipped);
                     if (!ok)
                         return false;
                     string skipped2 = "";
-                    ok = Ox2C5.Ox608(stream, ref skipped2);
+                    ok = Utility.ReadString(stream, ref skipped2);
                     if (!ok)
                         return false;
                 }
                 if (build < 106)
                 {
                     string skipped = "";
-                    ok = Ox2C5.Ox608(stream, ref skipped);
+                    ok = Utility.ReadString(stream, ref skipped);
                     if (!ok)
                         return false;
                 }
@@ -402,7 +402,7 @@ namespace Norsarex.PanelBar.Mvc
             else
             {
                 int flags = 0;
-                ok = Ox2C5.OxDC3(stream, ref flags);
+                ok = Utility.ReadInt(stream, ref flags);
                 if (!ok)
                     return false;
                 behaviorFlags = (BehaviorConstants)flags;
@@ -411,7 +411,7 @@ namespace Norsarex.PanelBar.Mvc
             if (build >= 58 && build < 106)
             {
                 string skipped = "";
-                ok = Ox2C5.Ox608(stream, ref skipped);
+                ok = Utility.ReadString(stream, ref skipped);
                 if (!ok)
                     return false;
             }
@@ -422,7 +422,7 @@ namespace Norsarex.PanelBar.Mvc
             }
             else
             {
-                ok = Ox2C5.Ox9C7(stream, ref includeScript);
+                ok = Utility.ReadBool(stream, ref includeScript);
                 if (!ok)
                     return false;
                 // Builds 64 to 84 stored one extra bool between includeScript and the
@@ -430,12 +430,12 @@ namespace Norsarex.PanelBar.Mvc
                 if (build < 85)
                 {
                     bool unusedFlag = false;
-                    ok = Ox2C5.Ox9C7(stream, ref unusedFlag);
+                    ok = Utility.ReadBool(stream, ref unusedFlag);
                     if (!ok)
                         return false;
                 }
                 int events = 0;
-                ok = Ox2C5.OxDC3(stream, ref events);
+                ok = Utility.ReadInt(stream, ref events);
                 if (!ok)
                     return false;
                 serverEvents = (ServerEventsConstants)events;
@@ -446,7 +446,7 @@ namespace Norsarex.PanelBar.Mvc
             }
             else
             {
-                ok = Ox2C5.Ox608(stream, ref generatedPrefix);
+                ok = Utility.ReadString(stream, ref generatedPrefix);
                 if (!ok)
                     return false;
             }
@@ -457,7 +457,7 @@ namespace Norsarex.PanelBar.Mvc
             else
             {
                 int mode = 0;
-                ok = Ox2C5.OxDC3(stream, ref mode);
+                ok = Utility.ReadInt(stream, ref mode);
                 if (!ok)
                     return false;
                 expandMode = (ExpandModeConstants)mode;
@@ -468,12 +468,12 @@ namespace Norsarex.PanelBar.Mvc
             }
             else
             {
-                ok = Ox2C5.Ox608(stream, ref localURLPath);
+                ok = Utility.ReadString(stream, ref localURLPath);
                 if (!ok)
                     return false;
             }
             // Before build 71 there was no separate hover font for buttons, so buttonHoverFont is
-            // initialised from buttonFont via OxECF.
+            // initialised from buttonFont via CopyFrom.
             if (build < 71)
             {
                 effect = EffectConstants.Slide;
@@ -482,33 +482,33 @@ namespace Norsarex.PanelBar.Mvc
                 groupSpacing = 0;
                 groupSpacingColor = null;
                 selectedButtonBackgroundImage = null;
-                buttonHoverFont.OxECF(buttonFont);
+                buttonHoverFont.CopyFrom(buttonFont);
             }
             else
             {
                 int value = 0;
-                ok = Ox2C5.OxDC3(stream, ref value);
+                ok = Utility.ReadInt(stream, ref value);
                 if (!ok)
                     return false;
                 effect = (EffectConstants)value;
                 value = 0;
-                ok = Ox2C5.OxDC3(stream, ref value);
+                ok = Utility.ReadInt(stream, ref value);
                 if (!ok)
                     return false;
                 iconPosition = (IconPositionConstants)value;
-                ok = Ox2C5.Ox9C7(stream, ref followYScroll);
+                ok = Utility.ReadBool(stream, ref followYScroll);
                 if (!ok)
                     return false;
-                ok = Ox2C5.OxDC3(stream, ref groupSpacing);
+                ok = Utility.ReadInt(stream, ref groupSpacing);
                 if (!ok)
                     return false;
-                ok = Ox2C5.Ox608(stream, ref groupSpacingColor);
+                ok = Utility.ReadString(stream, ref groupSpacingColor);
                 if (!ok)
                     return false;
-                ok = Ox2C5.Ox608(stream, ref selectedButtonBackgroundImage);
+                ok = Utility.ReadString(stream, ref selectedButtonBackgroundImage);
                 if (!ok)
                     return false;
-                ok = buttonHoverFont.Ox632(stream);
+                ok = buttonHoverFont.ReadState(stream);
                 if (!ok)
                     return false;
             }
@@ -519,7 +519,7 @@ namespace Norsarex.PanelBar.Mvc
             else
             {
                 int scroll = 0;
-                ok = Ox2C5.OxDC3(stream, ref scroll);
+                ok = Utility.ReadInt(stream, ref scroll);
                 if (!ok)
                     return false;
                 scrollMode = (ScrollModeConstants)scroll;
@@ -533,7 +533,7 @@ namespace Norsarex.PanelBar.Mvc
             else
             {
                 int doc = 0;
-                ok = Ox2C5.OxDC3(stream, ref doc);
+                ok = Utility.ReadInt(stream, ref doc);
                 if (!ok)
                     return false;
                 docType = (DocTypeConstants)doc;
@@ -541,11 +541,11 @@ namespace Norsarex.PanelBar.Mvc
             if (build >= 85 && build < 106)
             {
                 string skipped = "";
-                ok = Ox2C5.Ox608(stream, ref skipped);
+                ok = Utility.ReadString(stream, ref skipped);
                 if (!ok)
                     return false;
                 string skipped2 = "";
-                ok = Ox2C5.Ox608(stream, ref skipped2);
+                ok = Utility.ReadString(stream, ref skipped2);
                 if (!ok)
                     return false;
             }
@@ -555,32 +555,32 @@ namespace Norsarex.PanelBar.Mvc
             }
             else
             {
-                ok = Ox2C5.Ox608(stream, ref dataSourceID);
+                ok = Utility.ReadString(stream, ref dataSourceID);
                 if (!ok)
                     return false;
             }
             if (build >= 91 && build < 106)
             {
                 string skipped = "";
-                ok = Ox2C5.Ox608(stream, ref skipped);
+                ok = Utility.ReadString(stream, ref skipped);
                 if (!ok)
                     return false;
                 string skipped2 = "";
-                ok = Ox2C5.Ox608(stream, ref skipped2);
+                ok = Utility.ReadString(stream, ref skipped2);
                 if (!ok)
                     return false;
             }
             if (build >= 94 && build < 106)
             {
                 string skipped = "";
-                ok = Ox2C5.Ox608(stream, ref skipped);
+                ok = Utility.ReadString(stream, ref skipped);
                 if (!ok)
                     return false;
             }
             if (build >= 97 && build < 106)
             {
                 string skipped = "";
-                ok = Ox2C5.Ox608(stream, ref skipped);
+                ok = Utility.ReadString(stream, ref skipped);
                 if (!ok)
                     return false;
             }
@@ -590,13 +590,13 @@ namespace Norsarex.PanelBar.Mvc
             }
             else
             {
-                ok = Ox2C5.Ox608(stream, ref name);
+                ok = Utility.ReadString(stream, ref name);
                 if (!ok)
                     return false;
                 if (build < 106)
                 {
                     string skipped = "";
-                    ok = Ox2C5.Ox608(stream, ref skipped);
+                    ok = Utility.ReadString(stream, ref skipped);
                     if (!ok)
                         return false;
                 }
@@ -604,7 +604,7 @@ namespace Norsarex.PanelBar.Mvc
             if (build >= 101 && build < 106)
             {
                 string skipped = "";
-                ok = Ox2C5.Ox608(stream, ref skipped);
+                ok = Utility.ReadString(stream, ref skipped);
                 if (!ok)
                     return false;
             }
@@ -619,16 +619,16 @@ namespace Norsarex.PanelBar.Mvc
             }
             else
             {
-                ok = Ox2C5.Ox608(stream, ref basicHTMLFile);
+                ok = Utility.ReadString(stream, ref basicHTMLFile);
                 if (!ok)
                     return false;
-                ok = Ox2C5.Ox608(stream, ref modernDHTMLFile);
+                ok = Utility.ReadString(stream, ref modernDHTMLFile);
                 if (!ok)
                     return false;
-                ok = Ox2C5.Ox608(stream, ref coreLibraryFile);
+                ok = Utility.ReadString(stream, ref coreLibraryFile);
                 if (!ok)
                     return false;
-                ok = Ox2C5.Ox9C7(stream, ref instanceScript);
+                ok = Utility.ReadBool(stream, ref instanceScript);
                 if (!ok)
                     return false;
             }
@@ -645,230 +645,230 @@ namespace Norsarex.PanelBar.Mvc
                  Stream stream
              )
         {
-            bool ok = Ox2C5.Ox143(stream, 315657292, 7, 0);
+            bool ok = Utility.WriteHeader(stream, 315657292, 7, 0);
             if (!ok)
                 return false;
-            ok = buttonFont.OxF22(stream);
+            ok = buttonFont.WriteState(stream);
             if (!ok)
                 return false;
-            ok = itemFont.OxF22(stream);
+            ok = itemFont.WriteState(stream);
             if (!ok)
                 return false;
-            ok = itemHoverFont.OxF22(stream);
+            ok = itemHoverFont.WriteState(stream);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox0F8(stream, left);
+            ok = Utility.WriteInt(stream, left);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox0F8(stream, top);
+            ok = Utility.WriteInt(stream, top);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox0F8(stream, zIndex);
+            ok = Utility.WriteInt(stream, zIndex);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox0F8(stream, width);
+            ok = Utility.WriteInt(stream, width);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox0F8(stream, sectionHeight);
+            ok = Utility.WriteInt(stream, sectionHeight);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox0F8(stream, itemSpacing);
+            ok = Utility.WriteInt(stream, itemSpacing);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox0F8(stream, iconWidth);
+            ok = Utility.WriteInt(stream, iconWidth);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox0F8(stream, iconHeight);
+            ok = Utility.WriteInt(stream, iconHeight);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, position);
+            ok = Utility.WriteString(stream, position);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, groupSelected);
+            ok = Utility.WriteString(stream, groupSelected);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, outerHighlightColor);
+            ok = Utility.WriteString(stream, outerHighlightColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, outerShadowColor);
+            ok = Utility.WriteString(stream, outerShadowColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, innerHighlightColor);
+            ok = Utility.WriteString(stream, innerHighlightColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, innerShadowColor);
+            ok = Utility.WriteString(stream, innerShadowColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, backgroundColor);
+            ok = Utility.WriteString(stream, backgroundColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, backgroundImage);
+            ok = Utility.WriteString(stream, backgroundImage);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, buttonBackgroundImage);
+            ok = Utility.WriteString(stream, buttonBackgroundImage);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, buttonOuterHighlightColor);
+            ok = Utility.WriteString(stream, buttonOuterHighlightColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, buttonOuterShadowColor);
+            ok = Utility.WriteString(stream, buttonOuterShadowColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, buttonInnerHighlightColor);
+            ok = Utility.WriteString(stream, buttonInnerHighlightColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, buttonInnerShadowColor);
+            ok = Utility.WriteString(stream, buttonInnerShadowColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, buttonColor);
+            ok = Utility.WriteString(stream, buttonColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, clearPixelImage);
+            ok = Utility.WriteString(stream, clearPixelImage);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, loadingText);
+            ok = Utility.WriteString(stream, loadingText);
             if (!ok)
                 return false;
-            // A trailing group for which OxA35 returns true is left out of the count and never
-            // written. ApplyLicenseNotice applies the same OxA35 test on the last group before
-            // appending its group.
+            // A trailing group for which IsSystemGroup returns true is left out of the count and
+            // never written. ApplyLicenseNotice applies the same IsSystemGroup test on the last
+            // group before appending its group.
             int groupCount = groups.Count;
-            if (groupCount > 0 && groups[groupCount - 1].OxA35())
+            if (groupCount > 0 && groups[groupCount - 1].IsSystemGroup())
                 groupCount--;
-            ok = Ox2C5.Ox0F8(stream, groupCount);
+            ok = Utility.WriteInt(stream, groupCount);
             if (!ok)
                 return false;
             for (int i = 0; i < groupCount; i++)
             {
                 Group group = groups[i];
-                ok = group.OxF22(stream);
+                ok = group.WriteState(stream);
                 if (!ok)
                     return false;
                 Items items = group.Items;
                 int itemCount = items.Count;
-                ok = Ox2C5.Ox0F8(stream, itemCount);
+                ok = Utility.WriteInt(stream, itemCount);
                 if (!ok)
                     return false;
                 for (int j = 0; j < itemCount; j++)
                 {
                     Item item = items[j];
-                    ok = item.OxF22(stream);
+                    ok = item.WriteState(stream);
                     if (!ok)
                         return false;
                 }
             }
-            ok = Ox2C5.Ox0F8(stream, borderSize);
+            ok = Utility.WriteInt(stream, borderSize);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox0F8(stream, buttonBorderSize);
+            ok = Utility.WriteInt(stream, buttonBorderSize);
             if (!ok)
                 return false;
-            ok = Ox2C5.OxB1E(stream, autoSizeToFrame);
+            ok = Utility.WriteBool(stream, autoSizeToFrame);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox0F8(stream, height);
+            ok = Utility.WriteInt(stream, height);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox0F8(stream, buttonHeight);
+            ok = Utility.WriteInt(stream, buttonHeight);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, scrollUpEnabledImage);
+            ok = Utility.WriteString(stream, scrollUpEnabledImage);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, scrollUpDisabledImage);
+            ok = Utility.WriteString(stream, scrollUpDisabledImage);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, scrollUpActiveImage);
+            ok = Utility.WriteString(stream, scrollUpActiveImage);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, scrollDownEnabledImage);
+            ok = Utility.WriteString(stream, scrollDownEnabledImage);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, scrollDownDisabledImage);
+            ok = Utility.WriteString(stream, scrollDownDisabledImage);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, scrollDownActiveImage);
+            ok = Utility.WriteString(stream, scrollDownActiveImage);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, localImagePath);
+            ok = Utility.WriteString(stream, localImagePath);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, serverImagePath);
+            ok = Utility.WriteString(stream, serverImagePath);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, localCompilePath);
+            ok = Utility.WriteString(stream, localCompilePath);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, serverIncludePath);
+            ok = Utility.WriteString(stream, serverIncludePath);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, loaderFile);
+            ok = Utility.WriteString(stream, loaderFile);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, snippetsFile);
+            ok = Utility.WriteString(stream, snippetsFile);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox0F8(stream, (int)behaviorFlags);
+            ok = Utility.WriteInt(stream, (int)behaviorFlags);
             if (!ok)
                 return false;
-            ok = Ox2C5.OxB1E(stream, includeScript);
+            ok = Utility.WriteBool(stream, includeScript);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox0F8(stream, (int)serverEvents);
+            ok = Utility.WriteInt(stream, (int)serverEvents);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, generatedPrefix);
+            ok = Utility.WriteString(stream, generatedPrefix);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox0F8(stream, (int)expandMode);
+            ok = Utility.WriteInt(stream, (int)expandMode);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, localURLPath);
+            ok = Utility.WriteString(stream, localURLPath);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox0F8(stream, (int)effect);
+            ok = Utility.WriteInt(stream, (int)effect);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox0F8(stream, (int)iconPosition);
+            ok = Utility.WriteInt(stream, (int)iconPosition);
             if (!ok)
                 return false;
-            ok = Ox2C5.OxB1E(stream, followYScroll);
+            ok = Utility.WriteBool(stream, followYScroll);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox0F8(stream, groupSpacing);
+            ok = Utility.WriteInt(stream, groupSpacing);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, groupSpacingColor);
+            ok = Utility.WriteString(stream, groupSpacingColor);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, selectedButtonBackgroundImage);
+            ok = Utility.WriteString(stream, selectedButtonBackgroundImage);
             if (!ok)
                 return false;
-            ok = buttonHoverFont.OxF22(stream);
+            ok = buttonHoverFont.WriteState(stream);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox0F8(stream, (int)scrollMode);
+            ok = Utility.WriteInt(stream, (int)scrollMode);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox0F8(stream, (int)docType);
+            ok = Utility.WriteInt(stream, (int)docType);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, dataSourceID);
+            ok = Utility.WriteString(stream, dataSourceID);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, name);
+            ok = Utility.WriteString(stream, name);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, basicHTMLFile);
+            ok = Utility.WriteString(stream, basicHTMLFile);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, modernDHTMLFile);
+            ok = Utility.WriteString(stream, modernDHTMLFile);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox748(stream, coreLibraryFile);
+            ok = Utility.WriteString(stream, coreLibraryFile);
             if (!ok)
                 return false;
-            ok = Ox2C5.OxB1E(stream, instanceScript);
+            ok = Utility.WriteBool(stream, instanceScript);
             if (!ok)
                 return false;
             return true;
@@ -1079,12 +1079,12 @@ namespace Norsarex.PanelBar.Mvc
                     {
                         try
                         {
-                            item.OxE67(reader.Name, reader.Value);
+                            item.SetProperty(reader.Name, reader.Value);
                         }
                         catch {}
                     }
                 }
-                if (Ox2C5.Ox6ED(reader, "Group"))
+                if (Utility.IsEndElement(reader, "Group"))
                     break;
             }
             return true;
@@ -1110,7 +1110,7 @@ namespace Norsarex.PanelBar.Mvc
                     {
                         try
                         {
-                            group.OxE67(reader.Name, reader.Value);
+                            group.SetProperty(reader.Name, reader.Value);
                         }
                         catch {}
                     }
@@ -1122,7 +1122,7 @@ namespace Norsarex.PanelBar.Mvc
                             return false;
                     }
                 }
-                if (Ox2C5.Ox6ED(reader, "PanelBar"))
+                if (Utility.IsEndElement(reader, "PanelBar"))
                     break;
             }
             return true;
@@ -1154,22 +1154,22 @@ namespace Norsarex.PanelBar.Mvc
                             // too.
                             if (attributeName.StartsWith(
                                         "ButtonFont-"))
-                                buttonFont.OxE67(
+                                buttonFont.SetProperty(
                                     attributeName.Substring(11),
                                     reader.Value);
                             else if (attributeName.StartsWith(
                                          "ButtonHoverFont-"))
-                                buttonHoverFont.OxE67(
+                                buttonHoverFont.SetProperty(
                                     attributeName.Substring(16),
                                     reader.Value);
                             else if (attributeName.StartsWith(
                                          "ItemFont-"))
-                                itemFont.OxE67(
+                                itemFont.SetProperty(
                                     attributeName.Substring(9),
                                     reader.Value);
                             else if (attributeName.StartsWith(
                                          "ItemHoverFont-"))
-                                itemHoverFont.OxE67(
+                                itemHoverFont.SetProperty(
                                     attributeName.Substring(14),
                                     reader.Value);
                             else
@@ -1184,7 +1184,7 @@ namespace Norsarex.PanelBar.Mvc
                     if (!ok)
                         return false;
                 }
-                if (Ox2C5.Ox6ED(reader, "PanelBar"))
+                if (Utility.IsEndElement(reader, "PanelBar"))
                     break;
             }
             return true;
@@ -1202,254 +1202,254 @@ namespace Norsarex.PanelBar.Mvc
             writer.Formatting = Formatting.Indented;
             writer.WriteStartDocument();
             writer.WriteStartElement("PanelBar");
-            bool ok = Ox2C5.OxD40(
+            bool ok = Utility.WriteBoolAttribute(
                              writer,
                              autoSizeToFrame,
                              "AutoSizeToFrame",
                              false);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, backgroundColor,
+            ok = Utility.WriteStringAttribute(writer, backgroundColor,
                                 "BackgroundColor", "#808080");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, backgroundImage,
+            ok = Utility.WriteStringAttribute(writer, backgroundImage,
                                 "BackgroundImage", "");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, basicHTMLFile,
+            ok = Utility.WriteStringAttribute(writer, basicHTMLFile,
                                 "BasicHTMLFile", "basic.js");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, behaviorFlags.ToString(),
+            ok = Utility.WriteStringAttribute(writer, behaviorFlags.ToString(),
                                 "BehaviorFlags", "None");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox124(writer, borderSize, "BorderSize", 2);
+            ok = Utility.WriteIntAttribute(writer, borderSize, "BorderSize", 2);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, buttonBackgroundImage,
+            ok = Utility.WriteStringAttribute(writer, buttonBackgroundImage,
                                 "ButtonBackgroundImage", "");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox124(writer, buttonBorderSize,
+            ok = Utility.WriteIntAttribute(writer, buttonBorderSize,
                                 "ButtonBorderSize", 2);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, buttonColor,
+            ok = Utility.WriteStringAttribute(writer, buttonColor,
                                 "ButtonColor", "#d4d0c8");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox124(writer, buttonHeight, "ButtonHeight", 0);
+            ok = Utility.WriteIntAttribute(writer, buttonHeight, "ButtonHeight", 0);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, buttonInnerHighlightColor,
+            ok = Utility.WriteStringAttribute(writer, buttonInnerHighlightColor,
                                 "ButtonInnerHighlightColor", "#ffffff");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, buttonInnerShadowColor,
+            ok = Utility.WriteStringAttribute(writer, buttonInnerShadowColor,
                                 "ButtonInnerShadowColor", "#808080");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, buttonOuterHighlightColor,
+            ok = Utility.WriteStringAttribute(writer, buttonOuterHighlightColor,
                                 "ButtonOuterHighlightColor", "#d4d0c8");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, buttonOuterShadowColor,
+            ok = Utility.WriteStringAttribute(writer, buttonOuterShadowColor,
                                 "ButtonOuterShadowColor", "#404040");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, coreLibraryFile,
+            ok = Utility.WriteStringAttribute(writer, coreLibraryFile,
                                 "CoreLibraryFile", "panelbar.js");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, dataSourceID, "DataSourceID", "");
+            ok = Utility.WriteStringAttribute(writer, dataSourceID, "DataSourceID", "");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, docType.ToString(),
+            ok = Utility.WriteStringAttribute(writer, docType.ToString(),
                                 "DocType", "HTML5");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, effect.ToString(), "Effect", "Slide");
+            ok = Utility.WriteStringAttribute(writer, effect.ToString(), "Effect", "Slide");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, expandMode.ToString(),
+            ok = Utility.WriteStringAttribute(writer, expandMode.ToString(),
                                 "ExpandMode", "SingleGroupCalculatedHeight");
             if (!ok)
                 return false;
-            ok = Ox2C5.OxD40(writer, followYScroll, "FollowYScroll", false);
+            ok = Utility.WriteBoolAttribute(writer, followYScroll, "FollowYScroll", false);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, generatedPrefix,
+            ok = Utility.WriteStringAttribute(writer, generatedPrefix,
                                 "GeneratedPrefix", "cspb");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, groupSelected, "GroupSelected", "0");
+            ok = Utility.WriteStringAttribute(writer, groupSelected, "GroupSelected", "0");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox124(writer, groupSpacing, "GroupSpacing", 0);
+            ok = Utility.WriteIntAttribute(writer, groupSpacing, "GroupSpacing", 0);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, groupSpacingColor,
+            ok = Utility.WriteStringAttribute(writer, groupSpacingColor,
                                 "GroupSpacingColor", "");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox124(writer, height, "Height", 300);
+            ok = Utility.WriteIntAttribute(writer, height, "Height", 300);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox124(writer, iconHeight, "IconHeight", 32);
+            ok = Utility.WriteIntAttribute(writer, iconHeight, "IconHeight", 32);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, iconPosition.ToString(),
+            ok = Utility.WriteStringAttribute(writer, iconPosition.ToString(),
                                 "IconPosition", "Above");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox124(writer, iconWidth, "IconWidth", 32);
+            ok = Utility.WriteIntAttribute(writer, iconWidth, "IconWidth", 32);
             if (!ok)
                 return false;
-            ok = Ox2C5.OxD40(writer, includeScript,
+            ok = Utility.WriteBoolAttribute(writer, includeScript,
                                 "IncludeScript", false);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, innerHighlightColor,
+            ok = Utility.WriteStringAttribute(writer, innerHighlightColor,
                                 "InnerHighlightColor", "#d4d0c8");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, innerShadowColor,
+            ok = Utility.WriteStringAttribute(writer, innerShadowColor,
                                 "InnerShadowColor", "#404040");
             if (!ok)
                 return false;
-            ok = Ox2C5.OxD40(writer, insertHandlers,
+            ok = Utility.WriteBoolAttribute(writer, insertHandlers,
                                 "InsertHandlers", true);
             if (!ok)
                 return false;
-            ok = Ox2C5.OxD40(writer, instanceScript,
+            ok = Utility.WriteBoolAttribute(writer, instanceScript,
                                 "InstanceScript", false);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox124(writer, itemSpacing, "ItemSpacing", 10);
+            ok = Utility.WriteIntAttribute(writer, itemSpacing, "ItemSpacing", 10);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox124(writer, left, "Left", 0);
+            ok = Utility.WriteIntAttribute(writer, left, "Left", 0);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, loaderFile, "LoaderFile", "loader.js");
+            ok = Utility.WriteStringAttribute(writer, loaderFile, "LoaderFile", "loader.js");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, loadingText,
+            ok = Utility.WriteStringAttribute(writer, loadingText,
                                 "LoadingText", "Loading PanelBar...");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, localCompilePath,
+            ok = Utility.WriteStringAttribute(writer, localCompilePath,
                                 "LocalCompilePath", "");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, localImagePath, "LocalImagePath", "");
+            ok = Utility.WriteStringAttribute(writer, localImagePath, "LocalImagePath", "");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, localURLPath, "LocalURLPath", "");
+            ok = Utility.WriteStringAttribute(writer, localURLPath, "LocalURLPath", "");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, modernDHTMLFile,
+            ok = Utility.WriteStringAttribute(writer, modernDHTMLFile,
                                 "ModernDHTMLFile", "modern.js");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, name, "Name", "PanelBar1");
+            ok = Utility.WriteStringAttribute(writer, name, "Name", "PanelBar1");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, outerHighlightColor,
+            ok = Utility.WriteStringAttribute(writer, outerHighlightColor,
                                 "OuterHighlightColor", "#ffffff");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, outerShadowColor,
+            ok = Utility.WriteStringAttribute(writer, outerShadowColor,
                                 "OuterShadowColor", "#808080");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, position, "Position", "relative");
+            ok = Utility.WriteStringAttribute(writer, position, "Position", "relative");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, scrollDownActiveImage,
+            ok = Utility.WriteStringAttribute(writer, scrollDownActiveImage,
                                 "ScrollDownActiveImage", "");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, scrollDownDisabledImage,
+            ok = Utility.WriteStringAttribute(writer, scrollDownDisabledImage,
                                 "ScrollDownDisabledImage", "");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, scrollDownEnabledImage,
+            ok = Utility.WriteStringAttribute(writer, scrollDownEnabledImage,
                                 "ScrollDownEnabledImage", "");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, scrollMode.ToString(),
+            ok = Utility.WriteStringAttribute(writer, scrollMode.ToString(),
                                 "ScrollMode", "CustomImagesOnClick");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, scrollUpActiveImage,
+            ok = Utility.WriteStringAttribute(writer, scrollUpActiveImage,
                                 "ScrollUpActiveImage", "");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, scrollUpDisabledImage,
+            ok = Utility.WriteStringAttribute(writer, scrollUpDisabledImage,
                                 "ScrollUpDisabledImage", "");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, scrollUpEnabledImage,
+            ok = Utility.WriteStringAttribute(writer, scrollUpEnabledImage,
                                 "ScrollUpEnabledImage", "");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox124(writer, sectionHeight, "SectionHeight", 32);
+            ok = Utility.WriteIntAttribute(writer, sectionHeight, "SectionHeight", 32);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, selectedButtonBackgroundImage,
+            ok = Utility.WriteStringAttribute(writer, selectedButtonBackgroundImage,
                                 "SelectedButtonBackgroundImage", "");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, serverEvents.ToString(),
+            ok = Utility.WriteStringAttribute(writer, serverEvents.ToString(),
                                 "ServerEvents", "Automatic");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, serverImagePath,
+            ok = Utility.WriteStringAttribute(writer, serverImagePath,
                                 "ServerImagePath", "");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, serverIncludePath,
+            ok = Utility.WriteStringAttribute(writer, serverIncludePath,
                                 "ServerIncludePath", "");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox44A(writer, snippetsFile,
+            ok = Utility.WriteStringAttribute(writer, snippetsFile,
                                 "SnippetsFile", "snippets.txt");
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox124(writer, top, "Top", 0);
+            ok = Utility.WriteIntAttribute(writer, top, "Top", 0);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox124(writer, width, "Width", 125);
+            ok = Utility.WriteIntAttribute(writer, width, "Width", 125);
             if (!ok)
                 return false;
-            ok = Ox2C5.Ox124(writer, zIndex, "ZIndex", 0);
+            ok = Utility.WriteIntAttribute(writer, zIndex, "ZIndex", 0);
             if (!ok)
                 return false;
-            ok = buttonFont.OxE60(writer);
+            ok = buttonFont.WriteXml(writer);
             if (!ok)
                 return false;
-            ok = buttonHoverFont.OxE60(writer);
+            ok = buttonHoverFont.WriteXml(writer);
             if (!ok)
                 return false;
-            ok = itemFont.OxE60(writer);
+            ok = itemFont.WriteXml(writer);
             if (!ok)
                 return false;
-            ok = itemHoverFont.OxE60(writer);
+            ok = itemHoverFont.WriteXml(writer);
             if (!ok)
                 return false;
             // The same trailing-group exclusion as in WriteState, so both save formats leave out
             // that group.
             int groupCount = groups.Count;
-            if (groupCount > 0 && groups[groupCount - 1].OxA35())
+            if (groupCount > 0 && groups[groupCount - 1].IsSystemGroup())
                 groupCount--;
             for (int i = 0; i < groupCount; i++)
             {
                 writer.WriteStartElement("Group");
                 Group group = groups[i];
-                ok = group.OxE60(writer, null);
+                ok = group.WriteXml(writer, null);
                 if (!ok)
                     return false;
                 Items items = group.Items;
@@ -1457,7 +1457,7 @@ namespace Norsarex.PanelBar.Mvc
                 {
                     writer.WriteStartElement("Item");
                     Item item = items[j];
-                    ok = item.OxE60(writer, null);
+                    ok = item.WriteXml(writer, null);
                     if (!ok)
                         return false;
                     writer.WriteEndElement();
@@ -1473,13 +1473,14 @@ namespace Norsarex.PanelBar.Mvc
         /// Changes the group list according to licence state, so every render or generate call that
         /// runs it can alter Groups. When evaluationState is 60 or higher, all user groups are
         /// replaced by a notice. From 30 to 59, and at -1, one notice group is appended, but only
-        /// when the last group does not already pass the OxA35 test, so repeated calls do not stack
-        /// notices.
+        /// when the last group does not already pass the IsSystemGroup test, so repeated calls do
+        /// not stack notices.
         /// </summary>
         void ApplyLicenseNotice()
         {
-            // Ox2C5.OxB13 being 0 overrides a positive licence check and forces the expired state.
-            if (licensed && Ox2C5.OxB13 == 0)
+            // Utility.OxB13 being 0 overrides a positive licence check and forces the expired
+            // state.
+            if (licensed && Utility.OxB13 == 0)
             {
                 licensed = false;
                 evaluationState = 60;
@@ -1488,69 +1489,69 @@ namespace Norsarex.PanelBar.Mvc
                 return;
             if (evaluationState >= 60)
             {
-                if (Ox2C5.OxB13 == 0)
+                if (Utility.OxB13 == 0)
                 {
                     groups.Clear();
                     Group group = groups.Add();
-                    group.Ox859();
-                    group.Caption = Ox2C5.Ox6B4("Fyqjsfe!Fwbmvbujpo");
+                    group.MarkAsSystem();
+                    group.Caption = Utility.DecodeString("Fyqjsfe!Fwbmvbujpo");
                     Item item = group.Items.Add();
-                    item.Ox859();
-                    item.Caption = Ox2C5.Ox6B4("Uif!fwbmvbujpo!qfsjpe!ibt!" +
+                    item.MarkAsSystem();
+                    item.Caption = Utility.DecodeString("Uif!fwbmvbujpo!qfsjpe!ibt!" +
                                                 "foefe-!qmfbtf!wjtju;");
                     item = group.Items.Add();
-                    item.Ox859();
-                    item.Caption = Ox2C5.Ox6B4("xxx/dpbmftzt/dpn");
-                    item.URL = Ox2C5.Ox6B4("iuuq;00xxx/dpbmftzt/dpn");
+                    item.MarkAsSystem();
+                    item.Caption = Utility.DecodeString("xxx/dpbmftzt/dpn");
+                    item.URL = Utility.DecodeString("iuuq;00xxx/dpbmftzt/dpn");
                     item = group.Items.Add();
-                    item.Ox859();
-                    item.Caption = Ox2C5.Ox6B4("QbofmCbs!ibt!tupqqfe!" +
+                    item.MarkAsSystem();
+                    item.Caption = Utility.DecodeString("QbofmCbs!ibt!tupqqfe!" +
                                                 "gvodujpojoh/");
                 }
                 else
                 {
                     groups.Clear();
                     Group group = groups.Add();
-                    group.Ox859();
-                    group.Caption = Ox2C5.Ox6B4("Op!Mjdfotf");
+                    group.MarkAsSystem();
+                    group.Caption = Utility.DecodeString("Op!Mjdfotf");
                     Item item = group.Items.Add();
-                    item.Ox859();
-                    item.Caption = Ox2C5.Ox6B4("Qmfbtf!tff!zpvs!sfhjtusbujpo" +
+                    item.MarkAsSystem();
+                    item.Caption = Utility.DecodeString("Qmfbtf!tff!zpvs!sfhjtusbujpo" +
                                                 "!f.nbjm/");
                 }
             }
             else if (evaluationState >= 30)
             {
-                // Only appends when the list does not already end in a group for which OxA35 is
-                // true.
+                // Only appends when the list does not already end in a group for which
+                // IsSystemGroup is true.
                 if (groups.Count == 0 ||
-                        !groups[groups.Count - 1].OxA35())
+                        !groups[groups.Count - 1].IsSystemGroup())
                 {
                     Group group = groups.Add();
-                    group.Ox859();
-                    group.Caption = Ox2C5.Ox6B4("Fyqjsfe!Fwbmvbujpo");
+                    group.MarkAsSystem();
+                    group.Caption = Utility.DecodeString("Fyqjsfe!Fwbmvbujpo");
                     Item item = group.Items.Add();
-                    item.Ox859();
-                    item.Caption = Ox2C5.Ox6B4("Uif!fwbmvbujpo!qfsjpe!ibt!" +
+                    item.MarkAsSystem();
+                    item.Caption = Utility.DecodeString("Uif!fwbmvbujpo!qfsjpe!ibt!" +
                                                 "foefe-!qmfbtf!wjtju;");
                     item = group.Items.Add();
-                    item.Ox859();
-                    item.Caption = Ox2C5.Ox6B4("xxx/dpbmftzt/dpn");
-                    item.URL = Ox2C5.Ox6B4("iuuq;00xxx/dpbmftzt/dpn");
+                    item.MarkAsSystem();
+                    item.Caption = Utility.DecodeString("xxx/dpbmftzt/dpn");
+                    item.URL = Utility.DecodeString("iuuq;00xxx/dpbmftzt/dpn");
                 }
             }
             else if (evaluationState == -1)
             {
                 if (groups.Count == 0 ||
-                        !groups[groups.Count - 1].OxA35())
+                        !groups[groups.Count - 1].IsSystemGroup())
                 {
                     Group group = groups.Add();
-                    group.Ox859();
-                    group.Caption = Ox2C5.Ox6B4("Fwbmvbujpo!Wfstjpo");
+                    group.MarkAsSystem();
+                    group.Caption = Utility.DecodeString("Fwbmvbujpo!Wfstjpo");
                     Item item = group.Items.Add();
-                    item.Ox859();
-                    item.Caption = Ox2C5.Ox6B4("xxx/dpbmftzt/dpn");
-                    item.URL = Ox2C5.Ox6B4("iuuq;00xxx/dpbmftzt/dpn");
+                    item.MarkAsSystem();
+                    item.Caption = Utility.DecodeString("xxx/dpbmftzt/dpn");
+                    item.URL = Utility.DecodeString("iuuq;00xxx/dpbmftzt/dpn");
                 }
             }
         }
@@ -1563,7 +1564,7 @@ namespace Norsarex.PanelBar.Mvc
         {
             if (userData is string)
             {
-                string hideKey = Ox2C5.Ox6B4("IjefCsboejoh");
+                string hideKey = Utility.DecodeString("IjefCsboejoh");
                 if (userData.ToString() == hideKey)
                     hideBranding = true;
             }
@@ -1630,14 +1631,14 @@ namespace Norsarex.PanelBar.Mvc
         }
 
         /// <summary>
-        /// Picks BasicHTML or ModernDHTML from the user agent. When Ox2C5.Ox949 rejects the agent,
-        /// type keeps the value the caller passed in, which is -1 in DetectedBrowser.
+        /// Picks BasicHTML or ModernDHTML from the user agent. When Utility.IsNullOrEmpty rejects
+        /// the agent, type keeps the value the caller passed in, which is -1 in DetectedBrowser.
         /// </summary>
         void
         DetectBrowser(
                 ref GenerateConstants type
              ) {
-            if (Ox2C5.Ox949(userAgent))
+            if (Utility.IsNullOrEmpty(userAgent))
                 return;
             int msie = userAgent.IndexOf("MSIE");
             int gecko = userAgent.IndexOf("Gecko");
@@ -1677,7 +1678,7 @@ namespace Norsarex.PanelBar.Mvc
         /// <summary>
         /// Wraps the generated CSS and markup in document.write calls. The SetEscape(true/false)
         /// pairs bracket exactly the content placed inside the script string literals. instanceOnly
-        /// leaves out the library script from Ox97A.OxEB0.
+        /// leaves out the library script from BuildFile.GenerateInitialization.
         /// </summary>
         void
         GenerateScript(
@@ -1687,14 +1688,14 @@ namespace Norsarex.PanelBar.Mvc
             ) {
             output.Write("document.write(\"<style type=\\\"text/css\\\">");
             output.SetEscape(true);
-            Ox97A.Ox026(this, output);
+            BuildFile.GenerateCSS(this, output);
             output.SetEscape(false);
             output.Write("</style>\");\r\n");
             if (!instanceOnly)
-                Ox97A.OxEB0(this, type, output);
+                BuildFile.GenerateInitialization(this, type, output);
             output.Write("\r\ndocument.write(\"");
             output.SetEscape(true);
-            Ox97A.Ox9E1(this, type, output);
+            BuildFile.GenerateHTML(this, type, output);
             output.SetEscape(false);
             output.Write("\");\r\n");
         }
@@ -1714,7 +1715,7 @@ namespace Norsarex.PanelBar.Mvc
             // bar. This changes the stored colours permanently.
             if (groups.Count == 0) {
                 Group group = groups.Add();
-                group.Ox859();
+                group.MarkAsSystem();
                 buttonColor = backgroundColor;
                 buttonInnerHighlightColor = backgroundColor;
                 buttonInnerShadowColor = backgroundColor;
@@ -1733,9 +1734,9 @@ namespace Norsarex.PanelBar.Mvc
                 return;
             }
             output.Write("\r\n<style type=\"text/css\">");
-            Ox97A.Ox026(this, output);
+            BuildFile.GenerateCSS(this, output);
             output.Write("</style>");
-            Ox97A.Ox9E1(this, type, output);
+            BuildFile.GenerateHTML(this, type, output);
         }
 
         /// <summary>
@@ -1782,19 +1783,19 @@ namespace Norsarex.PanelBar.Mvc
         }
 
         internal
-        bool Ox93F()
+        bool IsDesignMode()
         {
             return false;
         }
 
         internal
-        bool Ox098()
+        bool IsLicensed()
         {
             return licensed;
         }
 
         internal
-        bool Ox77A()
+        bool IsLicensed72()
         {
             return hideBranding;
         }
@@ -1806,13 +1807,13 @@ namespace Norsarex.PanelBar.Mvc
         }
 
         internal
-        bool OxE2B()
+        bool IsPostBack()
         {
             return false;
         }
 
         internal
-        bool Ox2BF()
+        bool IsCallback()
         {
             return false;
         }
@@ -1822,7 +1823,7 @@ namespace Norsarex.PanelBar.Mvc
         /// first group.
         /// </summary>
         internal
-        int OxB98()
+        int AdjustedSelectedIndex()
         {
             int index = groups.IndexOf(groupSelected);
             if (index == -1)
@@ -2206,7 +2207,7 @@ namespace Norsarex.PanelBar.Mvc
         /// <summary>
         /// Tries four registry locations in turn, each with its own hasher, and stops at the first
         /// match. With no match, an evaluationState of 0 is kept without a file check. Otherwise
-        /// evaluationState is taken from Ox2C5.Ox3FD. A licensed control returns at once, so this
+        /// evaluationState is taken from Utility.Ox3FD. A licensed control returns at once, so this
         /// never revokes a licence.
         /// </summary>
         internal
@@ -2214,29 +2215,29 @@ namespace Norsarex.PanelBar.Mvc
         {
             if (licensed)
                 return;
-            string registryKey = Ox2C5.Ox6B4("Tpguxbsf]Dpbmftzt]DTQbofmCbs/NWD");
+            string registryKey = Utility.DecodeString("Tpguxbsf]Dpbmftzt]DTQbofmCbs/NWD");
             StringPairCheck hasher = new StringPairCheck(OxAE9);
-            bool found = Ox2C5.OxEA9(registryKey, 7, userData, hasher);
+            bool found = Utility.OxEA9(registryKey, 7, userData, hasher);
             if (!found) {
-                registryKey = Ox2C5.Ox6B4("Tpguxbsf]Dpbmftzt]VJFohjoft/NWD");
+                registryKey = Utility.DecodeString("Tpguxbsf]Dpbmftzt]VJFohjoft/NWD");
                 hasher = new StringPairCheck(Ox4C0);
-                found = Ox2C5.OxEA9(registryKey, 7, userData, hasher);
+                found = Utility.OxEA9(registryKey, 7, userData, hasher);
             }
             if (!found) {
-                registryKey = Ox2C5.Ox6B4("Tpguxbsf]Dpbmftzt]VJFohjoft/Dpnqmfuf");
+                registryKey = Utility.DecodeString("Tpguxbsf]Dpbmftzt]VJFohjoft/Dpnqmfuf");
                 hasher = new StringPairCheck(OxB16);
-                found = Ox2C5.OxEA9(registryKey, 7, userData, hasher);
+                found = Utility.OxEA9(registryKey, 7, userData, hasher);
             }
             if (!found) {
-                registryKey = Ox2C5.Ox6B4("Tpguxbsf]Dpbmftzt]QCDpnqmfuf");
+                registryKey = Utility.DecodeString("Tpguxbsf]Dpbmftzt]QCDpnqmfuf");
                 hasher = new StringPairCheck(Ox0BD);
-                found = Ox2C5.OxEA9(registryKey, 7, userData, hasher);
+                found = Utility.OxEA9(registryKey, 7, userData, hasher);
             }
             if (!found) {
                 if (evaluationState == 0)
                     return;
-                string licensePath = Ox2C5.Ox6B4("Mjdfotft]49578::1.FF54.67::.6BFF.2587849C5888");
-                evaluationState = Ox2C5.Ox3FD(licensePath, 103);
+                string licensePath = Utility.DecodeString("Mjdfotft]49578::1.FF54.67::.6BFF.2587849C5888");
+                evaluationState = Utility.Ox3FD(licensePath, 103);
                 return;
             }
             licensed = true;
@@ -2255,21 +2256,21 @@ namespace Norsarex.PanelBar.Mvc
             )
         {
             int groupCount = groups.Count;
-            if (groupCount > 0 && groups[groupCount - 1].OxA35())
+            if (groupCount > 0 && groups[groupCount - 1].IsSystemGroup())
                 groupCount--;
             if (groupCount == 0)
                 return false;
             string groupElement = "Group";
-            if (!Ox2C5.Ox949(prefix))
+            if (!Utility.IsNullOrEmpty(prefix))
                 groupElement = prefix + groupElement;
             string itemElement = "Item";
-            if (!Ox2C5.Ox949(prefix))
+            if (!Utility.IsNullOrEmpty(prefix))
                 itemElement = prefix + itemElement;
             for (int i = 0; i < groupCount; i++)
             {
                 writer.WriteStartElement(groupElement);
                 Group group = groups[i];
-                bool ok = group.OxE60(writer, prefix);
+                bool ok = group.WriteXml(writer, prefix);
                 if (!ok)
                     return false;
                 Items items = group.Items;
@@ -2277,7 +2278,7 @@ namespace Norsarex.PanelBar.Mvc
                 {
                     writer.WriteStartElement(itemElement);
                     Item item = items[j];
-                    ok = item.OxE60(writer, prefix);
+                    ok = item.WriteXml(writer, prefix);
                     if (!ok)
                         return false;
                     writer.WriteEndElement();
@@ -2344,15 +2345,15 @@ namespace Norsarex.PanelBar.Mvc
             {
                 string status;
                 if (licensed) {
-                    status = Ox2C5.Ox6B4("Mjdfotfe");
+                    status = Utility.DecodeString("Mjdfotfe");
                 } else if (evaluationState == 0) {
-                    status = Ox2C5.Ox6B4("Fwbmvbujpo");
+                    status = Utility.DecodeString("Fwbmvbujpo");
                 } else if (evaluationState == -1) {
-                    status = Ox2C5.Ox6B4("Usjbm");
-                } else if (Ox2C5.OxB13 == 0) {
-                    status = Ox2C5.Ox6B4("Fyqjsfe");
+                    status = Utility.DecodeString("Usjbm");
+                } else if (Utility.OxB13 == 0) {
+                    status = Utility.DecodeString("Fyqjsfe");
                 } else {
-                    status = Ox2C5.Ox6B4("Op!Mjdfotf");
+                    status = Utility.DecodeString("Op!Mjdfotf");
                 }
                 string frameworkVersion = "MVC 2";
                 string bitness = "32";
@@ -2491,7 +2492,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string Position
         {
             get { return position; }
-            set { position = Ox2C5.OxBD8(value); }
+            set { position = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the group selected in the " +
@@ -2501,7 +2502,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string GroupSelected
         {
             get { return groupSelected; }
-            set { groupSelected = Ox2C5.OxBD8(value); }
+            set { groupSelected = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the outer highlight color of the " +
@@ -2511,7 +2512,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string OuterHighlightColor
         {
             get { return outerHighlightColor; }
-            set { outerHighlightColor = Ox2C5.OxBD8(value); }
+            set { outerHighlightColor = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the outer shadow color of the " +
@@ -2521,7 +2522,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string OuterShadowColor
         {
             get { return outerShadowColor; }
-            set { outerShadowColor = Ox2C5.OxBD8(value); }
+            set { outerShadowColor = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the inner highlight color of the " +
@@ -2531,7 +2532,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string InnerHighlightColor
         {
             get { return innerHighlightColor; }
-            set { innerHighlightColor = Ox2C5.OxBD8(value); }
+            set { innerHighlightColor = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the inner shadow color of the " +
@@ -2541,7 +2542,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string InnerShadowColor
         {
             get { return innerShadowColor; }
-            set { innerShadowColor = Ox2C5.OxBD8(value); }
+            set { innerShadowColor = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the background color of the " +
@@ -2551,7 +2552,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string BackgroundColor
         {
             get { return backgroundColor; }
-            set { backgroundColor = Ox2C5.OxBD8(value); }
+            set { backgroundColor = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the background image of the " +
@@ -2561,7 +2562,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string BackgroundImage
         {
             get { return backgroundImage; }
-            set { backgroundImage = Ox2C5.OxBD8(value); }
+            set { backgroundImage = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the background image of the " +
@@ -2571,7 +2572,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string ButtonBackgroundImage
         {
             get { return buttonBackgroundImage; }
-            set { buttonBackgroundImage = Ox2C5.OxBD8(value); }
+            set { buttonBackgroundImage = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the outer highlight color of the " +
@@ -2581,7 +2582,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string ButtonOuterHighlightColor
         {
             get { return buttonOuterHighlightColor; }
-            set { buttonOuterHighlightColor = Ox2C5.OxBD8(value); }
+            set { buttonOuterHighlightColor = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the outer shadow color of the " +
@@ -2591,7 +2592,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string ButtonOuterShadowColor
         {
             get { return buttonOuterShadowColor; }
-            set { buttonOuterShadowColor = Ox2C5.OxBD8(value); }
+            set { buttonOuterShadowColor = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the inner highlight color of the " +
@@ -2601,7 +2602,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string ButtonInnerHighlightColor
         {
             get { return buttonInnerHighlightColor; }
-            set { buttonInnerHighlightColor = Ox2C5.OxBD8(value); }
+            set { buttonInnerHighlightColor = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the inner shadow color of the " +
@@ -2611,7 +2612,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string ButtonInnerShadowColor
         {
             get { return buttonInnerShadowColor; }
-            set { buttonInnerShadowColor = Ox2C5.OxBD8(value); }
+            set { buttonInnerShadowColor = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the color of the group buttons.")]
@@ -2620,7 +2621,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string ButtonColor
         {
             get { return buttonColor; }
-            set { buttonColor = Ox2C5.OxBD8(value); }
+            set { buttonColor = Utility.NormalizeString(value); }
         }
 
         [Browsable(false)]
@@ -2628,7 +2629,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string ClearPixelImage
         {
             get { return clearPixelImage; }
-            set { clearPixelImage = Ox2C5.OxBD8(value); }
+            set { clearPixelImage = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the loading text for the " +
@@ -2638,7 +2639,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string LoadingText
         {
             get { return loadingText; }
-            set { loadingText = Ox2C5.OxBD8(value); }
+            set { loadingText = Utility.NormalizeString(value); }
         }
 
         [Description("Generates panelbar source code.")]
@@ -2652,7 +2653,7 @@ namespace Norsarex.PanelBar.Mvc
                 throw new Exception("Invalid parameter value");
             DetectBrowser(ref type);
             Script output = new Script(null, generatedPrefix);
-            Ox97A.Ox9E1(this, type, output);
+            BuildFile.GenerateHTML(this, type, output);
             return output.GetText();
         }
 
@@ -2661,7 +2662,7 @@ namespace Norsarex.PanelBar.Mvc
         {
             ApplyLicenseNotice();
             Script output = new Script(null, generatedPrefix);
-            Ox97A.Ox026(this, output);
+            BuildFile.GenerateCSS(this, output);
             return output.GetText();
         }
 
@@ -2674,7 +2675,7 @@ namespace Norsarex.PanelBar.Mvc
                 throw new Exception("Invalid parameter value");
             DetectBrowser(ref type);
             Script output = new Script(null, generatedPrefix);
-            Ox97A.OxEB0(this, type, output);
+            BuildFile.GenerateInitialization(this, type, output);
             return output.GetText();
         }
 
@@ -2682,14 +2683,14 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string GenerateOnLoadEvent()
         {
             ApplyLicenseNotice();
-            return Ox97A.OxC4F(this);
+            return BuildFile.GenerateShow(this);
         }
 
         [Description("Generates on-resize event source code.")]
         public virtual string GenerateOnResizeEvent()
         {
             ApplyLicenseNotice();
-            return Ox97A.Ox645(this);
+            return BuildFile.GenerateRefresh(this);
         }
 
         [Description("Loads the panelbar state from the specified file.")]
@@ -2700,7 +2701,7 @@ namespace Norsarex.PanelBar.Mvc
                                     FileAccess.Read, FileShare.ReadWrite))
             {
                 int signature = 0;
-                bool ok = Ox2C5.OxDC3(fileStream, ref signature);
+                bool ok = Utility.ReadInt(fileStream, ref signature);
                 // The file starts with an int signature. -1789118871 is the SaveState value
                 // 2505848425 viewed as a signed int (2505848425 − 4294967296).
                 if (ok && signature == -1789118871)
@@ -2717,7 +2718,7 @@ namespace Norsarex.PanelBar.Mvc
             Stream stream)
         {
             int signature = 0;
-            bool ok = Ox2C5.OxDC3(stream, ref signature);
+            bool ok = Utility.ReadInt(stream, ref signature);
             if (ok && signature == -1789118871)
                 ok = ReadState(stream);
             else
@@ -2736,7 +2737,7 @@ namespace Norsarex.PanelBar.Mvc
                 uint signature      = 2505848425u;
                 // The cast reinterprets the bits and never changes them, so LoadState's signed
                 // comparison matches.
-                bool ok = Ox2C5.Ox0F8(fileStream, (int)signature);
+                bool ok = Utility.WriteInt(fileStream, (int)signature);
                 if (ok)
                     ok = WriteState(fileStream);
                 if (!ok)
@@ -2749,7 +2750,7 @@ namespace Norsarex.PanelBar.Mvc
             Stream stream)
         {
             uint signature      = 2505848425u;
-            bool ok = Ox2C5.Ox0F8(stream, (int)signature);
+            bool ok = Utility.WriteInt(stream, (int)signature);
             if (ok)
                 ok = WriteState(stream);
             if (!ok)
@@ -2892,7 +2893,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string UserAgent
         {
             get { return userAgent; }
-            set { userAgent = Ox2C5.OxBD8(value); }
+            set { userAgent = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the border size of the panelbar control.")]
@@ -2949,7 +2950,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string ScrollUpEnabledImage
         {
             get { return scrollUpEnabledImage; }
-            set { scrollUpEnabledImage = Ox2C5.OxBD8(value); }
+            set { scrollUpEnabledImage = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the scroll up disabled image for the " +
@@ -2959,7 +2960,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string ScrollUpDisabledImage
         {
             get { return scrollUpDisabledImage; }
-            set { scrollUpDisabledImage = Ox2C5.OxBD8(value); }
+            set { scrollUpDisabledImage = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the scroll up active image for the " +
@@ -2969,7 +2970,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string ScrollUpActiveImage
         {
             get { return scrollUpActiveImage; }
-            set { scrollUpActiveImage = Ox2C5.OxBD8(value); }
+            set { scrollUpActiveImage = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the scroll down enabled image for the " +
@@ -2979,7 +2980,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string ScrollDownEnabledImage
         {
             get { return scrollDownEnabledImage; }
-            set { scrollDownEnabledImage = Ox2C5.OxBD8(value); }
+            set { scrollDownEnabledImage = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the scroll down disabled image for the " +
@@ -2989,7 +2990,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string ScrollDownDisabledImage
         {
             get { return scrollDownDisabledImage; }
-            set { scrollDownDisabledImage = Ox2C5.OxBD8(value); }
+            set { scrollDownDisabledImage = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the scroll down active image for the " +
@@ -2999,7 +3000,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string ScrollDownActiveImage
         {
             get { return scrollDownActiveImage; }
-            set { scrollDownActiveImage = Ox2C5.OxBD8(value); }
+            set { scrollDownActiveImage = Utility.NormalizeString(value); }
         }
 
         [Description("Generates include script source code.")]
@@ -3020,10 +3021,10 @@ namespace Norsarex.PanelBar.Mvc
         public virtual GenerateConstants DetectedBrowser
         {
             get {
-                // -1 is the result when neither Ox93F nor DetectBrowser picks a browser, which
-                // happens when the user agent is rejected.
+                // -1 is the result when neither IsDesignMode nor DetectBrowser picks a browser,
+                // which happens when the user agent is rejected.
                 GenerateConstants browser = (GenerateConstants)(-1);
-                bool              detected = Ox93F();
+                bool              detected = IsDesignMode();
                 if (detected) {
                     browser = GenerateConstants.ModernDHTML;
                 } else {
@@ -3056,7 +3057,7 @@ namespace Norsarex.PanelBar.Mvc
                 for (int i = 0; i < value.Length; i++)
                     if (Char.IsWhiteSpace(value[i]))
                         throw new Exception("Invalid property value");
-                generatedPrefix = Ox2C5.OxBD8(value);
+                generatedPrefix = Utility.NormalizeString(value);
             }
         }
 
@@ -3130,7 +3131,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string GroupSpacingColor
         {
             get { return groupSpacingColor; }
-            set { groupSpacingColor = Ox2C5.OxBD8(value); }
+            set { groupSpacingColor = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the selected background image of the " +
@@ -3140,7 +3141,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string SelectedButtonBackgroundImage
         {
             get { return selectedButtonBackgroundImage; }
-            set { selectedButtonBackgroundImage = Ox2C5.OxBD8(value); }
+            set { selectedButtonBackgroundImage = Utility.NormalizeString(value); }
         }
 
         [Description("Returns the button hover font object.")]
@@ -3221,7 +3222,7 @@ namespace Norsarex.PanelBar.Mvc
                 for (int i = 0; i < value.Length; i++)
                     if (Char.IsWhiteSpace(value[i]))
                         throw new Exception("Invalid property value");
-                name = Ox2C5.OxBD8(value);
+                name = Utility.NormalizeString(value);
             }
         }
 
@@ -3265,7 +3266,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string LocalImagePath
         {
             get { return localImagePath; }
-            set { localImagePath = Ox2C5.OxBD8(value); }
+            set { localImagePath = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the server image path for the " +
@@ -3275,7 +3276,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string ServerImagePath
         {
             get { return serverImagePath; }
-            set { serverImagePath = Ox2C5.OxBD8(value); }
+            set { serverImagePath = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the local url path for the " +
@@ -3285,7 +3286,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string LocalURLPath
         {
             get { return localURLPath; }
-            set { localURLPath = Ox2C5.OxBD8(value); }
+            set { localURLPath = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the local compile path for the " +
@@ -3295,7 +3296,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string LocalCompilePath
         {
             get { return localCompilePath; }
-            set { localCompilePath = Ox2C5.OxBD8(value); }
+            set { localCompilePath = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the server include path for the " +
@@ -3305,7 +3306,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string ServerIncludePath
         {
             get { return serverIncludePath; }
-            set { serverIncludePath = Ox2C5.OxBD8(value); }
+            set { serverIncludePath = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the loader file for the panelbar control.")]
@@ -3314,7 +3315,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string LoaderFile
         {
             get { return loaderFile; }
-            set { loaderFile = Ox2C5.OxBD8(value); }
+            set { loaderFile = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the snippets file for the panelbar control.")]
@@ -3323,7 +3324,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string SnippetsFile
         {
             get { return snippetsFile; }
-            set { snippetsFile = Ox2C5.OxBD8(value); }
+            set { snippetsFile = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the basic html file for the " +
@@ -3333,7 +3334,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string BasicHTMLFile
         {
             get { return basicHTMLFile; }
-            set { basicHTMLFile = Ox2C5.OxBD8(value); }
+            set { basicHTMLFile = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the modern dhtml file for the " +
@@ -3343,7 +3344,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string ModernDHTMLFile
         {
             get { return modernDHTMLFile; }
-            set { modernDHTMLFile = Ox2C5.OxBD8(value); }
+            set { modernDHTMLFile = Utility.NormalizeString(value); }
         }
 
         [Description("Returns/sets the core library file for the " +
@@ -3353,7 +3354,7 @@ namespace Norsarex.PanelBar.Mvc
         public virtual string CoreLibraryFile
         {
             get { return coreLibraryFile; }
-            set { coreLibraryFile = Ox2C5.OxBD8(value); }
+            set { coreLibraryFile = Utility.NormalizeString(value); }
         }
     }
 }

@@ -10,13 +10,13 @@ namespace Norsarex.PanelBar.Mvc
 	/// byte count of -1 for null followed by UTF-8 bytes), the XML attribute writers, string
 	/// helpers, and the licence stand-in at the end.
 	/// </summary>
-	internal static class Ox2C5
+	internal static class Utility
 	{
 		// The build number every header carries. The state readers skip or expect fields by build,
 		// so it must be the build that About and the banners show.
 		private const ushort Build = 130;
 
-		internal static bool Ox2EB(Stream stream, ref uint signature, ref ushort majorVersion, ref ushort minorVersion, ref ushort build)
+		internal static bool ReadHeader(Stream stream, ref uint signature, ref ushort majorVersion, ref ushort minorVersion, ref ushort build)
 		{
 			byte[] bytes = new byte[10];
 			if (!ReadBytes(stream, bytes))
@@ -28,7 +28,7 @@ namespace Norsarex.PanelBar.Mvc
 			return true;
 		}
 
-		internal static bool Ox143(Stream stream, uint signature, ushort majorVersion, ushort minorVersion)
+		internal static bool WriteHeader(Stream stream, uint signature, ushort majorVersion, ushort minorVersion)
 		{
 			byte[] bytes = new byte[10];
 			BitConverter.GetBytes(signature).CopyTo(bytes, 0);
@@ -38,7 +38,7 @@ namespace Norsarex.PanelBar.Mvc
 			return WriteBytes(stream, bytes);
 		}
 
-		internal static bool OxDC3(Stream stream, ref int value)
+		internal static bool ReadInt(Stream stream, ref int value)
 		{
 			byte[] bytes = new byte[4];
 			if (!ReadBytes(stream, bytes))
@@ -47,12 +47,12 @@ namespace Norsarex.PanelBar.Mvc
 			return true;
 		}
 
-		internal static bool Ox0F8(Stream stream, int value)
+		internal static bool WriteInt(Stream stream, int value)
 		{
 			return WriteBytes(stream, BitConverter.GetBytes(value));
 		}
 
-		internal static bool Ox9C7(Stream stream, ref bool value)
+		internal static bool ReadBool(Stream stream, ref bool value)
 		{
 			byte[] bytes = new byte[1];
 			if (!ReadBytes(stream, bytes))
@@ -61,16 +61,16 @@ namespace Norsarex.PanelBar.Mvc
 			return true;
 		}
 
-		internal static bool OxB1E(Stream stream, bool value)
+		internal static bool WriteBool(Stream stream, bool value)
 		{
 			return WriteBytes(stream, new byte[] { (byte) (value ? 1 : 0) });
 		}
 
 		// A null string is stored as the count -1, so it reads back as null and not as "".
-		internal static bool Ox608(Stream stream, ref string value)
+		internal static bool ReadString(Stream stream, ref string value)
 		{
 			int length = 0;
-			if (!OxDC3(stream, ref length) || length < -1)
+			if (!ReadInt(stream, ref length) || length < -1)
 				return false;
 			if (length == -1)
 			{
@@ -84,12 +84,12 @@ namespace Norsarex.PanelBar.Mvc
 			return true;
 		}
 
-		internal static bool Ox748(Stream stream, string value)
+		internal static bool WriteString(Stream stream, string value)
 		{
 			if (value == null)
-				return Ox0F8(stream, -1);
+				return WriteInt(stream, -1);
 			byte[] bytes = Encoding.UTF8.GetBytes(value);
-			return Ox0F8(stream, bytes.Length) && WriteBytes(stream, bytes);
+			return WriteInt(stream, bytes.Length) && WriteBytes(stream, bytes);
 		}
 
 		private static bool ReadBytes(Stream stream, byte[] bytes)
@@ -126,7 +126,7 @@ namespace Norsarex.PanelBar.Mvc
 		}
 
 		// The attribute writers leave out a value equal to its default, with null taken as "".
-		internal static bool Ox44A(XmlTextWriter writer, string value, string name, string defaultValue)
+		internal static bool WriteStringAttribute(XmlTextWriter writer, string value, string name, string defaultValue)
 		{
 			if ((value ?? "") == (defaultValue ?? ""))
 				return true;
@@ -141,34 +141,34 @@ namespace Norsarex.PanelBar.Mvc
 			}
 		}
 
-		internal static bool OxD40(XmlTextWriter writer, bool value, string name, bool defaultValue)
+		internal static bool WriteBoolAttribute(XmlTextWriter writer, bool value, string name, bool defaultValue)
 		{
-			return Ox44A(writer, XmlConvert.ToString(value), name, XmlConvert.ToString(defaultValue));
+			return WriteStringAttribute(writer, XmlConvert.ToString(value), name, XmlConvert.ToString(defaultValue));
 		}
 
-		internal static bool Ox124(XmlTextWriter writer, int value, string name, int defaultValue)
+		internal static bool WriteIntAttribute(XmlTextWriter writer, int value, string name, int defaultValue)
 		{
-			return Ox44A(writer, XmlConvert.ToString(value), name, XmlConvert.ToString(defaultValue));
+			return WriteStringAttribute(writer, XmlConvert.ToString(value), name, XmlConvert.ToString(defaultValue));
 		}
 
-		internal static bool Ox6ED(XmlTextReader reader, string name)
+		internal static bool IsEndElement(XmlTextReader reader, string name)
 		{
 			return reader.NodeType == XmlNodeType.EndElement && reader.Name == name;
 		}
 
-		internal static bool Ox949(string value)
+		internal static bool IsNullOrEmpty(string value)
 		{
 			return string.IsNullOrEmpty(value);
 		}
 
 		// Null stays null; any other value loses its leading and trailing white space.
-		internal static string OxBD8(string value)
+		internal static string NormalizeString(string value)
 		{
 			return value == null ? null : value.Trim();
 		}
 
 		// The hidden strings are handed back as they are: no decoder ships here.
-		internal static string Ox6B4(string value)
+		internal static string DecodeString(string value)
 		{
 			return value;
 		}
