@@ -24,7 +24,7 @@ namespace Norsarex.PanelBar.Core
 		private string name = null;
 
 	    // returns if this control was substituted in a grid
-	    internal bool IsSystemGroup()
+	    internal bool IsSystemItem()
 	    {
 	        // Reports whether MarkAsSystem has been called on this item. It starts false, and
 	        // nothing shown resets it once set.
