@@ -21,9 +21,7 @@ namespace Norsarex.PanelBar.Mvc
 		/// </summary>
 		public virtual ItemBuilder Find(String identifier)
 		{
-			Item item = panelbar.FindItem(identifier);
-			ItemBuilder builder = new ItemBuilder(item);
-			return builder;
+			return new ItemBuilder(panelbar.FindItem(identifier));
 		}
 		#endregion
 	}

@@ -86,8 +86,7 @@ namespace Norsarex.PanelBar.Mvc
 		/// </summary>
 		public virtual GroupBuilder Items(Action<ItemsBuilder> items)
 		{
-			ItemsBuilder builder = new ItemsBuilder(group.Items);
-			items(builder);
+			items(new ItemsBuilder(group.Items));
             return this;
         }
         #endregion

@@ -32,16 +32,12 @@ namespace Norsarex.PanelBar.Mvc
 		/// </summary>
 		public virtual GroupBuilder Get(Int32 index)
 		{
-			Group group = groups[index];
-			GroupBuilder builder = new GroupBuilder(group);
-			return builder;
+			return new GroupBuilder(groups[index]);
 		}
 		
 		public virtual GroupBuilder Get(String index)
 		{
-			Group group = groups[index];
-			GroupBuilder builder = new GroupBuilder(group);
-			return builder;
+			return new GroupBuilder(groups[index]);
 		}
 		
 		/// <summary>
@@ -50,9 +46,7 @@ namespace Norsarex.PanelBar.Mvc
 		/// </summary>
 		public virtual GroupBuilder Add(Int32 index)
 		{
-			Group group = groups.Add(index);
-			GroupBuilder builder = new GroupBuilder(group);
-			return builder;
+			return new GroupBuilder(groups.Add(index));
 		}
 		
 		/// <summary>
@@ -61,9 +55,7 @@ namespace Norsarex.PanelBar.Mvc
 		/// </summary>
 		public virtual GroupBuilder Add()
 		{
-			Group group = groups.Add();
-			GroupBuilder builder = new GroupBuilder(group);
-			return builder;
+			return new GroupBuilder(groups.Add());
 		}
 		
 		public virtual GroupsBuilder Remove(Int32 index)

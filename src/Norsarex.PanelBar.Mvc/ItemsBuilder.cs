@@ -30,16 +30,12 @@ namespace Norsarex.PanelBar.Mvc
 		/// </summary>
 		public virtual ItemBuilder Get(Int32 index)
 		{
-			Item item = items[index];
-			ItemBuilder builder = new ItemBuilder(item);
-			return builder;
+			return new ItemBuilder(items[index]);
 		}
 		
 		public virtual ItemBuilder Get(String index)
 		{
-			Item item = items[index];
-			ItemBuilder builder = new ItemBuilder(item);
-			return builder;
+			return new ItemBuilder(items[index]);
 		}
 		
 		/// <summary>
@@ -47,9 +43,7 @@ namespace Norsarex.PanelBar.Mvc
 		/// </summary>
 		public virtual ItemBuilder Add(Int32 index)
 		{
-			Item item = items.Add(index);
-			ItemBuilder builder = new ItemBuilder(item);
-			return builder;
+			return new ItemBuilder(items.Add(index));
 		}
 		
 		/// <summary>
@@ -57,9 +51,7 @@ namespace Norsarex.PanelBar.Mvc
 		/// </summary>
 		public virtual ItemBuilder Add()
 		{
-			Item item = items.Add();
-			ItemBuilder builder = new ItemBuilder(item);
-			return builder;
+			return new ItemBuilder(items.Add());
 		}
 		
 		public virtual ItemsBuilder Remove(Int32 index)

@@ -11,8 +11,7 @@ namespace Norsarex.PanelBar.Mvc
         /// </summary>
         public static PanelBarBuilder Norsarex_PanelBar(this HtmlHelper helper)
         {
-            var builder = new PanelBarBuilder();
-            return builder;
+            return new PanelBarBuilder();
         }
     }
 

@@ -506,8 +506,7 @@ namespace Norsarex.PanelBar.Mvc
         /// </summary>
         public virtual PanelBarBuilder FindItem(Action<FindItemBuilder> find)
         {
-            FindItemBuilder builder = new FindItemBuilder(panelbar);
-            find(builder);
+            find(new FindItemBuilder(panelbar));
             return this;
         }
 
@@ -517,8 +516,7 @@ namespace Norsarex.PanelBar.Mvc
         /// </summary>
         public virtual PanelBarBuilder Groups(Action<GroupsBuilder> groups)
         {
-            GroupsBuilder builder = new GroupsBuilder(panelbar.Groups);
-            groups(builder);
+            groups(new GroupsBuilder(panelbar.Groups));
             return this;
         }
 
@@ -527,29 +525,25 @@ namespace Norsarex.PanelBar.Mvc
         /// </summary>
         public virtual PanelBarBuilder ButtonFont(Action<ButtonFontBuilder> font)
         {
-            ButtonFontBuilder builder = new ButtonFontBuilder(panelbar.ButtonFont);
-            font(builder);
+            font(new ButtonFontBuilder(panelbar.ButtonFont));
             return this;
         }
 
         public virtual PanelBarBuilder ButtonHoverFont(Action<ButtonHoverFontBuilder> font)
         {
-            ButtonHoverFontBuilder builder = new ButtonHoverFontBuilder(panelbar.ButtonHoverFont);
-            font(builder);
+            font(new ButtonHoverFontBuilder(panelbar.ButtonHoverFont));
             return this;
         }
 
         public virtual PanelBarBuilder ItemFont(Action<ItemFontBuilder> font)
         {
-            ItemFontBuilder builder = new ItemFontBuilder(panelbar.ItemFont);
-            font(builder);
+            font(new ItemFontBuilder(panelbar.ItemFont));
             return this;
         }
 
         public virtual PanelBarBuilder ItemHoverFont(Action<ItemHoverFontBuilder> font)
         {
-            ItemHoverFontBuilder builder = new ItemHoverFontBuilder(panelbar.ItemHoverFont);
-            font(builder);
+            font(new ItemHoverFontBuilder(panelbar.ItemHoverFont));
             return this;
         }
 
