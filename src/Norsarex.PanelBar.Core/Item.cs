@@ -103,7 +103,7 @@ namespace Norsarex.PanelBar.Core
 	            if (userDataText == null || userDataText.Length == 0)
 	                userData = null;
 	            else
-	                userData = (object)userDataText;
+	                userData = userDataText;
 	        }
 	        return true;
 	    }
@@ -265,11 +265,11 @@ namespace Norsarex.PanelBar.Core
             {
                 // Normalized text that is empty clears the user data instead of storing an empty
                 // string.
-                string UData = Utility.NormalizeString(value);
-                if (UData == null || UData.Length == 0)
+                string text = Utility.NormalizeString(value);
+                if (text == null || text.Length == 0)
                     userData = null;
                 else
-                    userData = (object)UData;
+                    userData = text;
             }
         }
 

@@ -592,7 +592,7 @@ namespace Norsarex.PanelBar.Core
 			ApplyLicenseState();
 			// Only the range from BasicHTML to ModernDHTML is accepted. Values cast from
 			// out-of-range integers throw here.
-			if(((int) type) < ((int) GenerateConstants.BasicHTML) || ((int) type) > ((int) GenerateConstants.ModernDHTML))
+			if(type < GenerateConstants.BasicHTML || type > GenerateConstants.ModernDHTML)
 				throw new System.Exception("Invalid parameter value");
 			// When a user agent is set, the detected browser replaces the caller's type. The
 			// argument only counts when UserAgent is null or empty.
@@ -615,7 +615,7 @@ namespace Norsarex.PanelBar.Core
 		public virtual string GenerateJavaScript(GenerateConstants type)
 		{
 			ApplyLicenseState();
-			if(((int) type) < ((int) GenerateConstants.BasicHTML) || ((int) type) > ((int) GenerateConstants.ModernDHTML))
+			if(type < GenerateConstants.BasicHTML || type > GenerateConstants.ModernDHTML)
 				throw new System.Exception("Invalid parameter value");
 			DetectBrowser(ref type);
 			CodeWriter writer = new CodeWriter(null, this.generatedPrefix);
@@ -1009,7 +1009,7 @@ namespace Norsarex.PanelBar.Core
 		public virtual string GenerateIncludeScript(GenerateConstants type)
 		{
 			ApplyLicenseState();
-			if(((int) type) < ((int) GenerateConstants.BasicHTML) || ((int) type) > ((int) GenerateConstants.ModernDHTML))
+			if(type < GenerateConstants.BasicHTML || type > GenerateConstants.ModernDHTML)
 				throw new System.Exception("Invalid parameter value");
 			DetectBrowser(ref type);
 			CodeWriter writer = new CodeWriter(null, this.generatedPrefix);
@@ -1087,7 +1087,7 @@ namespace Norsarex.PanelBar.Core
 			{
 				// These range checks assume the enum values are contiguous between the two named
 				// bounds. Reordering the enum would change what is accepted.
-				if(((int) value) < ((int) ExpandModeConstants.SingleGroupCalculatedHeight) || ((int) value) > ((int) ExpandModeConstants.MultiGroupContentHeight))
+				if(value < ExpandModeConstants.SingleGroupCalculatedHeight || value > ExpandModeConstants.MultiGroupContentHeight)
 					throw new System.Exception("Invalid property value");
 				expandMode = value;
 			}
@@ -1105,7 +1105,7 @@ namespace Norsarex.PanelBar.Core
 	
 			set
 			{
-				if(((int) value) < ((int) EffectConstants.None) || ((int) value) > ((int) EffectConstants.Slide))
+				if(value < EffectConstants.None || value > EffectConstants.Slide)
 					throw new System.Exception("Invalid property value");
 				effect = value;
 			}
@@ -1123,7 +1123,7 @@ namespace Norsarex.PanelBar.Core
 	
 			set
 			{
-				if(((int) value) < ((int) IconPositionConstants.Above) || ((int) value) > ((int) IconPositionConstants.Right))
+				if(value < IconPositionConstants.Above || value > IconPositionConstants.Right)
 					throw new System.Exception("Invalid property value");
 				iconPosition = value;
 			}
@@ -1218,7 +1218,7 @@ namespace Norsarex.PanelBar.Core
 	
 			set
 			{
-				if(((int) value) < ((int) ScrollModeConstants.CustomImagesOnClick) || ((int) value) > ((int) ScrollModeConstants.BrowserScrollBar))
+				if(value < ScrollModeConstants.CustomImagesOnClick || value > ScrollModeConstants.BrowserScrollBar)
 					throw new System.Exception("Invalid property value");
 				scrollMode = value;
 			}
@@ -1234,7 +1234,7 @@ namespace Norsarex.PanelBar.Core
 	
 			set
 			{
-				if(((int) value) < ((int) DocTypeConstants.None) || ((int) value) > ((int) DocTypeConstants.HTML5))
+				if(value < DocTypeConstants.None || value > DocTypeConstants.HTML5)
 					throw new System.Exception("Invalid property value");
 				docType = value;
 			}
@@ -1279,7 +1279,7 @@ namespace Norsarex.PanelBar.Core
 		public virtual string GenerateInstanceScript(GenerateConstants type)
 		{
 			ApplyLicenseState();
-			if(((int) type) < ((int) GenerateConstants.BasicHTML) || ((int) type) > ((int) GenerateConstants.ModernDHTML))
+			if(type < GenerateConstants.BasicHTML || type > GenerateConstants.ModernDHTML)
 				throw new System.Exception("Invalid parameter value");
 			DetectBrowser(ref type);
 			CodeWriter writer = new CodeWriter(null, this.generatedPrefix);

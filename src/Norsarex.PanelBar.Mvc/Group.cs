@@ -176,7 +176,7 @@ namespace Norsarex.PanelBar.Mvc
                 if (userDataText == null || userDataText.Length == 0)
                     userData = null;
                 else
-                    userData = (object)userDataText;
+                    userData = userDataText;
             }
             return true;
 		}
@@ -349,7 +349,7 @@ namespace Norsarex.PanelBar.Mvc
                 if (text == null || text.Length == 0)
                     userData = null;
                 else
-                    userData = (object)text;
+                    userData = text;
             }
         }
 

@@ -1774,9 +1774,7 @@ namespace Norsarex.PanelBar.Mvc
             for (int count = items.Count, i = 0; i < count; i++)
             {
                 Item item = items[i];
-                // The object casts force reference identity, so an overloaded == on Item cannot
-                // match a different but equal item.
-                if ((object)item == (object)target)
+                if (item == target)
                     return group;
             }
             return null;
@@ -2649,7 +2647,7 @@ namespace Norsarex.PanelBar.Mvc
             ApplyLicenseNotice();
             // Only 0 and 1 are accepted. DetectBrowser may then replace the requested type, so
             // callers cannot force BasicHTML when an agent is set.
-            if ((int)type < 0 || (int)type > 1)
+            if (type < GenerateConstants.BasicHTML || type > GenerateConstants.ModernDHTML)
                 throw new Exception("Invalid parameter value");
             DetectBrowser(ref type);
             Script output = new Script(null, generatedPrefix);
@@ -2671,7 +2669,7 @@ namespace Norsarex.PanelBar.Mvc
             GenerateConstants type
             ) {
             ApplyLicenseNotice();
-            if ((int)type < 0 || (int)type > 1)
+            if (type < GenerateConstants.BasicHTML || type > GenerateConstants.ModernDHTML)
                 throw new Exception("Invalid parameter value");
             DetectBrowser(ref type);
             Script output = new Script(null, generatedPrefix);
@@ -3008,7 +3006,7 @@ namespace Norsarex.PanelBar.Mvc
             GenerateConstants type
             ) {
             ApplyLicenseNotice();
-            if ((int)type < 0 || (int)type > 1)
+            if (type < GenerateConstants.BasicHTML || type > GenerateConstants.ModernDHTML)
                 throw new Exception("Invalid parameter value");
             DetectBrowser(ref type);
             Script output = new Script(null, generatedPrefix);
@@ -3070,7 +3068,7 @@ namespace Norsarex.PanelBar.Mvc
             set {
                 // Valid range is 0 to 2. Values read from a stream or by a direct field assignment
                 // skip this check.
-                if ((int)value < 0 || (int)value > 2)
+                if (value < ExpandModeConstants.SingleGroupCalculatedHeight || value > ExpandModeConstants.MultiGroupContentHeight)
                     throw new Exception("Invalid property value");
                 expandMode = value;
             }
@@ -3084,7 +3082,7 @@ namespace Norsarex.PanelBar.Mvc
         {
             get { return effect; }
             set {
-                if ((int)value < 0 || (int)value > 1)
+                if (value < EffectConstants.None || value > EffectConstants.Slide)
                     throw new Exception("Invalid property value");
                 effect = value;
             }
@@ -3098,7 +3096,7 @@ namespace Norsarex.PanelBar.Mvc
         {
             get { return iconPosition; }
             set {
-                if ((int)value < 0 || (int)value > 3)
+                if (value < IconPositionConstants.Above || value > IconPositionConstants.Right)
                     throw new Exception("Invalid property value");
                 iconPosition = value;
             }
@@ -3178,7 +3176,7 @@ namespace Norsarex.PanelBar.Mvc
         {
             get { return scrollMode; }
             set {
-                if ((int)value < 0 || (int)value > 2)
+                if (value < ScrollModeConstants.CustomImagesOnClick || value > ScrollModeConstants.BrowserScrollBar)
                     throw new Exception("Invalid property value");
                 scrollMode = value;
             }
@@ -3190,7 +3188,7 @@ namespace Norsarex.PanelBar.Mvc
         {
             get { return docType; }
             set {
-                if ((int)value < 0 || (int)value > 6)
+                if (value < DocTypeConstants.None || value > DocTypeConstants.HTML5)
                     throw new Exception("Invalid property value");
                 docType = value;
             }
@@ -3231,7 +3229,7 @@ namespace Norsarex.PanelBar.Mvc
             GenerateConstants type
             ) {
             ApplyLicenseNotice();
-            if ((int)type < 0 || (int)type > 1)
+            if (type < GenerateConstants.BasicHTML || type > GenerateConstants.ModernDHTML)
                 throw new Exception("Invalid parameter value");
             DetectBrowser(ref type);
             Script output = new Script(null, generatedPrefix);
