@@ -145,7 +145,7 @@ namespace Norsarex.PanelBar.Core
 				if (oPanelBar.IsLicensedStudio())
 				{
 					oResponseWriter.Write("/* Norsarex PanelBar Studio - Build ");
-					oResponseWriter.Write(130);
+					oResponseWriter.Write(Utility.Build);
 					oResponseWriter.Write(" - CSS Definitions */\r\n");
 				}
 				else
@@ -153,7 +153,7 @@ namespace Norsarex.PanelBar.Core
 					oResponseWriter.Write("/* Norsarex PanelBar for ");
 					oResponseWriter.Write("ASP.NET Core MVC");
 					oResponseWriter.Write(" - Build ");
-					oResponseWriter.Write(130);
+					oResponseWriter.Write(Utility.Build);
 					oResponseWriter.Write(" - CSS Definitions */\r\n");
 				}
 			}
@@ -668,7 +668,7 @@ namespace Norsarex.PanelBar.Core
 					oResponseWriter.Write("ASP.NET Core MVC");
 					oResponseWriter.Write(" - Modern DHTML Script\r\n");
 					oResponseWriter.Write("// Build ");
-					oResponseWriter.Write(130);
+					oResponseWriter.Write(Utility.Build);
 					oResponseWriter.Write(" - Copyright (c) 2000-2024 Norsarex, Inc.\r\n");
 				}
 
@@ -835,7 +835,7 @@ namespace Norsarex.PanelBar.Core
 				if (oPanelBar.IsLicensedStudio())
 				{
 					oResponseWriter.Write("<!-- Norsarex PanelBar Studio - Build ");
-					oResponseWriter.Write(130);
+					oResponseWriter.Write(Utility.Build);
 					oResponseWriter.Write(" - HTML Structure -->\r\n");
 				}
 				else
@@ -843,7 +843,7 @@ namespace Norsarex.PanelBar.Core
 					oResponseWriter.Write("<!-- Norsarex PanelBar for ");
 					oResponseWriter.Write("ASP.NET Core MVC");
 					oResponseWriter.Write(" - Build ");
-					oResponseWriter.Write(130);
+					oResponseWriter.Write(Utility.Build);
 					oResponseWriter.Write(" - HTML Structure -->\r\n");
 				}
 

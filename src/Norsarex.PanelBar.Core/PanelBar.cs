@@ -162,7 +162,7 @@ namespace Norsarex.PanelBar.Core
 				if (System.IntPtr.Size == 8)
 					bitness = "64";
 				
-				return(string.Format("Norsarex PanelBar for {0}\r\nVersion {1}.{2} - Build {3} ({4})\r\nDesigned for ASP.NET {5} ({6}-bit)\r\nCopyright (c) 2000-2024 Norsarex, Inc.", "ASP.NET Core MVC",  7,  0,  130,  licenseText,  platformText,  bitness) );
+				return(string.Format("Norsarex PanelBar for {0}\r\nVersion {1}.{2} - Build {3} ({4})\r\nDesigned for ASP.NET {5} ({6}-bit)\r\nCopyright (c) 2000-2024 Norsarex, Inc.", "ASP.NET Core MVC",  7,  0,  Utility.Build,  licenseText,  platformText,  bitness) );
 			}
 		}
 	

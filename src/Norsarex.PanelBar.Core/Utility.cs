@@ -12,9 +12,9 @@ namespace Norsarex.PanelBar.Core
 	/// </summary>
 	internal static class Utility
 	{
-		// The build number every header carries. ReadState skips or expects fields by build, so
-		// it must be the build that About and the banners show.
-		private const ushort Build = 130;
+		// The build number that every header carries and About and the banners show. ReadState
+		// skips or expects fields by build.
+		internal const ushort Build = 130;
 
 		internal static bool ReadHeader(Stream stream, ref uint signature, ref ushort majorVersion, ref ushort minorVersion, ref ushort build)
 		{

@@ -145,7 +145,7 @@ namespace Norsarex.PanelBar.Mvc
 				if (oPanelBar.IsLicensedStudio())
 				{
 					oResponseWriter.Write("/* Norsarex PanelBar Studio - Build ");
-					oResponseWriter.WriteInt(130);
+					oResponseWriter.WriteInt(Utility.Build);
 					oResponseWriter.Write(" - CSS Definitions */\r\n");
 				}
 				else
@@ -153,7 +153,7 @@ namespace Norsarex.PanelBar.Mvc
 					oResponseWriter.Write("/* Norsarex PanelBar for ");
 					oResponseWriter.Write("ASP.NET MVC");
 					oResponseWriter.Write(" - Build ");
-					oResponseWriter.WriteInt(130);
+					oResponseWriter.WriteInt(Utility.Build);
 					oResponseWriter.Write(" - CSS Definitions */\r\n");
 				}
 			}
@@ -668,7 +668,7 @@ namespace Norsarex.PanelBar.Mvc
 					oResponseWriter.Write("ASP.NET MVC");
 					oResponseWriter.Write(" - Modern DHTML Script\r\n");
 					oResponseWriter.Write("// Build ");
-					oResponseWriter.WriteInt(130);
+					oResponseWriter.WriteInt(Utility.Build);
 					oResponseWriter.Write(" - Copyright (c) 2000-2024 Norsarex, Inc.\r\n");
 				}
 
@@ -835,7 +835,7 @@ namespace Norsarex.PanelBar.Mvc
 				if (oPanelBar.IsLicensedStudio())
 				{
 					oResponseWriter.Write("<!-- Norsarex PanelBar Studio - Build ");
-					oResponseWriter.WriteInt(130);
+					oResponseWriter.WriteInt(Utility.Build);
 					oResponseWriter.Write(" - HTML Structure -->\r\n");
 				}
 				else
@@ -843,7 +843,7 @@ namespace Norsarex.PanelBar.Mvc
 					oResponseWriter.Write("<!-- Norsarex PanelBar for ");
 					oResponseWriter.Write("ASP.NET MVC");
 					oResponseWriter.Write(" - Build ");
-					oResponseWriter.WriteInt(130);
+					oResponseWriter.WriteInt(Utility.Build);
 					oResponseWriter.Write(" - HTML Structure -->\r\n");
 				}
 

@@ -2366,7 +2366,7 @@ namespace Norsarex.PanelBar.Mvc
                                "Designed for ASP.NET {5} ({6}-bit)\r\n"+
                                "Copyright (c) 2000-2024 Norsarex, Inc.",
                                "ASP.NET MVC",
-                               7, 0, 130, status, frameworkVersion, bitness
+                               7, 0, Utility.Build, status, frameworkVersion, bitness
                            ) );
             }
         }
