@@ -768,7 +768,7 @@ namespace Norsarex.PanelBar.Core
 		{
 			string sGeneratedPrefix = oPanelBar.GeneratedPrefix;
 
-			bool bTestMode = oPanelBar.IsLicensed();
+			bool bLicensed = oPanelBar.IsLicensed();
 			int iAdjustedSelectedIndex = oPanelBar.AdjustedSelectedIndex();
 			bool bAutoSizeToFrame = oPanelBar.AutoSizeToFrame;
 			string sBackgroundColor = oPanelBar.BackgroundColor;
@@ -848,7 +848,7 @@ namespace Norsarex.PanelBar.Core
 				}
 
 				// apply for Demo Mode
-				if (!bTestMode)
+				if (!bLicensed)
 				{
 					oResponseWriter.Write("<!-- NOT LICENSED FOR PRODUCTION USE -->\r\n");
 				}
@@ -867,7 +867,7 @@ namespace Norsarex.PanelBar.Core
 
 				int iContainerWidth = iWidth;
 
-				for (int iGroupIndex = oGroups.Count, i = 0; i < iGroupIndex; i++)
+				for (int i = 0; i < iGroupCount; i++)
 				{
 					Group oGroup = oGroups[i];
 					string sButtonImage = oGroup.ButtonImage;
@@ -1030,7 +1030,7 @@ namespace Norsarex.PanelBar.Core
 				oResponseWriter.WritePrefixed("VV\"><div class=\"");
 				oResponseWriter.WritePrefixed("InnerBorder\">");
 
-				for (int iGroupIndex = oGroups.Count, i = 0; i < iGroupIndex; i++)
+				for (int i = 0; i < iGroupCount; i++)
 				{
 					Group oGroup = oGroups[i];
 					string sButtonImage = oGroup.ButtonImage;
@@ -1902,7 +1902,7 @@ namespace Norsarex.PanelBar.Core
 			{
 				bool bIsFirst = true;
 				Groups oGroups = oPanelBar.Groups;
-				for (int iGroupIndex = oGroups.Count, i = 0; i < iGroupIndex; i++)
+				for (int iGroupCount = oGroups.Count, i = 0; i < iGroupCount; i++)
 				{
 					if (oGroups[i].Expanded)
 					{
