@@ -2290,8 +2290,7 @@ namespace Norsarex.PanelBar.Mvc
         public MvcHtmlString RenderAbout()
         {
             // About uses CRLF line breaks, so they are turned into HTML breaks for display.
-            string html = About.Replace("\r\n", "<br />");
-            return MvcHtmlString.Create(html);
+            return MvcHtmlString.Create(About.Replace("\r\n", "<br />"));
         }
 
         [Description("Renders the required code for this control instance.")]
@@ -2299,8 +2298,7 @@ namespace Norsarex.PanelBar.Mvc
         {
             Script output = new Script(null, generatedPrefix);
             Render(output);
-            string html = output.GetText();
-            return MvcHtmlString.Create(html);
+            return MvcHtmlString.Create(output.GetText());
         }
 
         /// <summary>
